@@ -1,0 +1,8 @@
+public enum AchievementState
+{
+    NotFinish = 0,
+
+    CanReward = 1,
+
+    Complete = 2
+}

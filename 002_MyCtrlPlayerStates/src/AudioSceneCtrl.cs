@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AudioSceneCtrl : MonoInstance<AudioSceneCtrl>
+{
+	public AudioSource envAudio;
+
+    public AudioSceneCtrl GetInstance()
+    {
+        return instance;
+    }
+}

@@ -1,0 +1,6 @@
+public enum BulletShellType
+{
+    BulletPistol = 00,
+
+    BullestShotgun =01
+}

@@ -1,0 +1,6 @@
+public enum BulletType{
+	Pistol,
+	Shotgun,
+	Rilfe,
+	Null
+}

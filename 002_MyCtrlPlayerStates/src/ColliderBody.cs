@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ColliderBody : MonoBehaviour
+{
+    public Player player;
+
+    public ColliderBodyParts part = ColliderBodyParts.Body;
+}

@@ -1,0 +1,6 @@
+public enum ColliderBodyParts {
+
+	Head,
+
+	Body
+}

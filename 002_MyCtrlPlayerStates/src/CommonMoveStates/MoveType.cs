@@ -1,0 +1,12 @@
+namespace CommonMoveStates {
+    public enum MoveType {
+        Null,
+        Idle,
+        RockCtrl,
+        NavAgentMove,
+        ArriveNoNav,
+        ArriveNoNavNoAni,
+        ArriveBackNoNav,
+        ArriveNoAnimation
+    }
+}

@@ -1,0 +1,6 @@
+public enum CommonWindowButtons
+{
+	Back,
+	Retry, 
+	GiveUp
+}

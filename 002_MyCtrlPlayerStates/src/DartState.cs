@@ -1,0 +1,8 @@
+public enum DartState{
+	Idle,
+
+	FollowingTouch,
+
+	FlyingToTarget,
+
+}

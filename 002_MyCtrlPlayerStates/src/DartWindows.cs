@@ -1,0 +1,6 @@
+public enum DartWindows
+{
+	 Ready2Enter 	= 0 	,
+	 Shooting   		,
+	 GameOver
+}

@@ -1,0 +1,7 @@
+public enum DownloadingCall
+{
+
+    MainMenu = 0,
+
+    GamePlaying
+}

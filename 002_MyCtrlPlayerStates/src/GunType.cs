@@ -1,0 +1,13 @@
+public enum GunType{
+	RightGun,//0
+
+	DoubleGun,
+
+	LongGunShotgun,
+
+	LongGunRilfe,
+
+	Knife,
+
+	Null
+}

@@ -1,0 +1,8 @@
+public enum HorseRideWindows
+{
+    Ready2Enter = 0,
+
+    Riding,
+
+    GameOver
+}

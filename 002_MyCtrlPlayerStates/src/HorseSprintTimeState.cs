@@ -1,0 +1,6 @@
+public enum HorseSprintTimeState{
+	Nothing ,
+	Waiting2Recover ,
+	Recovering ,
+	Running 
+}

@@ -1,0 +1,7 @@
+public enum LookStates
+{
+    Disable,
+    ToDisable,
+    ToEnable,
+    Enable,
+}

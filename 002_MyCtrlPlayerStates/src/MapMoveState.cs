@@ -1,0 +1,6 @@
+public enum MapMoveState
+{
+    Null,
+    Scaling,
+    Moving
+}

@@ -1,0 +1,4 @@
+public enum MessageSendTarget
+{
+    Mst_AllPeople
+}

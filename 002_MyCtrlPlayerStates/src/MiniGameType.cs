@@ -1,0 +1,13 @@
+public enum MiniGameType
+{
+
+    QuickDraw = 0,
+
+    HorseRide,
+
+    TwentyOne,
+
+    ShootPractice,
+
+    Dart
+}

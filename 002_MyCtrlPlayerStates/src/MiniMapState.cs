@@ -1,0 +1,6 @@
+public enum MiniMapState{
+	Null,
+	MiniMapWithHints ,
+	MiniMapWithoutHints ,
+	FullScreenMap 
+}

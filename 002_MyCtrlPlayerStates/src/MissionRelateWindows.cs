@@ -1,0 +1,7 @@
+public enum MissionRelateWindows{
+	MissionAccept,
+	MissionSuccess,
+	MissionFailed_Retry,
+	MissionFailed_RetryContinue,
+	MissionGiveUp
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using FiniteStateMachine;
+
+namespace OgreStates {
+	public enum EnemyGenerateStates
+	{
+		Init,
+		Waittime,
+		Finished
+	};
+}

@@ -1,0 +1,8 @@
+public enum PackWindow
+{
+	Null,
+	Blood ,
+	Bullet, 
+	GunPart,
+	AniSkin
+}

@@ -1,0 +1,21 @@
+public enum PlayerBaseType
+{
+	Null,
+
+	Cowboy,
+
+	Horse,
+
+	MissionPerson,
+
+	EnemyNPC,
+
+	Zombies,
+
+	Animal,
+
+	Ogre,
+
+	NonPermanentNpc
+	
+}

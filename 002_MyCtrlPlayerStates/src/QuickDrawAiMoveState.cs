@@ -1,0 +1,7 @@
+public enum QuickDrawAiMoveState
+{
+
+    MoveFinish = 0,
+
+    ContinueStep
+}

@@ -1,0 +1,6 @@
+public enum QuickDrawWindows
+{
+     Ready2Enter 	= 0 	,
+     Shooting   		,
+     GameOver
+}

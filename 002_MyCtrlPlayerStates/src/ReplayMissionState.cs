@@ -1,0 +1,10 @@
+public enum ReplayMissionState
+{
+	Null,
+
+	ShowingMainMission , 
+
+	ShowingSideMission , 
+
+	ShowingDailyMission
+}

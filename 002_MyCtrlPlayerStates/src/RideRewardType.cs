@@ -1,0 +1,9 @@
+public enum RideRewardType
+{
+
+    Gold,
+
+    Silver,
+
+    Bronze
+}

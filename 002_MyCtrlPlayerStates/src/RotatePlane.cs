@@ -1,0 +1,9 @@
+public enum RotatePlane
+{
+
+    X = 0,
+
+    Y = 1,
+
+    Z = 2
+}

@@ -1,0 +1,11 @@
+public enum RotateState
+{
+    RotatingLittle,
+
+    LittleWatiing,
+
+    RotatingLarge,
+
+    LargeWaiting,
+
+}

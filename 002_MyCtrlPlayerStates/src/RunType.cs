@@ -1,0 +1,9 @@
+public enum RunType{
+	Null,
+	Idle,
+	WalkFront  ,
+	WalkBack ,
+	RunFront, 
+	RunBack,
+	RushFront , 
+}

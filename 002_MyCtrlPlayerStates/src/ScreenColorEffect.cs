@@ -1,0 +1,9 @@
+public enum ScreenColorEffect
+{
+    Black,
+    Red,
+    BloodLeft,
+    BloodRight,
+    BloodTop,
+    BloodDown
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShootTargetCollider : MonoBehaviour {
+	
+	public ShootTarget shootTarget;
+	public ColliderBodyParts part;
+
+}

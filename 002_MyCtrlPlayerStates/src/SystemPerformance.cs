@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum SystemPerformance {
+    low,
+    low_middle,
+    middle,
+    High
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using FiniteStateMachine;
+
+namespace ZombiesStates {
+	public enum AttackStates
+	{
+		Init,
+		RunToAttackRange,
+		ReadyToAttack,
+		BeforeHit1,
+		BeforeHit2,
+		AfterHit
+	};
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using FiniteStateMachine;
+
+namespace ZombiesStates {
+	public enum DieStates
+	{
+		Init,
+		PlayingDieAnimation,
+		HasDisappeared
+	};
+}
