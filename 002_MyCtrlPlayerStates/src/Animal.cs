@@ -52,7 +52,7 @@ public class Animal : PlayerBase
         return m_pStateMachine;
     }
 
-    public bool IsInAttackRange(Vector3 playerPos, float offset)
+    public bool IsInAttackRange(Vector3 playerPos, float offset = 0f)
     {
         return IsInAttackRange(m_dPlayer.GetPosition(), playerPos, offset);
     }

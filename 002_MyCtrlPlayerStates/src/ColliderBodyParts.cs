@@ -2,5 +2,9 @@ public enum ColliderBodyParts {
 
 	Head,
 
-	Body
+	Body,
+
+	BodyHead,
+
+	Trunk
 }

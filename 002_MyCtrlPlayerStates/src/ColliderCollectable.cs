@@ -23,6 +23,18 @@ public class ColliderCollectable : MonoBehaviour
         StartCoroutine(WaitingToDestroy(time));
     }
 
+    //被子弹打碎：收集品记为已取走，得到威士忌，通知任务（找物品任务的目标瓶子）
+    public void BeShot()
+    {
+        if (boxCollider != null && !boxCollider.enabled)
+            return;
+        ToDestroy(2f);
+        CollectableLoader.GetCollectableRealtimeData(ID).destroy = true;
+        MissionCtrl.AddPlayerGoods(DropGoodsType.WHISKY, 1);
+        if (GameCtrl.GetInstance() != null && GameCtrl.GetInstance().m_MissionEntity != null)
+            MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_HitCollectableBottle, ID);
+    }
+
     IEnumerator WaitingToDestroy(float time)
     {
         normalParticle.gameObject.SetActiveRecursively(false);

@@ -1,5 +1,7 @@
 public enum CommonWindowType
 {
 	NULL,
+	UseSunFlower,
+	WantSunFlower,
  
 }

@@ -240,7 +240,9 @@ public enum FSMMessageType
 
     , 
 
-    MyCtrl_WakeUp
+    MyCtrl_WakeUp,
+
+    MyCtrl_WakeUpA
 
     , 
 

@@ -6,8 +6,10 @@ public enum SelectedButton
 public enum SupplyType
 {
     Bullet,
-    Blood
+    Blood,
+    Null
 }
+#if DUPLICATE_ENUMS // built from TwentyOneCtrl.cs
 public enum TwentyOneVSresult
 {
     PlayerBlackJack,
@@ -19,3 +21,4 @@ public enum TwentyOneVSresult
     DealerWin,
     NoBodyWin
 }
+#endif

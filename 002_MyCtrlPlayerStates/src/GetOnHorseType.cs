@@ -7,6 +7,8 @@ public enum GetOnHorseType
 
 	HorseRight = 2,
 
-	HorseBack = 3
+	HorseBack = 3,
+
+	SelfHorse = 4
 
 }

@@ -9,5 +9,7 @@ public enum GunType{
 
 	Knife,
 
-	Null
+	Null,
+
+	Normal
 }

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using MissionSpecial = MissionSpecialType;
 
 public partial class MissionCtrl : MonoInstance<MissionCtrl>
 {
@@ -80,6 +81,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             TrackMissionCancel();
         m_dMissionSpecialData.ClearData();
         m_dMissionSpecialData.SetMissionStartTimeSecond(MathfVec.GetNativeSeconds());
+        SaveGameData();
         UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.DestroyHint(MiniMapHintsType.MissionMainPos, null, true);
         UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.DestroyHint(MiniMapHintsType.MissionBranchPos, null, true);
         MiniMapCtrl.Instance.ClearPath();

@@ -12,7 +12,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
         // 获取当前任务的类型和任务数据
         MissionBaseOriData data = null;
-        MissionType type = GetCurMissionType(out data);
+        MissionType type = GetCurMissionType(ref data);
         switch (type)
         {
             case MissionType.KillEnemy:
@@ -273,7 +273,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
         // 获取当前任务的类型和任务数据
         MissionBaseOriData data = null;
-        MissionType type = GetCurMissionType(out data);
+        MissionType type = GetCurMissionType(ref data);
 
         // 对index进行校正
         if (data != null && GameDataSave.MissionTypeCurrentIndex >= data.missionTypes.Count)
@@ -282,7 +282,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
         }
 
         // 检测类型
-        type = GetCurMissionType(out data);
+        type = GetCurMissionType(ref data);
 
         int index = GameDataSave.MissionTypeCurrentIndex;
         switch (type)
@@ -305,6 +305,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 }
 
                 m_dMissionSpecialData.KnifeKillEnmiesNum = 0;
+                SaveGameData();
                 break;
             case MissionType.ArriveDes:
                 break;
@@ -398,7 +399,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
     public bool IsInMissionKillAllPeople()
     {
         MissionBaseOriData data = null;
-        MissionType type = GetCurMissionType(out data);
+        MissionType type = GetCurMissionType(ref data);
         if (type == MissionType.KillAllPeople && GameSceneCtrl.GetCurrentScene() == GameScenes.NoviceVillage)
         {
             return true;
@@ -669,7 +670,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
     public void InitCollectableBox()
     {
         MissionBaseOriData data = null;
-        if (GetInstance().GetCurMissionType(out data) == MissionType.FindGoods)
+        if (GetInstance().GetCurMissionType(ref data) == MissionType.FindGoods)
         {
             return;
         }

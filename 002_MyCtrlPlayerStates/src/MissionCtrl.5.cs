@@ -9,7 +9,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
     /// <summary>
     /// 生成所有敌人模型
     /// </summary>
-    IEnumerator GenerateEnemyModel(List<ModelBonesType> modelTypes, List<int> modelIDs, ScenePosType posType, bool isMission)
+    IEnumerator GenerateEnemyModel(List<ModelBonesType> modelTypes, List<int> modelIDs, ScenePosType posType, bool isMission = true)
     {
         int MAX_ENEMY_NUM = GameSystemSetting.GetMaxEnemyNumer();
         for (int i = 0; i < modelTypes.Count && i < MAX_ENEMY_NUM; i++)
@@ -492,7 +492,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
 
     }
 
-    IEnumerator GenerateGameObject(ModelBonesType modelBonesType, AnimalType animalType, string config)
+    IEnumerator GenerateGameObject(ModelBonesType modelBonesType, AnimalType animalType, string config = "")
     {
         switch (modelBonesType)
         {

@@ -133,7 +133,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 Vector3 sampPos = dir.normalized * UnityEngine.Random.Range(15f, 30f) + playerPos;
 
                 Vector3 hitPos = Vector3.zero;
-                if (MathfVec.SampleNavMesh(sampPos, GameCtrl.NavMeshAllMask, out burnPos, 5f))
+                if (MathfVec.SampleNavMesh(sampPos, GameCtrl.NavMeshAllMask, ref burnPos, 5f))
                 {
                     GenerateOK = true;
                     break;

@@ -320,7 +320,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                     Debug.Log(arriveDesData.scenePosType.ToString());
                     Vector3 maskVec = ScenePosCtrl.GetInstance().GetScenePos(arriveDesData.scenePosType).position;
                     GameCtrl.GetInstance().m_MissionEntity.SetTargetPos(maskVec);
-                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_RunToDes);
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_RunToDes);
                     GunParticalEffectsCtrl.GetInstance().PlayEffect(Effects.DestinationEffect, new EffectParam(maskVec, Vector3.zero, -1, null, ScenePosType.Null, true));
                     UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.GenerateMiniMapHints(new MiniMapHintsParam(MiniMapHintsType.ArrivePos, maskVec));
                 }
@@ -360,7 +360,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         EnemyPosCtrl.GetInstance().ClearHasEnemy();
                     }
                     StartCoroutine(GenerateEnemyModel(killEnemyData.enemyTypes, killEnemyData.enemy_IDs, killEnemyData.scenePosType));
-                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_KillEnemy);
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_KillEnemy);
                 }
                 else
                 {
@@ -377,7 +377,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 break;
             case MissionType.KillAllPeople:
                 SavePlayerState();
-                MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_KillAllPeople);
+                MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_KillAllPeople);
 
                 {
                     #region 任务目标----非特定NPC处理
@@ -410,7 +410,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 if (smallGameData.gameScene == GameSceneCtrl.GetCurrentScene())
                 {
                     m_dMissionData.ClearSmallGame();
-                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_PlaySmallGame);
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_PlaySmallGame);
                 }
                 else
                 {
@@ -433,7 +433,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         myCtrlPlayer.ctrlPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.RockCtrl);
                         myCtrlPlayer.myHorse.animationCtrl.StopAnimationLayer1();
                         GameCtrl.GetInstance().cameraCtrl.SetTarget(CameraTBOrbitPos.RunWithoutHorse, 1f);
-                        MessageDispatcher.Instance.DispatchMsg(myCtrlPlayer.ID(), myCtrlPlayer.ID(), (int)FSMMessageType.MyCtrl_RunWithoutHorse);
+                        MessageDispatcher.Instance.DispatchMsg(myCtrlPlayer.ID(), myCtrlPlayer.ID(), FSMMessageType.MyCtrl_RunWithoutHorse);
                     }
                     GameCtrl.GetInstance().myHorse.SetActive(false);
                     StartCoroutine(GenerateMissionFindAnimals(findHorseData, findHorseData.scenePosType));
@@ -493,7 +493,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         MissionKillEnemyOriData killEnemyDataFind = MissionKillEnemyLoader.GetMissionKillEnemyOriData(findHorseData.kill_enemy_id);
                         StartCoroutine(GenerateEnemyModel(killEnemyDataFind.enemyTypes, killEnemyDataFind.enemy_IDs, killEnemyDataFind.scenePosType));
                     }
-                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_SaveNpc);
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_SaveNpc);
                 }
                 else
                 {
@@ -520,7 +520,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         StartCoroutine(GenerateEnemyModel(killEnemyDataFind.enemyTypes, killEnemyDataFind.enemy_IDs, killEnemyDataFind.scenePosType));
                     }
 
-                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_FindGoods);
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_FindGoods);
                 }
                 else
                 {
@@ -552,7 +552,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         new ColliderMissionParam(MissionUnlockType.Branch, missionData.ID));
                         missionBranchEffect.Add(missionData.ID, missionData.missionRecPosType);
                     }
-                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_BringBootyBack);
+                    MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_BringBootyBack);
                 }
                 else
                 {
@@ -586,7 +586,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 }
                 else
                 {
-                    MessageDispatcher.Instance.DispatchMsg(-1, findPlayer.m_player.ID(), (int)FSMMessageType.FollowPlayerToDest);
+                    MessageDispatcher.Instance.DispatchMsg(-1, findPlayer.m_player.ID(), FSMMessageType.FollowPlayerToDest);
                 }
                 if (bringBootyBackData.hasEnemy)
                 {
@@ -623,7 +623,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                         missionBranchEffect.Add(missionData.ID, bringBootyBackData.scenePosType);
                     }
                 }
-                MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), (int)FSMMessageType.Mission_BringNpcBack);
+                MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_BringNpcBack);
                 break;
         }
     }

@@ -180,7 +180,7 @@ public class MissionEntity : BaseEntity {
         }
         MissionFindGoodsOriData oriData = MissionFindGoodsLoader.GetMissionFindGoodsOriData(missionBaseOriData.mission_IDs[mission_ID]);
         AnimalOriData animalData = AnimalLoader.GetAnimalOriData(oriData.goods_ID);
-        GameObject o = Instantiate(myHorse.Root.gameObject) as GameObject;
+        GameObject o = UnityEngine.Object.Instantiate(myHorse.Root.gameObject) as GameObject;
         o.SetActiveRecursively(true);
         GameObject model = new GameObject();
         model.name = "Horse";

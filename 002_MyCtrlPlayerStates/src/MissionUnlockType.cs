@@ -5,5 +5,9 @@ public enum MissionUnlockType
 
     Branch =1,
 
-    Daily =2
+    Daily =2,
+
+    MissionMainUnlock = Main,
+
+    MissionBranchUnlock = Branch
 }

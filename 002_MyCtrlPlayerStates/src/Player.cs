@@ -485,7 +485,7 @@ public class Player : MonoBehaviour
 		return currentMoveType;	
 	}
 	
-	public void SetCurrentMoveStates(CommonMoveStates.MoveType moveType , System.Object param)
+	public void SetCurrentMoveStates(CommonMoveStates.MoveType moveType , System.Object param = null)
 	{		
 		switch(moveType)
 		{
@@ -4174,7 +4174,7 @@ public class Player : MonoBehaviour
 		}
 	}
 	
-	public void PlayQdShootAni(float speed)
+	public void PlayQdShootAni(float speed = 1f)
 	{
 		switch(m_player.m_dPlayerBaseData.m_dProperty.modelType)
 		{
@@ -4199,7 +4199,7 @@ public class Player : MonoBehaviour
 		return animationCtrl.IsAnimationFinish(AnimationType.duelShoot , AnimationCtrl.QuickDrawPullInTime);	
 	}
 	
-	public bool IsQdShootFinish(float time)
+	public bool IsQdShootFinish(float time = 0.9f)
 	{
 		return animationCtrl.IsAnimationFinish(AnimationType.duelShoot , time);
 	}
@@ -4229,7 +4229,7 @@ public class Player : MonoBehaviour
 		animationCtrl.PlayAnimation(speed , AnimationType.duelMove_R , true);
 	}
 	
-	public bool IsQdMoveRightFinished(float time)
+	public bool IsQdMoveRightFinished(float time = 0.99f)
 	{
 		return animationCtrl.IsAnimationFinish(AnimationType.duelMove_R , time);
 	}
@@ -4239,7 +4239,7 @@ public class Player : MonoBehaviour
 		animationCtrl.PlayAnimation(speed , AnimationType.duelMove_L , true);
 	}
 	
-	public bool IsQdMoveLeftFinished(float time)
+	public bool IsQdMoveLeftFinished(float time = 0.99f)
 	{
 		return animationCtrl.IsAnimationFinish(AnimationType.duelMove_L , time);
 	}

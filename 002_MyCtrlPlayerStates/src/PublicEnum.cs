@@ -16,12 +16,14 @@ public enum ShootPracticeWindows {
     GameOver
 }
 
+#if DUPLICATE_ENUMS // built from ShootTargetRotate.cs
 public enum ShootTargetRotateState {
     DoNothing,
     IsUping,
     IsDowing,
     isMoving
 }
+#endif
 
 public enum ShootTargetType {
     ahead = 1,
@@ -110,5 +112,6 @@ public enum UIAnimationType {
 public enum WeaponType {
     Gun_Short,
     Gun_Long,
-    Knife
+    Knife,
+    Null
 }

@@ -1,5 +1,8 @@
 public enum ScenePosType {
     Null,
+    NULL = Null,
+    None = Null,
+    AllRegion = -1,
     NV_Square,
     NV_Burn,
     NV_ToBar,

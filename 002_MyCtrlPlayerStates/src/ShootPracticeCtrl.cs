@@ -1,4 +1,5 @@
 using UnityEngine;
+using ShootTargetPart = ColliderBodyParts;
 
 public class ShootPracticeCtrl {
 	public static int currentRound = 1;

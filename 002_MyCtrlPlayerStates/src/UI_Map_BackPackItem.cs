@@ -256,6 +256,7 @@ public class UI_Map_BackPackItem : MonoBehaviour
             if (MissionCtrl.GetInstance()!=null)
             {
                 MissionCtrl.GetInstance().m_dMissionSpecialData.SetUsedBlood(true);
+                MissionCtrl.GetInstance().SaveGameData();
             }
         }
         UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateBlood();

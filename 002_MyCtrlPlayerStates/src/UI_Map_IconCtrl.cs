@@ -14,6 +14,7 @@ public class UI_Map_IconCtrl : MonoBehaviour
     public GameObject QuickDrawHintsPrefab;
     public GameObject TwentyOneHintsPrefab;
     public GameObject RideHorseHintsPrefab;
+    public GameObject DropItemHintsPrefab;
     public UI_Map_Icon PlayerIcon;
 	
 	// refer
@@ -159,6 +160,10 @@ public class UI_Map_IconCtrl : MonoBehaviour
             case MiniMapHintsType.TwentyOne:
                 GameObject obj8 = Instantiate(TwentyOneHintsPrefab, TwentyOneHintsPrefab.transform.position, TwentyOneHintsPrefab.transform.rotation) as GameObject;
                 return obj8.GetComponent<UI_Map_Icon>();
+
+            case MiniMapHintsType.DropItem:
+                GameObject obj9 = Instantiate(DropItemHintsPrefab, DropItemHintsPrefab.transform.position, DropItemHintsPrefab.transform.rotation) as GameObject;
+                return obj9.GetComponent<UI_Map_Icon>();
         }
 
         return null;

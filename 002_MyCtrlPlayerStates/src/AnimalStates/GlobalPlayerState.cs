@@ -423,6 +423,7 @@ namespace AnimalStates
                             player.m_dPlayer.Shadow = null;
                         }
                         player.AudioDie();
+                        player.ReportDeath();
                     }
                     break;
                 case DieStates.PlayingDieAnimation:

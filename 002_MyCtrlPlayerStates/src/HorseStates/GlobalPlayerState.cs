@@ -153,7 +153,7 @@ namespace HorseStates
                         {
                             int goodIdex = player.m_dPlayerBaseData.m_dAIdata.dropItemID;
                             int drewGoodIdex = -1, drewGoodNum = 0;
-                            if (MissionCtrl.GetInstance().GetDropGoods(goodIdex, out drewGoodIdex, out drewGoodNum))
+                            if (MissionCtrl.GetInstance().GetDropGoods(goodIdex, ref drewGoodIdex, ref drewGoodNum))
                             {
                                 Object dropItemPrefab = Resources.Load(MyString.DropItemPrefab);
                                 GameObject objDropItem = Object.Instantiate(dropItemPrefab) as GameObject;

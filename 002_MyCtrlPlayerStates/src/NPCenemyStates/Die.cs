@@ -39,6 +39,7 @@ namespace NPCenemyStates
 
                     if (player.GetPlayerIsOnHorse())
                     {
+                        MessageDispatcher.Instance.DispatchMsg(player.ID(), player.m_dMyHorseOrPlayer.m_player.ID(), FSMMessageType.RiderDie);
                         player.dieAnimation = AnimationType.horseFallDie;
                         player.m_dPlayer.animationCtrl.PlayAnimation(1, player.dieAnimation, true);
                         player.m_dPlayer.animationCtrl.StopAnimationLayer1();
@@ -73,6 +74,7 @@ namespace NPCenemyStates
                                  GameCtrl.GetInstance().gameCtrlEntity.ID(), FSMMessageType.Die);
                     }
                     player.AudioDie();
+                    player.ReportDeath();
 				break;
                 case DieStates.PlayingDieAnimation:
                     // 检查特定动画是否播放完了

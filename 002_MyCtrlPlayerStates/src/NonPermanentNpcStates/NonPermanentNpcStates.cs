@@ -793,6 +793,7 @@ namespace NonPermanentNpcStates
                             player.m_dPlayer.Shadow = null;
                         }
                         player.AudioDie();
+                        player.ReportDeath();
                         break;
                     }
 

@@ -52,6 +52,7 @@ namespace OgreStates
 
                     //播放声音
                     player.AudioDie();
+                    player.ReportDeath();
 
                     break;
 

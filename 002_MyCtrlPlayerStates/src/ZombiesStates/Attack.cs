@@ -123,6 +123,7 @@ namespace ZombiesStates
 					}
 				
 					player.AudioDie();
+					player.ReportDeath();
 				break;
 			
 				case DieStates.PlayingDieAnimation:

@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 任务小阶段：到达地点
+/// </summary>
+public class MissionArriveDesOriData
+{
+	public int ID;
+	public GameScenes gameScene;
+	public ScenePosType scenePosType;
+}
+
+public static class MissionArriveDesLoader
+{
+	static Dictionary<int, MissionArriveDesOriData> oriDatas = new Dictionary<int, MissionArriveDesOriData>();
+	static List<int> kindIDs = new List<int>();
+
+	public static void LoadData()
+	{
+		oriDatas.Clear();
+		kindIDs.Clear();
+		foreach (MissionArriveDesOriData data in DataTableReader.Read<MissionArriveDesOriData>("MissionArriveDes"))
+		{
+			oriDatas[data.ID] = data;
+			kindIDs.Add(data.ID);
+		}
+	}
+
+	public static List<int> GetMissionArriveDesKindIDs()
+	{
+		return kindIDs;
+	}
+
+	public static MissionArriveDesOriData GetMissionArriveDesOriData(int ID)
+	{
+		MissionArriveDesOriData data;
+		if (oriDatas.TryGetValue(ID, out data))
+		{
+			return data;
+		}
+		Debug.LogError("MissionArriveDesOriData not found: " + ID);
+		return null;
+	}
+}

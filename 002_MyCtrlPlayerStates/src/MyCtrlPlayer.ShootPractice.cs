@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public partial class MyCtrlPlayer
+{
+	// how far the practice shot reaches
+	public static float ShootPracticeRange = 200f;
+
+	// the practice shot: along the aim (the centre of the camera's view) it hits the raised target or nothing;
+	// a hit of the current target marks it (and the part: head or body) and tells the game
+	public void GunShootPracticeTarget()
+	{
+		Camera cam = GameCtrl.GetInstance().cameraCtrl.MainCamera;
+		if (cam == null || ShootPracticeCtrl.currentShootTarget == null || ShootPracticeCtrl.currentTargetHitSuccess)
+		{
+			return;
+		}
+		Ray ray = cam.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
+		RaycastHit hit;
+		if (!Physics.Raycast(ray, out hit, ShootPracticeRange))
+		{
+			return;
+		}
+		ShootTargetCollider targetCollider = hit.collider.GetComponent<ShootTargetCollider>();
+		if (targetCollider == null || targetCollider.shootTarget != ShootPracticeCtrl.currentShootTarget)
+		{
+			return;
+		}
+		ShootPracticeCtrl.currentTargetHitSuccess = true;
+		ShootPracticeCtrl.shootTargetCollider = targetCollider;
+		MessageDispatcher.Instance.DispatchMsg(ID(), GameCtrl.GetInstance().gameCtrlEntity.ID(), FSMMessageType.GameShootPracticeHitSuccess);
+	}
+}

@@ -1,0 +1,161 @@
+using UnityEngine;
+
+// What the five mini-game windows share: panels, labels and buttons built as child objects,
+// the bet taken out of the gold, the payout put into it, and the messages to the game and the player.
+public class UI_MiniGame_Window : MonoBehaviour
+{
+	public int BetStep = 100;
+
+	protected int m_iBetNumber = 100;
+	protected bool m_bBuilt = false;
+	protected bool m_bInGame = false;
+	protected UILabel m_lBet = null;
+
+	protected virtual void Build()
+	{
+	}
+
+	protected void EnsureBuilt()
+	{
+		if (!m_bBuilt)
+		{
+			m_bBuilt = true;
+			Build();
+		}
+	}
+
+	void Awake()
+	{
+		EnsureBuilt();
+		gameObject.SetActiveRecursively(false);
+	}
+
+	public int GetBetNumber()
+	{
+		return m_iBetNumber;
+	}
+
+	protected GameObject AddPanel(string name)
+	{
+		return UIBuild.Child(transform, name);
+	}
+
+	protected UILabel AddLabel(GameObject parent, string name, string text)
+	{
+		return UIBuild.Label(parent.transform, name, text);
+	}
+
+	protected GameObject AddButton(GameObject parent, string name, UIEventListener.VoidDelegate onClick)
+	{
+		return UIBuild.Button(parent.transform, name, onClick).gameObject;
+	}
+
+	// the bet choice: a label and two buttons (prefix_BetUp, prefix_BetDown) in the given panel
+	protected void AddBetChoice(GameObject parent, string prefix)
+	{
+		m_lBet = AddLabel(parent, prefix + "_BetNumber", "");
+		AddButton(parent, prefix + "_BetUp", OnBetUp);
+		AddButton(parent, prefix + "_BetDown", OnBetDown);
+		UpdateBetLabel();
+	}
+
+	void OnBetUp(GameObject go)
+	{
+		m_iBetNumber = Mathf.Min(m_iBetNumber + BetStep, Mathf.Max(BetStep, GameDataSave.Gold));
+		UpdateBetLabel();
+	}
+
+	void OnBetDown(GameObject go)
+	{
+		m_iBetNumber = Mathf.Max(m_iBetNumber - BetStep, BetStep);
+		UpdateBetLabel();
+	}
+
+	protected void UpdateBetLabel()
+	{
+		if (m_lBet != null)
+		{
+			m_lBet.text = "Bet " + m_iBetNumber + " / Gold " + GameDataSave.Gold;
+		}
+	}
+
+	// takes the bet out of the gold; false when the gold is short
+	protected bool TakeBet(int bet)
+	{
+		if (bet <= 0 || GameDataSave.Gold < bet)
+		{
+			UpdateBetLabel();
+			return false;
+		}
+		GameDataSave.AddGold(-bet);
+		GameDataSave.SaveGold(GameDataSave.Gold);
+		return true;
+	}
+
+	protected void PayWin(int win)
+	{
+		if (win > 0)
+		{
+			GameDataSave.AddGold(win);
+		}
+	}
+
+	protected void SetPanels(GameObject[] panels, int current)
+	{
+		for (int i = 0; i < panels.Length; i++)
+		{
+			panels[i].SetActiveRecursively(i == current);
+		}
+	}
+
+	protected void SetVisible(GameObject go, bool visible)
+	{
+		go.SetActiveRecursively(visible);
+	}
+
+	protected void SendToGame(FSMMessageType msg)
+	{
+		MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().gameCtrlEntity.ID(), msg);
+	}
+
+	protected void SendToPlayer(FSMMessageType msg)
+	{
+		MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_pCtrlPlayer.ID(), msg);
+	}
+
+	// the mission in PlaySmallGameState checks the counters and the kind of game
+	protected void SendSmallGameWin(MiniGameType type)
+	{
+		if (GameCtrl.GetInstance().m_MissionEntity != null)
+		{
+			MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_MissionEntity.ID(), FSMMessageType.Mission_SmallGameWin, (int)type);
+		}
+	}
+
+	protected MissionData GetMissionData()
+	{
+		return GameCtrl.GetInstance().m_MissionCtrl.m_dMissionData;
+	}
+
+	// leaving the window before a game began: back to the playing HUD
+	protected void CloseBeforeGame(UI_Manage_Message hideMsg)
+	{
+		UI_Manage.GetInstance().HandleMessage(hideMsg, null);
+		UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_PlayingUI_Show, null);
+	}
+
+	// UI_Manage calls Show() and keeps the message's parameter in currentParam
+	protected object GetShowParam(object param)
+	{
+		if (param == null && UI_Manage.GetInstance() != null)
+		{
+			return UI_Manage.GetInstance().currentParam;
+		}
+		return param;
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActiveRecursively(false);
+	}
+}

@@ -1,0 +1,195 @@
+using UnityEngine;
+
+public class UISpPara
+{
+	public ShootPracticeWindows window;
+	public UIWindows preWindow;
+
+	public UISpPara(ShootPracticeWindows _window, UIWindows _preWindow)
+	{
+		window = _window;
+		preWindow = _preWindow;
+	}
+}
+
+// The shooting practice window of NoviceVillage: enter and bet, the rounds (score, round time, the shoot
+// button, headshot / combo / score hints), give up, game over with the win, leave.
+// The round timer ends the round through GameCtrl.SetRoundTimeOver(true).
+public class UI_ShootPractice_Creator : UI_MiniGame_Window
+{
+	private GameObject panelEnter;
+	private GameObject panelShooting;
+	private GameObject panelGameOver;
+	private GameObject[] panels;
+
+	private UILabel labelScore;
+	private UILabel labelRound;
+	private UILabel labelTime;
+	private UILabel labelHint;
+	private UILabel labelResult;
+	private UILabel labelWin;
+
+	private float roundTimeLeft = 0;
+	private bool roundEnable = false;
+	private bool paid = false;
+	private string hitHint = "";
+
+	protected override void Build()
+	{
+		panelEnter = AddPanel("ShootPractice_Ready2Enter");
+		AddBetChoice(panelEnter, "ShootPractice");
+		AddButton(panelEnter, "ShootPractice_Bet", OnBet);
+		AddButton(panelEnter, "ShootPractice_Leave", OnLeave);
+
+		panelShooting = AddPanel("ShootPractice_Shooting");
+		labelScore = AddLabel(panelShooting, "ShootPractice_Score", "");
+		labelRound = AddLabel(panelShooting, "ShootPractice_Round", "");
+		labelTime = AddLabel(panelShooting, "ShootPractice_Time", "");
+		labelHint = AddLabel(panelShooting, "ShootPractice_Hint", "");
+		AddButton(panelShooting, "ShootPractice_Shoot", OnShoot);
+		AddButton(panelShooting, "ShootPractice_GiveUp", OnGiveUp);
+
+		panelGameOver = AddPanel("ShootPractice_GameOver");
+		labelResult = AddLabel(panelGameOver, "ShootPractice_Result", "");
+		labelWin = AddLabel(panelGameOver, "ShootPractice_Win", "");
+		AddButton(panelGameOver, "ShootPractice_Leave", OnLeave);
+
+		panels = new GameObject[] { panelEnter, panelShooting, panelGameOver };
+	}
+
+	public void Show(object param = null)
+	{
+		UISpPara para = GetShowParam(param) as UISpPara;
+		SetCurrentWindow(para != null ? para.window : ShootPracticeWindows.Ready2Enter, para != null ? para.preWindow : UIWindows.PlayingUI);
+	}
+
+	public void SetCurrentWindow(ShootPracticeWindows window, UIWindows preWindow)
+	{
+		EnsureBuilt();
+		gameObject.SetActiveRecursively(true);
+		SetPanels(panels, (int)window);
+		switch (window)
+		{
+			case ShootPracticeWindows.Ready2Enter:
+				UpdateBetLabel();
+				break;
+			case ShootPracticeWindows.Shooting:
+				labelHint.text = "";
+				roundEnable = false;
+				UpdateScore();
+				break;
+			case ShootPracticeWindows.GameOver:
+				ShowGameOver();
+				break;
+		}
+	}
+
+	// the win of ShootPracticeCtrl.CalculateWin goes to the gold once per game
+	private void ShowGameOver()
+	{
+		roundEnable = false;
+		labelResult.text = "Round " + ShootPracticeCtrl.currentRound + " Score " + ShootPracticeCtrl.CurScore;
+		labelWin.text = "Win " + ShootPracticeCtrl.winNumber;
+		if (paid)
+		{
+			return;
+		}
+		paid = true;
+		PayWin(ShootPracticeCtrl.winNumber);
+		MissionData data = GetMissionData();
+		data.ShootPracticeCurrentRounds = Mathf.Max(data.ShootPracticeCurrentRounds, ShootPracticeCtrl.currentRound);
+		SendSmallGameWin(MiniGameType.ShootPractice);
+	}
+
+	public void UpdateScore()
+	{
+		labelScore.text = ShootPracticeCtrl.CurScore + " / " + ShootPracticeCtrl.TargetScore;
+		labelRound.text = "Round " + ShootPracticeCtrl.currentRound;
+	}
+
+	public void ShowShootingRound()
+	{
+		labelHint.text = "Round " + ShootPracticeCtrl.currentRound;
+	}
+
+	// one hit: headshot and combo come first, the score added last shows them together
+	public void ShowHeadshot()
+	{
+		hitHint += "Headshot ";
+	}
+
+	public void ShowCombos()
+	{
+		hitHint += "Combo x" + ShootPracticeCtrl.comboNum + " ";
+	}
+
+	public void ShowScoreAdd()
+	{
+		labelHint.text = hitHint + "+" + ShootPracticeCtrl.AddScore;
+		hitHint = "";
+	}
+
+	// a new round: its time, counted once SetRoundEnable(true)
+	public void ResetRoundTimeLeft(float time)
+	{
+		roundTimeLeft = time;
+		roundEnable = false;
+		labelTime.text = roundTimeLeft.ToString("F1");
+	}
+
+	public void SetRoundEnable(bool enable)
+	{
+		roundEnable = enable;
+	}
+
+	void Update()
+	{
+		if (!roundEnable)
+		{
+			return;
+		}
+		roundTimeLeft -= Time.deltaTime;
+		if (roundTimeLeft <= 0)
+		{
+			roundTimeLeft = 0;
+			roundEnable = false;
+			GameCtrl.GetInstance().SetRoundTimeOver(true);
+		}
+		labelTime.text = roundTimeLeft.ToString("F1");
+	}
+
+	void OnBet(GameObject go)
+	{
+		if (!TakeBet(m_iBetNumber))
+		{
+			return;
+		}
+		m_bInGame = true;
+		paid = false;
+		SetPanels(panels, -1);
+		SendToGame(FSMMessageType.GameShootPracticeBegin);
+	}
+
+	void OnShoot(GameObject go)
+	{
+		InputPool.buttonShootClicked = true;
+	}
+
+	void OnGiveUp(GameObject go)
+	{
+		roundEnable = false;
+		SendToGame(FSMMessageType.GameShootPracticeGiveUp);
+	}
+
+	void OnLeave(GameObject go)
+	{
+		if (!m_bInGame)
+		{
+			CloseBeforeGame(UI_Manage_Message.UMM_ShootPractice_Hide);
+			return;
+		}
+		m_bInGame = false;
+		SetPanels(panels, -1);
+		SendToGame(FSMMessageType.GameShootPracticeLeave);
+	}
+}

@@ -1,0 +1,171 @@
+// Stand-in for the NGUI widgets (UIWidget, UIBasicSprite, UISprite, UITexture, UILabel, UIButtonColor, UIButton,
+// UIEventListener, UICamera, UIGrid, UIScrollView, UICenterOnChild, RealTime): nothing is drawn; a label prints each new
+// text with its object's path, and the host raises clicks by object (UIEventListener.Click / ClickByName).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = Color.white;
+	public int depth;
+	public int width = 100, height = 100;
+	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
+	public virtual Texture mainTexture { get; set; }
+	/// <summary>"root/child/…/this" path of an object, as the labels print it.</summary>
+	public static string PathOf(Transform t) { string p = t.name; for (t = t.parent; t != null; t = t.parent) p = t.name + "/" + p; return p; }
+}
+
+public class UIBasicSprite : UIWidget
+{
+	public float fillAmount = 1f;
+	public bool invert;
+}
+
+public class UISprite : UIBasicSprite
+{
+	public string spriteName;
+}
+
+public class UITexture : UIBasicSprite
+{
+	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
+	public override Texture mainTexture { get; set; }
+}
+
+public class UILabel : UIWidget
+{
+	string m_text = "";
+	/// <summary>Setting a new text prints "[UI] path: text".</summary>
+	public string text
+	{
+		get { return m_text; }
+		set
+		{
+			string v = value ?? "";
+			if (v == m_text) return;
+			m_text = v;
+			System.Console.WriteLine("[UI] " + PathOf(transform) + ": " + v);
+		}
+	}
+}
+
+public class UIButtonColor : MonoBehaviour
+{
+	public GameObject tweenTarget;
+	bool m_isEnabled = true;
+	/// <summary>A disabled button takes no clicks.</summary>
+	public virtual bool isEnabled { get { return m_isEnabled && enabled; } set { m_isEnabled = value; } }
+}
+
+public class UIButton : UIButtonColor
+{
+	public string normalSprite;
+	public string hoverSprite, pressedSprite, disabledSprite;
+	/// <summary>Called after the object's OnClick listeners when the button is clicked.</summary>
+	public List<System.Action> onClick = new List<System.Action>();
+	void OnClick() { foreach (System.Action a in onClick.ToArray()) a(); }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+	public delegate void BoolDelegate(GameObject go, bool state);
+	public delegate void VectorDelegate(GameObject go, Vector2 delta);
+	public object parameter;
+	public VoidDelegate onClick, onDoubleClick, onSubmit;
+	public BoolDelegate onPress, onHover, onSelect;
+	public VectorDelegate onDrag;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
+	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
+	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
+	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener l = go.GetComponent<UIEventListener>();
+		if (l == null) l = go.AddComponent<UIEventListener>();
+		return l;
+	}
+
+	static bool Takes(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
+		foreach (UIButtonColor b in go.GetComponents<UIButtonColor>()) if (!b.isEnabled) return false;
+		return true;
+	}
+	/// <summary>Host hook: clicks the object as NGUI would (OnClick to its behaviours) if it is active and not a disabled button.</summary>
+	public static bool Click(GameObject go)
+	{
+		if (!Takes(go)) return false;
+		UICamera.currentTouchObject = go;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+	/// <summary>Host hook: clicks the first active object of that name.</summary>
+	public static bool ClickByName(string name) { return Click(GameObject.Find(name)); }
+	/// <summary>Host hook: presses (true) or releases (false) the object.</summary>
+	public static bool Press(GameObject go, bool pressed) { if (!Takes(go)) return false; go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver); return true; }
+	/// <summary>Host hook: drags on the object by delta pixels.</summary>
+	public static bool Drag(GameObject go, Vector2 delta) { if (!Takes(go)) return false; go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver); return true; }
+}
+
+public class UICamera : MonoBehaviour
+{
+	public static GameObject currentTouchObject;
+	/// <summary>Touches on the screen now (from Input).</summary>
+	public static int touchCount { get { return Input.touchCount; } }
+	/// <summary>Where the last touch is or was.</summary>
+	public static Vector2 lastTouchPosition { get { return new Vector2(Input.mousePosition.x, Input.mousePosition.y); } set { Input.mousePosition = value; } }
+}
+
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement { Horizontal, Vertical }
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public float cellWidth = 200f, cellHeight = 200f;
+	public int maxPerLine;
+	public bool hideInactive = true;
+	/// <summary>Lays the (active) children out in rows (or columns) of maxPerLine cells.</summary>
+	public void Reposition()
+	{
+		int i = 0;
+		for (int c = 0; c < transform.childCount; c++)
+		{
+			Transform t = transform.GetChild(c);
+			if (hideInactive && !t.gameObject.activeSelf) continue;
+			int a = maxPerLine > 0 ? i % maxPerLine : i, b = maxPerLine > 0 ? i / maxPerLine : 0;
+			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(a * cellWidth, -b * cellHeight, t.localPosition.z) : new Vector3(b * cellWidth, -a * cellHeight, t.localPosition.z);
+			i++;
+		}
+	}
+}
+
+public class UIScrollView : MonoBehaviour
+{
+	/// <summary>Scrolls back to the start: the content (this object) at its origin.</summary>
+	public void ResetPosition() { transform.localPosition = Vector3.zero; }
+}
+
+public class UICenterOnChild : MonoBehaviour
+{
+	public GameObject centeredObject { get; private set; }
+	/// <summary>Moves the content so that the target child sits at the centre.</summary>
+	public void CenterOn(Transform target)
+	{
+		if (target == null) return;
+		transform.localPosition = -target.localPosition;
+		centeredObject = target.gameObject;
+	}
+}
+
+public static class RealTime
+{
+	/// <summary>Frame time not scaled by Time.timeScale.</summary>
+	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
+	public static float time { get { return Time.realtimeSinceStartup; } }
+}

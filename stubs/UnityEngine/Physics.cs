@@ -1,0 +1,265 @@
+// Stand-in for Unity's physics and navigation (UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider, Bounds,
+// Ray, RaycastHit, Physics, Rigidbody, NavMesh, NavMeshAgent, NavMeshPath, NavMeshHit): colliders are axis-aligned boxes
+// (triggers are checked by the frame loop), a ray hits the nearest box, an agent walks straight to its destination.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center, extents;
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
+		public bool Intersects(Bounds b)
+		{
+			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+		}
+		public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
+		/// <summary>Slab test; distance along the (normalized) ray, or false.</summary>
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float tmin = 0f, tmax = float.MaxValue; distance = 0f;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], d = ray.direction[i], lo = min[i], hi = max[i];
+				if (Mathf.Abs(d) < 1e-8f) { if (o < lo || o > hi) return false; continue; }
+				float t1 = (lo - o) / d, t2 = (hi - o) / d;
+				if (t1 > t2) { float t = t1; t1 = t2; t2 = t; }
+				tmin = Mathf.Max(tmin, t1); tmax = Mathf.Min(tmax, t2);
+				if (tmin > tmax) return false;
+			}
+			distance = tmin; return true;
+		}
+		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
+		public void Encapsulate(Vector3 p) { Vector3 mn = Vector3.Min(min, p), mx = Vector3.Max(max, p); center = (mn + mx) * 0.5f; extents = (mx - mn) * 0.5f; }
+	}
+
+	public struct Ray
+	{
+		Vector3 m_direction;
+		public Vector3 origin;
+		public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; m_direction = direction.normalized; }
+		public Vector3 GetPoint(float d) { return origin + m_direction * d; }
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider { get; internal set; }
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+		public float distance { get; internal set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
+	}
+
+	public class Collider : Component
+	{
+		bool m_enabled = true;
+		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
+		internal override bool IsEnabled { get { return m_enabled; } }
+		public bool isTrigger { get; set; }
+		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
+		/// <summary>World axis-aligned box around the collider.</summary>
+		public virtual Bounds bounds { get { return new Bounds(transform.position, AbsScale()); } }
+		internal Vector3 AbsScale() { Vector3 s = transform.lossyScale; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
+		internal Bounds RotatedBox(Vector3 center, Vector3 size)
+		{
+			Vector3 s = Vector3.Scale(size, AbsScale()) * 0.5f;
+			Quaternion r = transform.rotation;
+			Vector3 ax = r * new Vector3(s.x, 0, 0), ay = r * new Vector3(0, s.y, 0), az = r * new Vector3(0, 0, s.z);
+			Vector3 ext = new Vector3(Mathf.Abs(ax.x) + Mathf.Abs(ay.x) + Mathf.Abs(az.x), Mathf.Abs(ax.y) + Mathf.Abs(ay.y) + Mathf.Abs(az.y), Mathf.Abs(ax.z) + Mathf.Abs(ay.z) + Mathf.Abs(az.z));
+			Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero); b.extents = ext; return b;
+		}
+		public bool Raycast(Ray ray, out RaycastHit hit, float distance)
+		{
+			float d; hit = new RaycastHit();
+			if (!bounds.IntersectRay(ray, out d) || d > distance) return false;
+			hit.collider = this; hit.distance = d; hit.point = ray.GetPoint(d); hit.normal = -ray.direction;
+			return true;
+		}
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public Vector3 size { get; set; }
+		public BoxCollider() { size = Vector3.one; }
+		public override Bounds bounds { get { return RotatedBox(center, size); } }
+	}
+	public class SphereCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; }
+		public SphereCollider() { radius = 0.5f; }
+		public override Bounds bounds { get { Vector3 s = AbsScale(); float r = radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z)); return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * r); } }
+	}
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center { get; set; }
+		public float radius { get; set; }
+		public float height { get; set; }
+		/// <summary>0 = X, 1 = Y, 2 = Z axis.</summary>
+		public int direction { get; set; }
+		public CapsuleCollider() { radius = 0.5f; height = 2f; direction = 1; }
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 size = Vector3.one * 2f * radius;
+				size[direction] = Mathf.Max(height, 2f * radius);
+				return RotatedBox(center, size);
+			}
+		}
+	}
+	public class MeshCollider : Collider { }
+	public class CharacterController : Collider
+	{
+		public float radius = 0.5f, height = 2f;
+		public Vector3 center;
+		public bool isGrounded { get { return true; } }
+		public override Bounds bounds { get { Vector3 s = new Vector3(2f * radius, height, 2f * radius); return RotatedBox(center, s); } }
+	}
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; }
+		public Vector3 velocity { get; set; }
+		public float mass { get; set; }
+		public Rigidbody() { useGravity = true; mass = 1f; }
+		public void AddForce(Vector3 f) { velocity += f / mass * Time.deltaTime; }
+		internal override void EngineUpdate(float dt) { if (!isKinematic && velocity != Vector3.zero) transform.position += velocity * dt; }
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		/// <summary>Nearest enabled collider of an active object, on a layer of the mask, whose box the ray enters within distance.</summary>
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance, layerMask);
+		}
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit[] all = RaycastAll(ray, distance, layerMask);
+			hitInfo = all.Length > 0 ? all[0] : new RaycastHit();
+			return all.Length > 0;
+		}
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Collider c in Engine.ActiveColliders())
+			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				RaycastHit h;
+				if (c.Raycast(ray, out h, distance)) hits.Add(h);
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
+		}
+		public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask = AllLayers)
+		{
+			Bounds s = new Bounds(p, Vector3.one * 2f * r);
+			return Engine.ActiveColliders().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(s)).ToArray();
+		}
+	}
+
+	public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
+	public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+
+	public sealed class NavMeshPath
+	{
+		public Vector3[] corners { get; internal set; }
+		public NavMeshPathStatus status { get; internal set; }
+		public NavMeshPath() { corners = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
+		public void ClearCorners() { corners = new Vector3[0]; }
+	}
+
+	public struct NavMeshHit
+	{
+		public Vector3 position { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public int mask { get; set; }
+		public bool hit { get; set; }
+	}
+
+	/// <summary>The whole world is walkable: paths are straight lines.</summary>
+	public static class NavMesh
+	{
+		static readonly List<string> s_layers = new List<string> { "Default", "Not Walkable", "Jump" };
+		public const int AllAreas = -1;
+		public static bool CalculatePath(Vector3 source, Vector3 target, int passableMask, NavMeshPath path)
+		{
+			path.corners = new[] { source, target }; path.status = NavMeshPathStatus.PathComplete; return true;
+		}
+		public static bool SamplePosition(Vector3 source, out NavMeshHit hit, float maxDistance, int areaMask)
+		{
+			hit = new NavMeshHit { position = source, hit = true, mask = areaMask }; return true;
+		}
+		public static int GetNavMeshLayerFromName(string name)
+		{
+			int i = s_layers.IndexOf(name);
+			if (i < 0) { s_layers.Add(name); i = s_layers.Count - 1; }
+			return i;
+		}
+	}
+
+	/// <summary>Walks straight to its destination at its speed each frame, turning to face where it goes.</summary>
+	public sealed class NavMeshAgent : Behaviour
+	{
+		Vector3 m_destination;
+		bool m_hasPath, m_stopped;
+		public float speed { get; set; }
+		public float angularSpeed { get; set; }
+		public float acceleration { get; set; }
+		public float radius { get; set; }
+		public float height { get; set; }
+		public float stoppingDistance { get; set; }
+		public float baseOffset { get; set; }
+		public bool updatePosition { get; set; }
+		public bool updateRotation { get; set; }
+		public bool autoBraking { get; set; }
+		public int walkableMask { get; set; }
+		public int avoidancePriority { get; set; }
+		public ObstacleAvoidanceType obstacleAvoidanceType { get; set; }
+		public Vector3 velocity { get; set; }
+		public Vector3 desiredVelocity { get { return m_hasPath && !m_stopped ? (m_destination - transform.position).normalized * speed : Vector3.zero; } }
+		public Vector3 nextPosition { get { return transform.position; } }
+		public NavMeshAgent() { speed = 3.5f; angularSpeed = 120f; acceleration = 8f; radius = 0.5f; height = 2f; updatePosition = true; updateRotation = true; autoBraking = true; walkableMask = -1; obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance; }
+		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
+		public bool SetDestination(Vector3 target) { m_destination = target; m_hasPath = true; return true; }
+		public bool hasPath { get { return m_hasPath; } }
+		public bool pathPending { get { return false; } }
+		public bool isStopped { get { return m_stopped; } set { m_stopped = value; } }
+		public float remainingDistance { get { return m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; } }
+		public NavMeshPath path { get { NavMeshPath p = new NavMeshPath(); if (m_hasPath) NavMesh.CalculatePath(transform.position, m_destination, walkableMask, p); return p; } }
+		public void Stop() { m_stopped = true; velocity = Vector3.zero; }
+		public void Stop(bool stopUpdates) { Stop(); }
+		public void Resume() { m_stopped = false; }
+		public void ResetPath() { m_hasPath = false; velocity = Vector3.zero; }
+		public bool Warp(Vector3 p) { transform.position = p; return true; }
+		public void Move(Vector3 offset) { transform.position += offset; }
+		internal override void EngineUpdate(float dt)
+		{
+			// without a path a velocity set from code moves the agent for this frame, then the agent comes to rest
+			if (!m_hasPath || m_stopped) { if (!m_stopped && updatePosition) transform.position += velocity * dt; velocity = Vector3.zero; return; }
+			Vector3 pos = transform.position, to = m_destination - pos;
+			float dist = to.magnitude;
+			if (dist <= Mathf.Max(stoppingDistance, 1e-4f)) { velocity = Vector3.zero; return; }
+			Vector3 step = Vector3.MoveTowards(pos, m_destination, speed * dt) - pos;
+			velocity = dt > 0f ? step / dt : Vector3.zero;
+			if (updatePosition) transform.position = pos + step;
+			Vector3 flat = new Vector3(to.x, 0f, to.z);
+			if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+		}
+	}
+}
