@@ -133,6 +133,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 		/// <summary>Host/test hook: the folder standing for the game's Resources folders.</summary>
 		public static string RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+		/// <summary>Host hook: gives a placeholder prefab (path, object) the game's own scripts that the prefab carried.</summary>
+		public static Action<string, GameObject> OnPlaceholder;
 		internal static void ClearCache() { s_cache.Clear(); }
 		static TextAsset LoadText(string path)
 		{
@@ -165,6 +167,7 @@ namespace UnityEngine
 					{
 						GameObject go = new GameObject(n);
 						go.AddComponent<Animation>(); go.AddComponent<MeshRenderer>();
+						if (OnPlaceholder != null) OnPlaceholder(path, go);
 						o = go;
 					}
 					finally { Engine.s_assetMode = was; }
