@@ -31,7 +31,7 @@ public static class Host
 		Engine.LoadScene(Scenes.FirstScene);
 	}
 
-	/// <summary>Runs one input command: frames N, tap X Y, click NAME, joystick X Y, quit. Returns false on quit.</summary>
+	/// <summary>Runs one input command: frames N, tap X Y, swipe X1 Y1 X2 Y2, drag NAME X1 Y1 X2 Y2 [X1 Y1 X2 Y2], click NAME, joystick X Y, quit. Returns false on quit.</summary>
 	public static bool Command(string line)
 	{
 		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -49,6 +49,16 @@ public static class Host
 				Input.Tap(float.Parse(w[1]), float.Parse(w[2]));
 				Engine.Step(3);
 				break;
+			case "swipe":
+				Input.Drag(new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])), 6);
+				Engine.Step(9);
+				break;
+			case "drag":
+				if (!UIGesture.Drag(w))
+				{
+					Console.WriteLine("[Host] no object " + w[1]);
+				}
+				break;
 			case "click":
 				if (!UIEventListener.ClickByName(w[1]))
 				{
@@ -63,7 +73,7 @@ public static class Host
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("[Host] commands: frames N | tap X Y | click NAME | joystick X Y | quit");
+				Console.WriteLine("[Host] commands: frames N | tap X Y | swipe X1 Y1 X2 Y2 | drag NAME X1 Y1 X2 Y2 [X1 Y1 X2 Y2] | click NAME | joystick X Y | quit");
 				break;
 		}
 		return true;

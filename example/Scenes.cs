@@ -77,7 +77,11 @@ public static partial class Scenes
 		{
 			go.AddComponent<BoxCollider>().isTrigger = true;
 			go.AddComponent<DropItemCtrl>();
+			ColliderSend send = go.AddComponent<ColliderSend>(); // walking into a drop picks it up
+			send.collideType = ColliderType.DropItem;
+			send.followPoint = go.transform;
 		}
+		CharacterPrefab(path, go);
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
 		{
 			UIBuild.Fill(mb, 2);
@@ -121,7 +125,8 @@ public static partial class Scenes
 		cam.GetComponent<CameraCtrl>().MainCamera = cam.GetComponent<Camera>();
 		Add("UI_Manage", Vector3.zero, typeof(UI_Manage));
 		Add("Managers", Vector3.zero, typeof(MissionCtrl), typeof(EnemyFactory), typeof(EnermyGC), typeof(CharacterGenerate),
-			typeof(GunParticalEffectsCtrl), typeof(BulletTailFactory), typeof(BulletShellFactory), typeof(AudioController), typeof(ScenePosCtrl));
+			typeof(GunParticalEffectsCtrl), typeof(BulletTailFactory), typeof(BulletShellFactory), typeof(ScenePosCtrl));
+		Add("AudioController", Vector3.zero, typeof(AudioController)); // its own object: a second AudioController destroys its object
 		Add("MiniMapCtrl", Vector3.zero, typeof(MiniMapCtrl));
 		Add("ModelInitPos", Vector3.zero, typeof(ModelInitPos));
 		Add("EnemyPosCtrl", Vector3.zero, typeof(EnemyPosCtrl));
@@ -146,9 +151,11 @@ public static partial class Scenes
 			pos.CameraInitPos = Child(exit, "CameraInitPos", new Vector3(0f, 3f, -6f)).transform;
 			pos.TransmitEffect = Child(exit, "TransmitEffect", Vector3.zero).transform;
 			list.Add(pos);
+			ExitDoor(exit, type);
 		}
 		inOut.GetComponent<SceneInOutPosCtrl>().sceneInOutList = list;
 
+		NpcPlaces(missionPos);
 		GameObject area = Add("NonPermanentNpcAreaCtrl", Vector3.zero, typeof(NonPermanentNpcAreaCtrl));
 		for (int n = 0; n < 3; n++)
 		{
@@ -158,14 +165,14 @@ public static partial class Scenes
 			Child(point, "B", new Vector3(-4f, 0f, 4f));
 		}
 		Add("GameCtrl", Vector3.zero, typeof(GameCtrl), typeof(MiniGameCtrl));
+		MapCorners();
 	}
 
 	static void NoviceVillage()
 	{
 		Add("NoviceVillageSceneReference", Vector3.zero, typeof(NoviceVillageSceneReference));
-		Add("QuickDrawPosCtrl", Spot(30), typeof(QuickDrawPosCtrl));
-		Add("ShootPracticePosCtrl", Spot(31), typeof(ShootPracticePosCtrl));
-		Add("HorseRidePosCtrl", Spot(32), typeof(HorseRidePosCtrl));
+		TutorialPlaces();
+		VillageGames();
 	}
 
 	static void Bar()
@@ -173,5 +180,6 @@ public static partial class Scenes
 		Add("BarSceneReference", Vector3.zero, typeof(BarSceneReference));
 		Add("DartPosCtrl", Spot(30), typeof(DartPosCtrl));
 		Add("TwentyOnePosCtrl", Spot(31), typeof(TwentyOnePosCtrl));
+		BarTables();
 	}
 }

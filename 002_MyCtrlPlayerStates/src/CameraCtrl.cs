@@ -13,6 +13,8 @@ public class CameraCtrl : MonoBehaviour
 	public float SprintFieldOfView = 72f;
 	//视野变化速度(度/秒)
 	public float FieldOfViewSpeed = 40f;
+	//射击练习中摇杆推满时瞄准转动的速度(度/秒)
+	public float AimSpeed = 30f;
 
 	private CameraTBOrbitPos currentPos = CameraTBOrbitPos.Null;
 	private CameraFieldViewState fieldViewState = CameraFieldViewState.Normal;
@@ -103,6 +105,15 @@ public class CameraCtrl : MonoBehaviour
 				cameraTBOrbit.followEnable = true;
 				break;
 			case CameraTBOrbitPos.MiniGame_ShootPractice:
+				//射击练习: 摄像机在SpCamPos看向靶场, 摇杆转动瞄准
+				cameraTBOrbit.followEnable = false;
+				ShootPracticePosCtrl sp = ShootPracticePosCtrl.GetInstance();
+				if (sp != null && sp.SpCamPos != null && sp.SpCamLookPoint != null)
+				{
+					transform.position = sp.SpCamPos.position;
+					transform.rotation = Quaternion.LookRotation(sp.SpCamLookPoint.position - sp.SpCamPos.position);
+				}
+				break;
 			case CameraTBOrbitPos.MiniGame_Dart:
 			case CameraTBOrbitPos.MiniGame_TwentyOne:
 			case CameraTBOrbitPos.Null:
@@ -146,6 +157,13 @@ public class CameraCtrl : MonoBehaviour
 		if (cameraTBOrbit != null)
 		{
 			cameraTBOrbit.MyUpdate(Time.deltaTime);
+		}
+
+		if (currentPos == CameraTBOrbitPos.MiniGame_ShootPractice && InputPool.IsTouchingRock)
+		{
+			Vector3 e = transform.eulerAngles;
+			float pitch = Mathf.Clamp(Mathf.DeltaAngle(0f, e.x) - InputPool.RockTouchingPos.y * AimSpeed * Time.deltaTime, -30f, 30f);
+			transform.rotation = Quaternion.Euler(pitch, e.y + InputPool.RockTouchingPos.x * AimSpeed * Time.deltaTime, 0f);
 		}
 
 		if (MainCamera != null)

@@ -146,6 +146,12 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		hasInitGame = true;
 
 		MessageDispatcher.Instance.DispatchMsg(-1, gameCtrlEntity.ID(), FSMMessageType.GameStart);
+
+		//教学之后, 每天第一次进游戏弹出七日签到(教学中由TutorialState弹出)
+		if (GameDataSave.HasPlayedTutorial && UI_SevenDaily_Creator.CanClaimToday())
+		{
+			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_SevenDaily_Show, null);
+		}
 	}
 
 	/// <summary>
@@ -170,6 +176,7 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		player.SetPlayerBones(model.transform, ModelBonesType.Cowboy);
 		myPlayer = player;
 		GameRegion.SetColliderRegion(ModelBonesType.Cowboy, player);
+		AddMoveCollider(model, player);
 		foreach (Transform trs in model.GetComponentsInChildren<Transform>())
 		{
 			trs.gameObject.layer = PlayerLayer;
@@ -177,6 +184,17 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 
 		yield return StartCoroutine(GenerateMyGun(data.gun_kind_ID));
 		yield return StartCoroutine(GenerateMyKnife(data.knife_ID));
+	}
+
+	/// <summary>
+	/// 走动碰撞盒: 进入入口、任务区域等触发区时由ColliderReceive接收.
+	/// </summary>
+	void AddMoveCollider(GameObject model, Player player)
+	{
+		player.MoveCollider = model.AddComponent<BoxCollider>();
+		player.MoveCollider.center = new Vector3(0f, 1f, 0f);
+		player.MoveCollider.size = new Vector3(0.6f, 2f, 0.6f);
+		model.AddComponent<ColliderReceive>().player = player;
 	}
 
 	IEnumerator GenerateMyGun(int gunID)
@@ -191,6 +209,7 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		GameObject gun = m_pCharacterGenerate.GetGunGO(gunConfig);
 		gun.layer = PlayerLayer;
 		SetPlayerGun(gun, (GunType)gunData.gun_type);
+		myPlayer.UpdateBullets();
 	}
 
 	void SetPlayerGun(GameObject gun, GunType gunType)
@@ -261,6 +280,8 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		horse.SetPlayerBones(model.transform, ModelBonesType.Horse);
 		horse.animationCtrl.InitAnmation(horse, model, ModelBonesType.Horse, AnimalType.Null);
 		GameRegion.SetColliderRegion(ModelBonesType.Horse, horse);
+		AddMoveCollider(model, horse);
+		horse.MoveCollider.enabled = false;//马上没人时不碰入口(骑上时AttachToHorse打开)
 		foreach (Transform trs in model.GetComponentsInChildren<Transform>())
 		{
 			trs.gameObject.layer = MyHorseLayer;
@@ -419,6 +440,8 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 	/// </summary>
 	public void ChangedWeapon(int weaponID, bool isGun)
 	{
+		//拿枪还是拿刀
+		MyPlayerLoader.GetMyPlayerRealtimeData().isUsingGun = isGun;
 		if (isGun)
 		{
 			StartCoroutine(GenerateMyGun(weaponID));

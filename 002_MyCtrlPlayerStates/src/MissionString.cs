@@ -30,7 +30,7 @@ public static class MissionString
 		"Restless Dead",
 		"The Lost Whisky",
 		"Ogre of the Woods",
-		"Showdown at the Mine",
+		"The Last Showdown",
 	};
 
 	/// <summary>
@@ -49,7 +49,7 @@ public static class MissionString
 		new string[] { "Go to the cemetery.", "Put down the zombies in the cemetery." },
 		new string[] { "Find the lost whisky in the forest.", "Bring the whisky back to the bar owner." },
 		new string[] { "Go to the forest.", "Slay the ogre." },
-		new string[] { "Go deep into the mine.", "Defeat the ogre chief and his outlaws." },
+		new string[] { "Go to the old house at the edge of town.", "Defeat the last of the outlaw gang." },
 	};
 
 	public static string[] SpecialMissionMainDescibe1 = 
@@ -90,6 +90,8 @@ public static class MissionString
 		"Horse Race",
 		"Bandit Bounty",
 		"Deer Hunt",
+		"Outlaw Town",
+		"Trouble at the Mine",
 	};
 
 	static string[][] MissionBranchDescribe = 
@@ -98,6 +100,8 @@ public static class MissionString
 		new string[] { "Win a silver medal or better in the horse race." },
 		new string[] { "Hunt down the wanted bandits in the canyon within 2 minutes." },
 		new string[] { "Hunt 2 deer on the canyon road." },
+		new string[] { "Take down everyone in town." },
+		new string[] { "Go deep into the mine.", "Defeat the ogre chief and his outlaws." },
 	};
 
 	public static string[] SpecialMissionBranchDescibe1 = 
@@ -106,10 +110,14 @@ public static class MissionString
 		"Win a gold medal",
 		"Kill all enemies on horseback",
 		"Only use a shotgun",
+		"Land 3 headshots",
+		"Don't get hurt",
 	};
 
 	public static string[] SpecialMissionBranchDescibe2 = 
 	{
+		"",
+		"",
 		"",
 		"",
 		"",

@@ -590,6 +590,8 @@ public partial class MyCtrlPlayer : PlayerBase
 	{
 		ctrlPlayer.SetNavMesEnable(false);
 		ctrlPlayer.DisableMoveCollider();
+		myHorse.EnableMoveCollider();
+		ctrlPlayer.EnableTimeRotate = false;//骑手跟着马转
 		Transform hang = myHorse.HumanHangParent != null ? myHorse.HumanHangParent : myHorse.transform;
 		ctrlPlayer.transform.parent = hang;
 		ctrlPlayer.transform.localPosition = Vector3.zero;
@@ -622,6 +624,8 @@ public partial class MyCtrlPlayer : PlayerBase
 		ctrlPlayer.SetPosition(pos);
 		ctrlPlayer.SetRotation(rotY);
 		ctrlPlayer.EnableMoveCollider();
+		myHorse.DisableMoveCollider();
+		ctrlPlayer.EnableTimeRotate = true;
 		ctrlPlayer.SetNavMesEnable(true);
 		myHorse.SetCurrentMoveStates(CommonMoveStates.MoveType.Idle, null);
 		myHorse.m_player.SetMyHorseOrRider(null);
@@ -658,9 +662,16 @@ public partial class MyCtrlPlayer : PlayerBase
 	private Vector3 savedPosition;
 	private Quaternion savedRotation;
 	private bool savedOnHorse;
+	private bool placeSaved;
 
+	//进小游戏前的位置(再玩一次时不变)
 	private void SavePlace()
 	{
+		if (placeSaved)
+		{
+			return;
+		}
+		placeSaved = true;
 		savedOnHorse = IsOnHorse();
 		if (savedOnHorse)
 		{
@@ -675,6 +686,7 @@ public partial class MyCtrlPlayer : PlayerBase
 
 	private void RecoverPlace()
 	{
+		placeSaved = false;
 		ctrlPlayer.transform.parent = myHorse.transform.parent;
 		ctrlPlayer.SetActive(true);
 		ctrlPlayer.SetPosition(savedPosition);
@@ -735,6 +747,9 @@ public partial class MyCtrlPlayer : PlayerBase
 	public void InitPlayerShootPractice()
 	{
 		SavePlace();
+		Transform spPos = ShootPracticePosCtrl.GetInstance().GetSpTransform();
+		ctrlPlayer.SetPosition(spPos.position);
+		ctrlPlayer.SetRotation(spPos.eulerAngles.y);
 		ctrlPlayer.EnableGun();
 		ctrlPlayer.MountGunToHands();
 		ctrlPlayer.PlayGunHoldingAim_Player();

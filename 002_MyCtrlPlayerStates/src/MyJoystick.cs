@@ -47,7 +47,8 @@ public class MyJoystick : MonoBehaviour
 	/// </summary>
 	public void SetInput(Vector2 dir)
 	{
-		if (!isEnable)
+		//隐藏的摇杆推不动
+		if (!isEnable || !gameObject.activeInHierarchy)
 		{
 			return;
 		}
@@ -62,6 +63,16 @@ public class MyJoystick : MonoBehaviour
 		}
 		hostInput = true;
 		Move(Vector2.ClampMagnitude(dir, 1f));
+	}
+
+	//摇杆被隐藏时松开
+	void OnDisable()
+	{
+		hostInput = false;
+		if (isTouching)
+		{
+			EndTouch();
+		}
 	}
 
 	void Update()

@@ -108,12 +108,12 @@ public static class ShopItems
 				if (item.weaponType == WeaponType.Knife)
 				{
 					owned = KnifeLoader.GetKnifeRealtimeData(item.ID).isOwned;
-					equiped = player.knife_ID == item.ID;
+					equiped = player.knife_ID == item.ID && !player.isUsingGun;
 				}
 				else
 				{
 					owned = GunLoader.GetGunRealtimeData(item.ID).isOwned;
-					equiped = player.gun_kind_ID == item.ID;
+					equiped = player.gun_kind_ID == item.ID && player.isUsingGun;
 				}
 				break;
 			case ShopWindow.Clothes:
@@ -234,6 +234,7 @@ public static class ShopItems
 						player.pistol_ID = item.ID;
 					}
 				}
+				player.isUsingGun = item.weaponType != WeaponType.Knife;
 				if (gameCtrl != null)
 				{
 					gameCtrl.ChangedWeapon(item.ID, item.weaponType != WeaponType.Knife);
@@ -261,6 +262,10 @@ public static class ShopItems
 				player.horse_ID = item.ID;
 				if (gameCtrl != null)
 				{
+					if (gameCtrl.myHorse != null)
+					{
+						gameCtrl.m_pCharacterGenerate.ChangeHorseMaterial(gameCtrl.myHorse.Root.gameObject, CharacterGenerate.GetHorseConfig(HorseLoader.GetHorseOriDataID(item.ID).src_index), null);
+					}
 					gameCtrl.SetHorseParam(item.ID);
 				}
 				break;
@@ -405,6 +410,7 @@ public static class ShopItems
 				break;
 		}
 		BoxLoader.GetBoxRealtimeData().AddOpenNum(boxType);
+		DailyMissionLoader.GetDailyMissionRealtimeData().AddOpenBox(boxType);
 		BoxLoader.SaveBoxRealtimeData();
 		return result;
 	}

@@ -70,7 +70,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 			case HorseRideWindows.Riding:
 				riding = false;
 				costTime = 0;
-				labelTime.text = "0.0";
+				labelTime.text = "0";
 				labelState.text = "";
 				break;
 			case HorseRideWindows.GameOver:
@@ -114,7 +114,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 	{
 		if (riding)
 		{
-			labelTime.text = GetCostTime().ToString("F1");
+			labelTime.text = GetCostTime().ToString("F0");
 		}
 	}
 
@@ -149,7 +149,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		else
 		{
 			int medal = GetMedal();
-			labelMedal.text = medal == 1 ? "Gold" : (medal == 2 ? "Silver" : (medal == 3 ? "Bronze" : "Lost"));
+			labelMedal.text = (medal == 1 ? "Gold" : (medal == 2 ? "Silver" : (medal == 3 ? "Bronze" : "Lost"))) + " " + costTime.ToString("F1") + "s";
 			if (!paid)
 			{
 				MissionData data = GetMissionData();

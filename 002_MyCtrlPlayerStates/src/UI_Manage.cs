@@ -65,6 +65,9 @@ public partial class UI_Manage : MonoInstance<UI_Manage>
 			uiCommon.uiForCameraRotate = UIBuild.Window<UI_ForCameraRotate>(uiCommon.transform, "uiForCameraRotate");
 			UIBuild.Fill(uiCommon, 3);
 		}
+		//教学遮罩开始时不显示；它的文字由UI_Common_TutorialCaption显示
+		UIBuild.Child<UI_Common_TutorialCaption>(uiCommon.transform, "uiTutorialCaption").uiTutorial = uiCommon.uiTutorial;
+		uiCommon.uiTutorial.Hide();
 
 		if(uiPlayingUICreator == null) uiPlayingUICreator = UIBuild.Window<UI_PlayingUI_Creator>(transform, "uiPlayingUICreator");
 		if(uiPlayingUIBloods == null) uiPlayingUIBloods = UIBuild.Window<UI_PlayingUI_Bloods>(transform, "uiPlayingUIBloods");

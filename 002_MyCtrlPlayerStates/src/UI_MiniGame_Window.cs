@@ -9,6 +9,7 @@ public class UI_MiniGame_Window : MonoBehaviour
 	protected int m_iBetNumber = 100;
 	protected bool m_bBuilt = false;
 	protected bool m_bInGame = false;
+	protected bool m_bJoystickOff = false;
 	protected UILabel m_lBet = null;
 
 	protected virtual void Build()
@@ -154,8 +155,35 @@ public class UI_MiniGame_Window : MonoBehaviour
 		return param;
 	}
 
+	// the joystick of the game (the duel's steps, the practice's aim); turned off, it comes back when the window hides
+	public void SetMyJoystickEnable(bool enable)
+	{
+		UI_Common common = UI_Manage.GetInstance().uiCommon;
+		if (common == null || common.uiJoystick == null)
+		{
+			return;
+		}
+		if (enable)
+		{
+			common.Show(UICommonType.MyJoystick, null);
+			common.uiJoystick.EnableJoystick();
+		}
+		else
+		{
+			m_bJoystickOff = true;
+			common.uiJoystick.DisableJoystick();
+			common.Hide(UICommonType.MyJoystick);
+		}
+		InputPool.ClearRockButton();
+	}
+
 	public void Hide()
 	{
 		gameObject.SetActiveRecursively(false);
+		if (m_bJoystickOff)
+		{
+			m_bJoystickOff = false;
+			SetMyJoystickEnable(true);
+		}
 	}
 }

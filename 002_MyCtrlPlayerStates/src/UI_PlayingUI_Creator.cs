@@ -591,6 +591,11 @@ public partial class UI_PlayingUI_Creator : MonoBehaviour, UIBase
 	{
 		isInTutorial = true;
 		tutorialStep = step;
+		//教学在游戏界面上进行：还没显示时显示出来（只显示这一步要用的按钮）
+		if(!isShowing){
+			Show(null);
+			return;
+		}
 		UpdateTutorialButtons();
 	}
 

@@ -30,6 +30,8 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 	private Camera canShootUiCam;
 	private Camera canShootWorldCam;
 	private bool paid = false;
+	private bool shotSpent = false;
+	private bool pendingTap = false;
 
 	protected override void Build()
 	{
@@ -106,6 +108,8 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 
 	public void ShowShootingRound()
 	{
+		shotSpent = false;
+		pendingTap = false;
 		labelState.text = "Round " + QuickDrawCtrl.currentRound;
 	}
 
@@ -142,28 +146,13 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		labelCanShoot.text = canShoot ? "In range" : "Out of range";
 	}
 
-	public void SetMyJoystickEnable(bool enable)
-	{
-		UI_Common common = UI_Manage.GetInstance().uiCommon;
-		if (common == null || common.uiJoystick == null)
-		{
-			return;
-		}
-		if (enable)
-		{
-			common.Show(UICommonType.MyJoystick, null);
-			common.uiJoystick.EnableJoystick();
-		}
-		else
-		{
-			common.uiJoystick.DisableJoystick();
-			common.Hide(UICommonType.MyJoystick);
-		}
-		InputPool.ClearRockButton();
-	}
-
 	void Update()
 	{
+		if (pendingTap && GameCtrl.GetInstance().gameCtrlEntity.m_dGCEdata.m_sCurQdState == GameCtrlStates.QDstates.WaitingGunFire)
+		{
+			pendingTap = false;
+			InputPool.HasTouchedScreen = true;
+		}
 		if (canShootTarget != null && canShootUiCam != null && canShootWorldCam != null && labelCanShoot.gameObject.active)
 		{
 			Vector3 screen = canShootWorldCam.WorldToScreenPoint(canShootTarget.position);
@@ -184,10 +173,24 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		SendToGame(FSMMessageType.GameQuickDrawBegin);
 	}
 
-	// "Fire": the tap the player state waits for
+	// "Fire": the tap the player state waits for. A tap while "Fire" is just showing counts once the duel can fire;
+	// a tap before "Fire" misses: no shot left in that round.
 	void OnFire(GameObject go)
 	{
-		InputPool.HasTouchedScreen = true;
+		GameCtrlStates.QDstates state = GameCtrl.GetInstance().gameCtrlEntity.m_dGCEdata.m_sCurQdState;
+		if (state == GameCtrlStates.QDstates.ShowFire)
+		{
+			pendingTap = true;
+		}
+		else if (state >= GameCtrlStates.QDstates.ShowRounding && state <= GameCtrlStates.QDstates.WaitingToShowFire)
+		{
+			shotSpent = true;
+			ShowMissShoot();
+		}
+		else if (!shotSpent)
+		{
+			InputPool.HasTouchedScreen = true;
+		}
 	}
 
 	void OnGiveUp(GameObject go)

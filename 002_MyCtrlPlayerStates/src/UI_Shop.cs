@@ -60,6 +60,10 @@ public class UI_Shop : MonoInstance<UI_Shop>
 		if (uiModelUI == null) uiModelUI = UIBuild.Window<UI_Shop_ModelUI>(transform, "Shop_ModelUI");
 		if (uiHorseInfo == null) uiHorseInfo = UIBuild.Window<UI_Shop_HorseInfo>(transform, "Shop_HorseInfo");
 		if (uiKnifeInfo == null) uiKnifeInfo = UIBuild.Window<UI_Shop_KnifeInfo>(transform, "Shop_KnifeInfo");
+		foreach (Component window in new Component[] { uiSupply, uiBoxInfo, uiModelUI, uiHorseInfo, uiKnifeInfo })
+		{
+			UIBuild.Fill(window, 2);
+		}
 	}
 
 	public void Show(ShopWindow window)

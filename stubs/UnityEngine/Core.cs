@@ -231,6 +231,7 @@ namespace UnityEngine
 				if (m_enabled == value) return;
 				bool wasOn = m_gameObject != null && m_gameObject.activeInHierarchy && m_enabled;
 				m_enabled = value;
+				if (!value && this is NavMeshAgent) ((NavMeshAgent)this).ResetPath(); // a disabled agent drops its path, as in Unity
 				if (m_gameObject != null && m_gameObject.activeInHierarchy && !m_destroyed)
 				{
 					if (value && !wasOn) Engine.Activate(this);

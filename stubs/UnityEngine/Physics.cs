@@ -236,7 +236,7 @@ namespace UnityEngine
 		public Vector3 nextPosition { get { return transform.position; } }
 		public NavMeshAgent() { speed = 3.5f; angularSpeed = 120f; acceleration = 8f; radius = 0.5f; height = 2f; updatePosition = true; updateRotation = true; autoBraking = true; walkableMask = -1; obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance; }
 		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
-		public bool SetDestination(Vector3 target) { m_destination = target; m_hasPath = true; return true; }
+		public bool SetDestination(Vector3 target) { m_destination = target; m_hasPath = true; m_stopped = false; return true; } // Unity 4: a new destination resumes a stopped agent
 		public bool hasPath { get { return m_hasPath; } }
 		public bool pathPending { get { return false; } }
 		public bool isStopped { get { return m_stopped; } set { m_stopped = value; } }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -20,11 +21,46 @@ public static class Boot
 		{
 			s_prefs = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
 		}
+		else
+		{
+			PlayerPrefs.Save(); // the closing app writes its prefs to the file, as Unity does
+		}
+		Fresh();
 		Engine.Reset();
 		Errors.Clear();
 		Engine.OnException = e => { Errors.Add(e); Console.Error.WriteLine(e); };
-		typeof(GameSystemSetting).GetField("isFirstTimeStartGame", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
 		Host.Start(s_prefs);
+	}
+
+	/// <summary>A new process: every static of the game back to its initial value (the test runner keeps them between boots,
+	/// e.g. GameDataSave's values, which a new game's GameSystemSetting.Awake reads as defaults, and stale singletons).</summary>
+	public static void Fresh()
+	{
+		List<Type> types = new List<Type>();
+		foreach (Type t in typeof(GameCtrl).Assembly.GetTypes())
+		{
+			for (Type b = t; b != null && b.Assembly == t.Assembly; b = b.BaseType)
+			{
+				if (!b.IsGenericTypeDefinition && !types.Contains(b)) types.Add(b);
+			}
+		}
+		foreach (Type t in types)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			}
+		}
+		foreach (Type t in types)
+		{
+			if (t.TypeInitializer == null) continue;
+			// rerun the static initializer (reflection's Invoke would not run it again)
+			DynamicMethod dm = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = dm.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			((Action)dm.CreateDelegate(typeof(Action)))();
+		}
 	}
 
 	/// <summary>Runs frames until the condition holds (false if it never does within max frames).</summary>

@@ -28,6 +28,7 @@ namespace GameCtrlStates
             {
                 case TutorialStates.Init:
                     NoviceVillageSceneReference.GetInstance().objectFenceForTutorial.SetActiveRecursively(true);
+                    MissionCtrl.GetInstance().GenerateTutorialEnemy();
                     entity.m_dGCEdata.Destination = ScenePosCtrl.GetInstance().GetScenePos(ScenePosType.NV_TutorialMoveTarget1).position;
                     GunParticalEffectsCtrl.GetInstance().PlayEffect(Effects.DestinationEffect, new EffectParam(entity.m_dGCEdata.Destination), null);  //特效
                     UI_Manage.GetInstance().uiPlayingUICreator.SetTutorialStep(UIPlayingTutorialStep.Setp_MoveToDest);

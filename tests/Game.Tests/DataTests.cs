@@ -1,0 +1,120 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 3: the save (GameDataSave through PlayerPrefs), GameSystemSetting and the data tables' loaders.</summary>
+public class DataTests
+{
+	static int Clip()
+	{
+		return GunLoader.GetGunRealtimeData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID).bulletsNum;
+	}
+
+	/// <summary>Play a little: picked-up goods, a hit and a blood vial from the HUD.</summary>
+	static void Play(bool hud)
+	{
+		MissionCtrl.AddPlayerGoods(DropGoodsType.Gold, 200);
+		MissionCtrl.AddPlayerGoods(DropGoodsType.Diamond, 5);
+		MissionCtrl.AddPlayerGoods(DropGoodsType.WolfSkin, 2);
+		GameCtrl.GetInstance().m_pCtrlPlayer.SubPlayerBlood(60, Vector3.zero);
+		if (hud)
+		{
+			Boot.Click("HUD_BloodAdd_Small");
+		}
+		else
+		{
+			UI_PlayingUI_BloodAdd.instance.UseBlood(false); // the tutorial hides the HUD's vial button
+		}
+	}
+
+	[Fact]
+	public void SaveRestartLoad_KeepsProgress_ButANewGameWipesIt()
+	{
+		// a new game: the code's defaults and the fixed data
+		Boot.IntoGame();
+		int ammo = BulletLoader.GetBulletOriData(0).init_num;
+		Assert.Equal(300, GameDataSave.Gold);
+		Assert.Equal(ammo, GameDataSave.PistolBullet);
+		Assert.Equal(6, Clip());
+		Assert.Equal(3, GameDataSave.MinBloodCurNum);
+		Assert.Equal(100, MyPlayerLoader.GetMyPlayerRealtimeData().current_blood);
+
+		// quitting before the tutorial is played: the next start wipes the save
+		Play(false);
+		Assert.Equal(2, GameDataSave.MinBloodCurNum);
+		Assert.Equal(500, GameDataSave.Gold);
+		Engine.Quit();
+		Boot.IntoGame(true);
+		Assert.Equal(300, GameDataSave.Gold);
+		Assert.Equal(0, GameDataSave.Gem);
+		Assert.Equal(0, GameDataSave.AniSkinWolf);
+		Assert.Equal(3, GameDataSave.MinBloodCurNum);
+		Assert.Equal(100, MyPlayerLoader.GetMyPlayerRealtimeData().current_blood);
+
+		// with the tutorial played, the save is read back (and a shot from the HUD)
+		GameCtrl.FinishedTutorial();
+		Engine.Quit();
+		Boot.IntoGame(true);
+		Play(true);
+		Boot.Click("HUD_Shoot"); // draws the gun
+		Engine.Step(20);
+		Boot.Click("HUD_Shoot");
+		Assert.True(Boot.Until(() => Clip() == 5, 60), "no shot");
+		int blood = MyPlayerLoader.GetMyPlayerRealtimeData().current_blood;
+		Assert.InRange(blood, 41, 99);
+		Engine.Quit();
+		Boot.IntoGame(true);
+		Assert.True(GameDataSave.HasPlayedTutorial);
+		Assert.Equal(500, GameDataSave.Gold);
+		Assert.Equal(5, GameDataSave.Gem);
+		Assert.Equal(2, GameDataSave.AniSkinWolf);
+		Assert.Equal(ammo - 1, GameDataSave.PistolBullet);
+		Assert.Equal(2, GameDataSave.MinBloodCurNum);
+		Assert.Equal(5, Clip());
+		Assert.Equal(blood, MyPlayerLoader.GetMyPlayerRealtimeData().current_blood);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Theory]
+	[InlineData(300, 100, 1280, SystemPerformance.low, 30)]
+	[InlineData(512, 100, 1280, SystemPerformance.low_middle, 30)]
+	[InlineData(768, 128, 1280, SystemPerformance.middle, 30)]
+	[InlineData(900, 150, 1280, SystemPerformance.middle, 30)]
+	[InlineData(900, 150, 960, SystemPerformance.High, 60)]
+	[InlineData(2048, 512, 1280, SystemPerformance.High, 60)]
+	[InlineData(2048, 20, 1280, SystemPerformance.low, 30)]
+	[InlineData(280, 1024, 1280, SystemPerformance.low, 30)]
+	public void PerformanceTier_FollowsMemoryAndScreenWidth(int systemMemory, int graphicsMemory, int width, SystemPerformance tier, int fps)
+	{
+		int sys = SystemInfo.systemMemorySize, gfx = SystemInfo.graphicsMemorySize, w = Screen.width;
+		SystemInfo.systemMemorySize = systemMemory;
+		SystemInfo.graphicsMemorySize = graphicsMemory;
+		Screen.width = width;
+		try
+		{
+			GameSystemSetting.GamePerformanceSetting();
+			Assert.Equal(tier, GameSystemSetting.systemPerformance);
+			Assert.Equal(fps, Application.targetFrameRate);
+		}
+		finally
+		{
+			SystemInfo.systemMemorySize = sys;
+			SystemInfo.graphicsMemorySize = gfx;
+			Screen.width = w;
+			GameSystemSetting.GamePerformanceSetting();
+		}
+	}
+
+	[Fact]
+	public void Loaders_ServeTheirTablesRowsById()
+	{
+		Boot.Start();
+		Engine.Step();
+		Assert.Equal("Twin Colts", GunLoader.GetGunOriData(11).name);
+		Assert.Equal(7, GunLoader.GetGunOriData(1).bullet_num);
+		Assert.Null(GunLoader.GetGunOriData(999));
+		Assert.True(GunLoader.GetGunRealtimeData(0).isOwned);
+		Assert.False(GunLoader.GetGunRealtimeData(11).isOwned);
+		Assert.Equal("Appaloosa", HorseLoader.GetHorseOriDataID(2).name);
+		Assert.Equal(12, HorseLoader.GetHorseOriDataID(2).max_run_speed);
+	}
+}

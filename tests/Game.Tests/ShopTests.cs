@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A game whose save has the tutorial played (and what the test writes into the save before the restart).</summary>
+public static class PlayedGame
+{
+	public static void Start(Action save = null)
+	{
+		Boot.Start();
+		GameCtrl.FinishedTutorial();
+		if (save != null) save();
+		GameDataSave.SaveDatas();
+		Boot.IntoGame(true);
+		Engine.Step(5);
+		UIEventListener.ClickByName("SevenDaily_Close");
+	}
+
+	public static void Gold(int gold)
+	{
+		GameDataSave.Gold = gold;
+	}
+
+	public static string Label(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+}
+
+public class ShopTests
+{
+	[Fact]
+	public void BuyGunAndHorseWithGoldEquipAndThePlayerCarriesThem()
+	{
+		PlayedGame.Start(() => PlayedGame.Gold(10000));
+		GameCtrl game = GameCtrl.GetInstance();
+		Boot.Click("HUD_Store");
+		Boot.Click("Shop_Item_1");
+		Boot.Click("Shop_Buy");
+		Assert.Equal(7000, GameDataSave.Gold);
+		Assert.Equal("Owned", PlayedGame.Label("Shop_ItemState"));
+		Boot.Click("Shop_Equip");
+		Engine.Step(3);
+		Assert.Equal(11, MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
+		Assert.Equal(GunType.DoubleGun, game.myPlayer.GetCurrentGunType());
+		Assert.NotNull(game.myPlayer.gunL);
+		Assert.NotNull(game.myPlayer.gunR);
+		Assert.Equal("12/" + (GameDataSave.PistolBullet - 12), UI_Manage.GetInstance().uiPlayingUICreator.labelBullets.text);
+
+		Boot.Click("Shop_Tab_Horse");
+		Boot.Click("Shop_Item_1");
+		Boot.Click("Shop_Buy");
+		Boot.Click("Shop_Equip");
+		Assert.Equal(4500, GameDataSave.Gold);
+		Assert.Equal(1, MyPlayerLoader.GetMyPlayerRealtimeData().horse_ID);
+		Assert.Equal(11f, game.myHorse.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxSprintSpeed);
+		Assert.Contains(game.myHorse.GetComponentsInChildren<SkinnedMeshRenderer>(), r => r.sharedMaterial != null && r.sharedMaterial.name == "horse_1");
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void BuyBloodVialsAndAmmoAndOpenABox()
+	{
+		PlayedGame.Start(() => PlayedGame.Gold(2000));
+		Boot.Click("HUD_Store");
+		Boot.Click("Shop_Tab_Supplies");
+		Boot.Click("Shop_Item_0");
+		Boot.Click("Shop_Buy");
+		Assert.Equal(4, GameDataSave.MinBloodCurNum);
+		Boot.Click("Shop_Item_2");
+		Boot.Click("Shop_Buy");
+		Assert.Equal(90, GameDataSave.PistolBullet);
+		Assert.Equal(2000 - 50 - 100, GameDataSave.Gold);
+
+		Boot.Click("Shop_Tab_Box");
+		Boot.Click("Shop_Item_0");
+		Boot.Click("Shop_Buy");
+		Assert.Equal(1, BoxLoader.GetBoxRealtimeData().GetOpenNum(BoxType.Wooden));
+		Assert.NotEqual(string.Empty, UI_Shop_BoxInfo.instance.labelDrops.text);
+		Boot.Click("Shop_Back");
+		Assert.Equal("x4", UI_PlayingUI_BloodAdd.instance.labelBloodNum.text);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void APurchaseTheGoldDoesNotCoverLeavesTheGold()
+	{
+		PlayedGame.Start();
+		Boot.Click("HUD_Store");
+		Boot.Click("Shop_Item_1");
+		Boot.Click("Shop_Buy");
+		Assert.Equal(300, GameDataSave.Gold);
+		Assert.Equal("Buy", PlayedGame.Label("Shop_ItemState"));
+		Assert.False(GunLoader.GetGunRealtimeData(11).isOwned);
+		Assert.Equal("Not enough Gold", PlayedGame.Label("Shop_Hint"));
+	}
+
+	[Fact]
+	public void TheCharacterScreenShowsTheCharactersOfTheFinishedMissions()
+	{
+		PlayedGame.Start(() =>
+		{
+			for (int id = 0; id < 3; id++) MissionMainLoader.GetMissionMainRealData(id).hasFinished = true;
+			GameDataSave.MissionMainID = 3;
+		});
+		Boot.Click("HUD_Character");
+		Engine.Step(2);
+		List<string> names = UI_Character.instance.animalItems.Select(i => i.labelName.text).ToList();
+		foreach (AnimalType type in new[] { AnimalType.Groom, AnimalType.Sheriff, AnimalType.Pro02, AnimalType.Cowboy7, AnimalType.Shopowner })
+		{
+			Assert.Contains(MyString.GetUICharacterName(type), names);
+		}
+		Assert.DoesNotContain(MyString.GetUICharacterName(AnimalType.Blacksmith), names);
+		Boot.Click("UI_Character_buttonBack");
+		Engine.Step(30);
+		Assert.False(UI_Character.instance.gameObject.activeSelf);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void PricesOwnershipAndPayment()
+	{
+		PlayedGame.Start();
+		List<ShopItem> horses = ShopItems.GetItems(ShopWindow.Horse);
+		Assert.Equal(new[] { 0, 2500, 6000, 0, 60 }, horses.Select(h => h.price));
+		Assert.Equal(ShopButtonState.Equiped, ShopItems.GetState(horses[0]));
+		Assert.Equal(ShopButtonState.Buy, ShopItems.GetState(horses[1]));
+		Assert.Equal(ShopButtonState.Open, ShopItems.GetState(ShopItems.GetItems(ShopWindow.Box)[0]));
+
+		// a gem price is paid in gems: gold does not cover it
+		GameDataSave.Gold = 100000;
+		Assert.False(ShopItems.Buy(horses[4]));
+		Assert.Equal(100000, GameDataSave.Gold);
+		GameDataSave.Gem = 60;
+		Assert.True(ShopItems.Buy(horses[4]));
+		Assert.Equal(0, GameDataSave.Gem);
+		Assert.Equal(ShopButtonState.Owned, ShopItems.GetState(horses[4]));
+		Assert.False(ShopItems.Buy(horses[4]));
+
+		// only an owned item is equiped; a full supply is not sold
+		Assert.False(ShopItems.Equip(horses[2]));
+		Assert.True(ShopItems.Equip(horses[4]));
+		Assert.Equal(ShopButtonState.Owned, ShopItems.GetState(horses[0]));
+		ShopItem vial = ShopItems.GetItems(ShopWindow.Supplies)[0];
+		GameDataSave.MinBloodCurNum = GameDataSave.MinBloodMaxNum;
+		Assert.False(ShopItems.BuySupply(vial));
+		Assert.Equal(100000, GameDataSave.Gold);
+	}
+}
