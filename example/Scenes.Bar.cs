@@ -6,7 +6,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// the dart camera looks down -z from z = 0; the darts fly to z = -3.963933 (DartFollowing's zEndPos): the board
-	public const float DartBoardZ = -3.963933f;
+	const float DartBoardZ = -3.963933f;
 
 	static void BarTables()
 	{
@@ -41,6 +41,10 @@ public static partial class Scenes
 		board.BoardCenter = Child(board.gameObject, "BoardCenter", Vector3.zero).transform;
 		board.BoardCenter.position = new Vector3(eye.x, eye.y + 0.08f, DartBoardZ);
 		board.BoardCenter.rotation = dartCam.transform.rotation;
+		// where the camera flies to show a visit's darts: close before the board
+		board.CamTargetPos = Child(board.gameObject, "CamTargetPos", Vector3.zero).transform;
+		board.CamTargetPos.position = board.BoardCenter.position + new Vector3(0f, 0f, 1.5f);
+		board.CamTargetPos.rotation = dartCam.transform.rotation;
 		for (int n = 0; n < 3; n++)
 		{
 			board.RedDarts.Add(Dart(board.gameObject, "RedDart" + n));
@@ -61,6 +65,7 @@ public static partial class Scenes
 		send.followPoint = exit.transform;
 		BoxCollider box = exit.AddComponent<BoxCollider>();
 		box.isTrigger = true;
+		exit.layer = 2; // Ignore Raycast: shots pass through trigger zones
 		box.size = new Vector3(3f, 3f, 3f);
 	}
 

@@ -88,9 +88,9 @@ public static partial class Scenes
 		rotate.upperTrans = target.upperTarget;
 		rotate.shootTarget = target;
 		target.shootTargetRotate = rotate;
-		rotate.SetDown();
 		ShootTargetPart(target, "body", ColliderBodyParts.Body, new Vector3(0f, 0.8f, 0f), new Vector3(0.8f, 1.2f, 0.1f));
 		ShootTargetPart(target, "head", ColliderBodyParts.Head, new Vector3(0f, 1.65f, 0f), new Vector3(0.4f, 0.4f, 0.1f));
+		rotate.SetDown();
 		return target;
 	}
 

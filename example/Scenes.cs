@@ -76,6 +76,7 @@ public static partial class Scenes
 		else if (path == MyString.DropItemPrefab)
 		{
 			go.AddComponent<BoxCollider>().isTrigger = true;
+			go.layer = 2; // Ignore Raycast: shots pass through trigger zones
 			go.AddComponent<DropItemCtrl>();
 			ColliderSend send = go.AddComponent<ColliderSend>(); // walking into a drop picks it up
 			send.collideType = ColliderType.DropItem;
@@ -155,11 +156,12 @@ public static partial class Scenes
 		}
 		inOut.GetComponent<SceneInOutPosCtrl>().sceneInOutList = list;
 
+		MissionPlaces(posPrefix, missionPos, inOut);
 		NpcPlaces(missionPos);
 		GameObject area = Add("NonPermanentNpcAreaCtrl", Vector3.zero, typeof(NonPermanentNpcAreaCtrl));
 		for (int n = 0; n < 3; n++)
 		{
-			GameObject point = Child(area, "NpcPos" + n, Spot(i++));
+			GameObject point = Child(area, "NpcPos" + n, Quaternion.Euler(0f, 120f * n, 0f) * new Vector3(0f, 0f, 14f)); // townsfolk walk about the square
 			point.AddComponent<NonPermanentNpcPos>();
 			Child(point, "A", new Vector3(4f, 0f, 0f));
 			Child(point, "B", new Vector3(-4f, 0f, 4f));

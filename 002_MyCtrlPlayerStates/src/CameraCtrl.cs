@@ -15,6 +15,8 @@ public class CameraCtrl : MonoBehaviour
 	public float FieldOfViewSpeed = 40f;
 	//射击练习中摇杆推满时瞄准转动的速度(度/秒)
 	public float AimSpeed = 30f;
+	//拖动屏幕转动镜头的速度(度/像素)
+	public float DragSpeed = 0.2f;
 
 	private CameraTBOrbitPos currentPos = CameraTBOrbitPos.Null;
 	private CameraFieldViewState fieldViewState = CameraFieldViewState.Normal;
@@ -150,6 +152,15 @@ public class CameraCtrl : MonoBehaviour
 	public CameraFieldViewState GetCameraFieldOfView()
 	{
 		return fieldViewState;
+	}
+
+	//拖动屏幕(UI_ForCameraRotate)转动镜头
+	void Update()
+	{
+		if (cameraTBOrbit != null && UI_ForCameraRotate.DragDelta != Vector2.zero)
+		{
+			cameraTBOrbit.Rotate(UI_ForCameraRotate.DragDelta.x * DragSpeed, -UI_ForCameraRotate.DragDelta.y * DragSpeed);
+		}
 	}
 
 	void LateUpdate()

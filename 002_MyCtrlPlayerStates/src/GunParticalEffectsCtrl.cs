@@ -162,6 +162,7 @@ public class GunParticalEffectsCtrl : MonoBehaviour
 		if (EffectConvert.Effects2ColliderType(effects) != ColliderType.Null && effect.colliderSend == null)
 		{
 			GameObject colliderObject = new GameObject("Collider");
+			colliderObject.layer = 2; //Ignore Raycast: 子弹穿过触发区
 			colliderObject.transform.parent = go.transform;
 			colliderObject.transform.localPosition = Vector3.zero;
 			colliderObject.transform.localRotation = Quaternion.identity;

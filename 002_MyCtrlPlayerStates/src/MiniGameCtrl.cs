@@ -83,6 +83,7 @@ public class MiniGameCtrl : MonoInstance<MiniGameCtrl>
 			BoxCollider box = entrance.gameObject.AddComponent<BoxCollider>();
 			box.isTrigger = true;
 			box.size = new Vector3(3f, 3f, 3f);
+			entrance.gameObject.layer = 2; //Ignore Raycast: 子弹穿过触发区
 		}
 		listEffects.Add(effect);
 		if (GunParticalEffectsCtrl.GetInstance() != null)

@@ -81,6 +81,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
             TrackMissionCancel();
         m_dMissionSpecialData.ClearData();
         m_dMissionSpecialData.SetMissionStartTimeSecond(MathfVec.GetNativeSeconds());
+        m_dMissionSpecialData.AddFinishRound(1, false);
         SaveGameData();
         UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.DestroyHint(MiniMapHintsType.MissionMainPos, null, true);
         UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.DestroyHint(MiniMapHintsType.MissionBranchPos, null, true);

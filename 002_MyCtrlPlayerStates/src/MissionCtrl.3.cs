@@ -256,6 +256,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
     #region 任务的重新开始
     public void RetryMission()
     {
+        m_dMissionSpecialData.AddFinishRound(1, false);
+        SaveGameData();
         // 永久保存的
         bool received_main = GameDataSave.ReceivedCurMissionMain;
         bool received_branch = GameDataSave.ReceivedCurMissionBranch;

@@ -26,6 +26,7 @@ public partial class MyCtrlPlayer
 	// a hit of the current target marks it (and the part: head or body) and tells the game
 	public void GunShootPracticeTarget()
 	{
+		MissionCtrl.SpecialShot();
 		if (ShootPracticeCtrl.currentShootTarget == null || ShootPracticeCtrl.currentTargetHitSuccess)
 		{
 			return;
@@ -36,6 +37,7 @@ public partial class MyCtrlPlayer
 			return;
 		}
 		ShootPracticeCtrl.currentTargetHitSuccess = true;
+		MissionCtrl.SpecialHit(null, false, false, false, false);
 		ShootPracticeCtrl.shootTargetCollider = targetCollider;
 		MessageDispatcher.Instance.DispatchMsg(ID(), GameCtrl.GetInstance().gameCtrlEntity.ID(), FSMMessageType.GameShootPracticeHitSuccess);
 	}

@@ -135,6 +135,7 @@ public partial class MyCtrlPlayer : PlayerBase
 		float damage = blood * Mathf.Max(0f, 1f - m_dMyCtrlPlayerData.m_dPropertyAdd.Defense);
 		int sub = Mathf.Max(1, Mathf.RoundToInt(damage));
 		data.current_blood = Mathf.Max(0, data.current_blood - sub);
+		MissionCtrl.SpecialPlayerHurt();
 		m_dPlayerBaseData.m_dProperty.m_dCurrentBlood = data.current_blood;
 
 		if (UI_Manage.GetInstance() != null && UI_Manage.GetInstance().uiPlayingUICreator != null)
@@ -199,21 +200,11 @@ public partial class MyCtrlPlayer : PlayerBase
 	}
 
 	/// <summary>
-	/// 一枪的伤害(按枪的类型).
+	/// 一枪的伤害: 手上这种枪(玩家拥有的等级)的攻击力.
 	/// </summary>
 	public float GetGunDamage()
 	{
-		switch (ctrlPlayer.GetCurrentGunType())
-		{
-			case GunType.DoubleGun:
-				return 20f;
-			case GunType.LongGunShotgun:
-				return 45f;
-			case GunType.LongGunRilfe:
-				return 40f;
-			default:
-				return 25f;
-		}
+		return GunLoader.GetOwnedGunLevelData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID).attack;
 	}
 
 	public void SetAimState(AimTargetState state, Player target, bool showUI)
@@ -314,6 +305,7 @@ public partial class MyCtrlPlayer : PlayerBase
 	{
 		PlayGunShootEffect(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID, !isSecondShoot);
 		MissionCtrl.GetInstance().PlayerAttackedNpc(GetPosition());
+		MissionCtrl.SpecialShot();
 
 		Vector3 from = ctrlPlayer.UpperArm != null ? ctrlPlayer.UpperArm.position : ctrlPlayer.GetPosition() + Vector3.up * 1.4f;
 		Vector3 dir;
@@ -341,6 +333,10 @@ public partial class MyCtrlPlayer : PlayerBase
 				}
 				HitPlayerBase(body.player.m_player, damage, body.part);
 			}
+			else if (hitInfo.collider.GetComponent<ColliderCollectable>() != null)
+			{
+				hitInfo.collider.GetComponent<ColliderCollectable>().BeShot();
+			}
 		}
 
 	}
@@ -348,13 +344,14 @@ public partial class MyCtrlPlayer : PlayerBase
 	/// <summary>
 	/// 打中一个角色: 掉血, 活着发BeHit, 死了发Die.
 	/// </summary>
-	public void HitPlayerBase(PlayerBase target, float damage, ColliderBodyParts part)
+	public void HitPlayerBase(PlayerBase target, float damage, ColliderBodyParts part, bool byKnife = false)
 	{
 		PlayerProperty property = target.m_dPlayerBaseData.m_dProperty;
 		if (property.m_dCurrentBlood <= 0)
 		{
 			return;
 		}
+		bool fromFullBlood = property.m_dCurrentBlood >= property.m_dMaxBlood;
 		switch (property.baseType)
 		{
 			case PlayerBaseType.Animal:
@@ -367,6 +364,7 @@ public partial class MyCtrlPlayer : PlayerBase
 				break;
 		}
 		property.m_dCurrentBlood = Mathf.Max(0f, property.m_dCurrentBlood - damage);
+		MissionCtrl.SpecialHit(target, part == ColliderBodyParts.Head, byKnife, fromFullBlood, property.m_dCurrentBlood <= 0);
 
 		if (UI_Manage.GetInstance() != null && UI_Manage.GetInstance().uiPlayingUIBloods != null && target.m_dPlayer.Neck != null)
 		{
@@ -400,7 +398,7 @@ public partial class MyCtrlPlayer : PlayerBase
 			damage = (float)knifeData.knife_atk;
 		}
 		damage *= 1f + m_dMyCtrlPlayerData.m_dPropertyAdd.KnifeUp;
-		HitPlayerBase(target.m_player, damage, ColliderBodyParts.Body);
+		HitPlayerBase(target.m_player, damage, ColliderBodyParts.Body, true);
 		return true;
 	}
 

@@ -36,10 +36,16 @@ public class UI_Common_TutorialCaption : MonoBehaviour
 		AddWords(words, uiTutorial.wordsMiniTapTheRightTime, "Tap at the right time!");
 		AddWords(words, uiTutorial.wordsBuyWeapon, "Buy a better weapon.");
 		AddWords(words, uiTutorial.wordsMissionFailedClose, "Close this window.");
-		AddWords(words, uiTutorial.wordsThisWest == null ? null : uiTutorial.wordsThisWest.gameObject, "This is the West.");
-		AddWords(words, uiTutorial.wordsYouNotNew == null ? null : uiTutorial.wordsYouNotNew.gameObject, "You are not new here.");
-		AddWords(words, uiTutorial.wordsButDuYou == null ? null : uiTutorial.wordsButDuYou.gameObject, "But do you remember who you are,");
-		AddWords(words, uiTutorial.wordsAndWhat == null ? null : uiTutorial.wordsAndWhat.gameObject, "and what you came here for?");
+		//进城的四句话一句接一句：新的一句出现时上一句淡出，只显示最后出现的那句
+		string line = null;
+		line = AnimatedWords(line, uiTutorial.wordsThisWest, "This is the West.");
+		line = AnimatedWords(line, uiTutorial.wordsYouNotNew, "You are not new here.");
+		line = AnimatedWords(line, uiTutorial.wordsButDuYou, "But do you remember who you are,");
+		line = AnimatedWords(line, uiTutorial.wordsAndWhat, "and what you came here for?");
+		if (line != null)
+		{
+			words.Add(line);
+		}
 
 		string finger = GetFingerTarget(uiTutorial.GetCurStep());
 		if (finger != null && uiTutorial.objectFinger.active)
@@ -59,6 +65,11 @@ public class UI_Common_TutorialCaption : MonoBehaviour
 		{
 			words.Add(text);
 		}
+	}
+
+	static string AnimatedWords(string line, UI_AnimationCtrl words, string text)
+	{
+		return (words != null && words.gameObject.active) ? text : line;
 	}
 
 	//手指指着的地方

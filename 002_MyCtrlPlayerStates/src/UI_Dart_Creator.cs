@@ -78,6 +78,7 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		{
 			MissionData data = GetMissionData();
 			data.DartFinishMinRound = Mathf.Min(data.DartFinishMinRound, DartCtrl.currentRound);
+			MissionCtrl.SpecialSmallGame(DartCtrl.currentRound, 0, 0, 0);
 			SendSmallGameWin(MiniGameType.Dart);
 		}
 	}

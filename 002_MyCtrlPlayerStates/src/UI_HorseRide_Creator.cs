@@ -154,6 +154,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 			{
 				MissionData data = GetMissionData();
 				data.HorseRideWinSilver = Mathf.Min(data.HorseRideWinSilver, medal);
+				MissionCtrl.SpecialSmallGame(0, medal, 0, 0);
 				SendSmallGameWin(MiniGameType.HorseRide);
 			}
 		}

@@ -5,6 +5,7 @@ public class UI_Pause_Creator : MonoBehaviour, UIBase
 {
 	public UIButton buttonResume;
 	public UIButton buttonAchievement;
+	public UIButton buttonCharacter;
 
 	float savedTimeScale = 1f;
 	bool isShowing = false;
@@ -13,6 +14,7 @@ public class UI_Pause_Creator : MonoBehaviour, UIBase
 	{
 		buttonResume = UIBuild.Button(transform, "Pause_Resume", ButtonOnClicked);
 		buttonAchievement = UIBuild.Button(transform, "Pause_Achievement", ButtonOnClicked);
+		buttonCharacter = UIBuild.Button(transform, "Pause_Character", ButtonOnClicked);
 		gameObject.SetActiveRecursively(false);
 	}
 
@@ -47,12 +49,14 @@ public class UI_Pause_Creator : MonoBehaviour, UIBase
 	{
 		buttonResume.isEnabled = true;
 		buttonAchievement.isEnabled = true;
+		buttonCharacter.isEnabled = true;
 	}
 
 	public void DisableButtons()
 	{
 		buttonResume.isEnabled = false;
 		buttonAchievement.isEnabled = false;
+		buttonCharacter.isEnabled = false;
 	}
 
 	public void KeyEscapeClicked()
@@ -70,6 +74,11 @@ public class UI_Pause_Creator : MonoBehaviour, UIBase
 			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal);
 			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Pause_Hide, null);
 			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Achievement_Show, UIWindows.Pause);
+		}
+		else if(button == buttonCharacter.gameObject){
+			//人物界面盖在暂停界面上（UI_Character关闭时看暂停界面是否还在）
+			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal);
+			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Character_Show, UIWindows.Pause);
 		}
 	}
 }

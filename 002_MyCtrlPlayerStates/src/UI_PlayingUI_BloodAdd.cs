@@ -66,6 +66,7 @@ public class UI_PlayingUI_BloodAdd : MonoInstance<UI_PlayingUI_BloodAdd>
 		}
 		if(MissionCtrl.GetInstance() != null){
 			MissionCtrl.GetInstance().m_dMissionSpecialData.SetUsedBlood(true);
+			MissionCtrl.GetInstance().SaveGameData();
 		}
 		UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateBlood();
 		UI_Manage.GetInstance().uiPlayingUICreator.CheckBloodHints();

@@ -26,6 +26,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 	private UILabel labelRound;
 	private UILabel labelTime;
 	private UILabel labelHint;
+	private UILabel labelAim;
 	private UILabel labelResult;
 	private UILabel labelWin;
 
@@ -46,6 +47,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		labelRound = AddLabel(panelShooting, "ShootPractice_Round", "");
 		labelTime = AddLabel(panelShooting, "ShootPractice_Time", "");
 		labelHint = AddLabel(panelShooting, "ShootPractice_Hint", "");
+		labelAim = AddLabel(panelShooting, "ShootPractice_Aim", "");
 		AddButton(panelShooting, "ShootPractice_Shoot", OnShoot);
 		AddButton(panelShooting, "ShootPractice_GiveUp", OnGiveUp);
 
@@ -75,6 +77,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 				break;
 			case ShootPracticeWindows.Shooting:
 				labelHint.text = "";
+				SetMyJoystickEnable(true);
 				roundEnable = false;
 				UpdateScore();
 				break;
@@ -98,6 +101,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		PayWin(ShootPracticeCtrl.winNumber);
 		MissionData data = GetMissionData();
 		data.ShootPracticeCurrentRounds = Mathf.Max(data.ShootPracticeCurrentRounds, ShootPracticeCtrl.currentRound);
+		MissionCtrl.SpecialSmallGame(0, 0, 0, ShootPracticeCtrl.maxComboNum);
 		SendSmallGameWin(MiniGameType.ShootPractice);
 	}
 
@@ -134,7 +138,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 	{
 		roundTimeLeft = time;
 		roundEnable = false;
-		labelTime.text = roundTimeLeft.ToString("F1");
+		labelTime.text = Mathf.CeilToInt(roundTimeLeft).ToString();
 	}
 
 	public void SetRoundEnable(bool enable)
@@ -142,8 +146,38 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		roundEnable = enable;
 	}
 
+	// where the raised target is from the aim (the crosshair), as the screen shows it: "On head", "On body",
+	// or the turn still to make in degrees; shown while the joystick (which turns the aim) is let go
+	private void UpdateAim()
+	{
+		ShootTarget target = ShootPracticeCtrl.currentShootTarget;
+		if (target == null || ShootPracticeCtrl.currentTargetHitSuccess
+			|| GameCtrl.GetInstance().gameCtrlEntity.m_dGCEdata.m_sCurSpState != GameCtrlStates.SPstates.ShowingTarget)
+		{
+			labelAim.text = "";
+			return;
+		}
+		if (InputPool.IsTouchingRock)
+		{
+			return;
+		}
+		ShootTargetCollider aimed = MyCtrlPlayer.GetAimedShootTarget();
+		if (aimed != null && aimed.shootTarget == target)
+		{
+			labelAim.text = aimed.part == ColliderBodyParts.Head ? "On head" : "On body";
+			return;
+		}
+		Transform cam = GameCtrl.GetInstance().cameraCtrl.MainCamera.transform;
+		Vector3 to = target.upperTarget.position + Vector3.up * 0.8f - cam.position;
+		Quaternion look = Quaternion.LookRotation(to);
+		int yaw = Mathf.RoundToInt(Mathf.DeltaAngle(cam.eulerAngles.y, look.eulerAngles.y));
+		int pitch = Mathf.RoundToInt(Mathf.DeltaAngle(cam.eulerAngles.x, look.eulerAngles.x));
+		labelAim.text = "Target " + Mathf.Abs(yaw) + (yaw >= 0 ? " right " : " left ") + Mathf.Abs(pitch) + (pitch >= 0 ? " down" : " up");
+	}
+
 	void Update()
 	{
+		UpdateAim();
 		if (!roundEnable)
 		{
 			return;
@@ -155,7 +189,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 			roundEnable = false;
 			GameCtrl.GetInstance().SetRoundTimeOver(true);
 		}
-		labelTime.text = roundTimeLeft.ToString("F1");
+		labelTime.text = Mathf.CeilToInt(roundTimeLeft).ToString();
 	}
 
 	void OnBet(GameObject go)

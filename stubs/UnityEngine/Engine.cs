@@ -347,12 +347,18 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray())
 				if (go.activeInHierarchy) foreach (Component c in go.m_components) if (c is Collider && !c.m_destroyed && ((Collider)c).enabled) cols.Add((Collider)c);
 			HashSet<long> now = new HashSet<long>();
-			for (int i = 0; i < cols.Count; i++)
-				for (int j = i + 1; j < cols.Count; j++)
+			Bounds[] boxes = new Bounds[cols.Count]; // each box once a frame
+			bool[] trigger = new bool[cols.Count];
+			for (int i = 0; i < cols.Count; i++) { boxes[i] = cols[i].bounds; trigger[i] = cols[i].isTrigger; }
+			for (int t = 0; t < cols.Count; t++)
+				for (int o = 0; trigger[t] && o < cols.Count; o++)
 				{
+					// each pair with a trigger in it once (i < j)
+					if (o == t || trigger[o] && o < t) continue;
+					int i = Math.Min(t, o), j = Math.Max(t, o);
 					Collider a = cols[i], b = cols[j];
-					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject) continue;
-					if (!a.bounds.Intersects(b.bounds)) continue;
+					if (ReferenceEquals(a.gameObject, b.gameObject)) continue;
+					if (!boxes[i].Intersects(boxes[j])) continue;
 					long key = PairKey(a, b);
 					now.Add(key);
 					s_triggerPairObjs[key] = new[] { a, b };

@@ -1,54 +1,198 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Issue 5: enemies, animals and townsfolk — fights, deaths, drops and police, played through the scene table.</summary>
 public class NpcTests
 {
-	readonly ITestOutputHelper o;
-	public NpcTests(ITestOutputHelper o) { this.o = o; }
-
-	static void IntoNormalPlay(Action save = null)
+	/// <summary>Normal play (tutorial played) on a save that the first boot writes.</summary>
+	static MyCtrlPlayer IntoNormalPlay(Action save = null)
 	{
 		Boot.IntoGame();
 		GameCtrl.FinishedTutorial();
 		if (save != null) save();
 		GameDataSave.SaveDatas();
 		Boot.IntoGame(true);
+		UnityEngine.Random.seed = 5;
+		return GameCtrl.GetInstance().m_pCtrlPlayer;
 	}
 
-	void Dump()
+	/// <summary>Main mission 0 accepted and its arrival done: the next start sends the bandits of its KillEnemy stage.</summary>
+	static void BanditStage()
 	{
-		foreach (PlayerBase pb in EnemyFactory.Instance.GetActivePlayer())
+		GameDataSave.ReceivedCurMissionMain = true;
+		GameDataSave.MissionMainID = 0;
+		GameDataSave.MissionTypeCurrentIndex = 1;
+	}
+
+	static string StateOf(PlayerBase pb)
+	{
+		object fsm = pb.GetType().GetMethod("GetFSM").Invoke(pb, null);
+		return fsm.GetType().GetMethod("GetCurrentState").Invoke(fsm, null).GetType().Name;
+	}
+
+	static MyCtrlPlayer Me { get { return GameCtrl.GetInstance().m_pCtrlPlayer; } }
+	static int Blood { get { return MyPlayerLoader.GetMyPlayerRealtimeData().current_blood; } }
+
+	static List<T> Active<T>() where T : PlayerBase
+	{
+		return EnemyFactory.Instance.GetActivePlayer().OfType<T>().ToList();
+	}
+
+	/// <summary>Pushes the joystick (relative to the camera, as the host does) until the player is near the target.</summary>
+	static void WalkTo(Func<Vector3> target, float near = 0.5f)
+	{
+		for (int i = 0; i < 2000; i++)
 		{
-			string st = pb is enemy_npc ? ((enemy_npc)pb).GetFSM().GetCurrentState().GetType().Name + "/" + pb.m_dPlayerBaseData.m_sCurrentGunShootStates : "";
-			o.WriteLine(pb.GetType().Name + " " + pb.m_dPlayer.GetPosition() + " " + pb.m_dPlayerBaseData.m_dAIdata.animalType + " blood " + pb.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood + " " + st);
+			Vector3 d = target() - Me.GetPosition();
+			d.y = 0;
+			if (d.magnitude < near) break;
+			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
+			f.y = 0;
+			f.Normalize();
+			Vector3 r = new Vector3(f.z, 0, -f.x);
+			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
 		}
-		o.WriteLine("player " + GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition() + " blood " + MyPlayerLoader.GetMyPlayerRealtimeData().current_blood + " " + GameCtrl.GetInstance().m_pCtrlPlayer.GetFSM().GetCurrentState().GetType().Name);
+		Host.Command("joystick 0 0");
+	}
+
+	/// <summary>Walks into a scene exit and clicks its follow button.</summary>
+	static void GoTo(SceneInOutType exit, string scene)
+	{
+		Vector3 pos = SceneInOutPosCtrl.GetInstance().GetSceneInOutPos(exit).transform.position;
+		WalkTo(() => pos);
+		Boot.Click("HUD_Follow");
+		Assert.True(Boot.Until(() => Application.loadedLevelName == scene && GameCtrl.GetInstance() != null && GameCtrl.GetInstance().m_pCtrlPlayer != null, 600));
 	}
 
 	[Fact]
-	public void Bench()
+	public void BanditTakesCoverAndShootsThePlayerUntilHeIsReadyToDie()
+	{
+		IntoNormalPlay(() => { BanditStage(); MyPlayerLoader.GetMyPlayerRealtimeData().current_blood = 20; });
+		bool tookCover = false;
+		Assert.True(Boot.Until(() =>
+		{
+			tookCover |= Active<enemy_npc>().Any(b => b.m_dPlayerBaseData.m_sCurrentGunShootStates == CommonGunShootStates.Avoiding);
+			return tookCover && Me.GetFSM().GetCurrentState().GetType().Name == "ReadyToDieState";
+		}, 4000));
+		Assert.Equal(0, Blood);
+		Assert.Equal(2, Active<enemy_npc>().Count);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void PlayerShootsTheBanditsWhoDieAndDropGoodsThatThePlayerPicksUp()
+	{
+		IntoNormalPlay(BanditStage);
+		Assert.True(Boot.Until(() => Active<enemy_npc>().Count == 2, 300));
+		List<enemy_npc> bandits = Active<enemy_npc>();
+		List<float> hits = new List<float>();
+		for (int i = 0; i < 60 && bandits.Any(b => b.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0); i++)
+		{
+			float before = bandits.Sum(b => b.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood);
+			Boot.Click("HUD_Shoot");
+			Engine.Step(15);
+			float hit = before - bandits.Sum(b => b.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood);
+			if (hit > 0) hits.Add(hit);
+		}
+		// the Peacemaker's attack from the gun table, twice for a head shot (the last shot of each may be cut by the blood left)
+		Assert.All(hits, h => Assert.True(h == 20 || h == 40 || h < 20, "hit " + h));
+		Assert.True(Boot.Until(() => bandits.All(b => b.m_sCurrentDieStates == NPCenemyStates.DieStates.HasDisappeared), 300));
+		Assert.Empty(Active<enemy_npc>());
+
+		List<GameObject> drops = MissionCtrl.GetInstance().dropItems.ToList();
+		Assert.Equal(2, drops.Count); // drop table 0: its chances add up to 1
+		foreach (GameObject drop in drops)
+		{
+			DropItemCtrl item = drop.GetComponent<DropItemCtrl>();
+			DropGoodsType type = GoodsLoader.GetGoodsOriData(item.GoodIDs).dropGoodsType;
+			int gold = GameDataSave.Gold, ammo = GameDataSave.PistolBullet, vials = GameDataSave.MinBloodCurNum;
+			Vector3 at = drop.transform.position;
+			WalkTo(() => at);
+			Engine.Step(5);
+			Assert.DoesNotContain(drop, MissionCtrl.GetInstance().dropItems);
+			Assert.Equal(type == DropGoodsType.Gold ? gold + item.GoodNum : gold, GameDataSave.Gold);
+			Assert.Equal(type == DropGoodsType.PistolAmmo ? Mathf.Min(ammo + item.GoodNum, GameDataSave.PistolBulletMax) : ammo, GameDataSave.PistolBullet);
+			Assert.Equal(type == DropGoodsType.BloodVial ? Mathf.Min(vials + item.GoodNum, GameDataSave.MinBloodMaxNum) : vials, GameDataSave.MinBloodCurNum);
+		}
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void InTheCanyonTheWolfAttacksAndTheDeerFlees()
 	{
 		IntoNormalPlay();
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		Engine.Step(300);
-		o.WriteLine("300 frames " + sw.ElapsedMilliseconds + " ms, objects " + Engine.AllObjects.Length);
-		sw.Restart();
-		for (int i = 0; i < 1000; i++) Physics.Raycast(Vector3.up, Vector3.forward, 100f, -1);
-		o.WriteLine("1000 raycasts " + sw.ElapsedMilliseconds + " ms");
+		GoTo(SceneInOutType.ToCanyon, "Canyon");
+		Assert.True(Boot.Until(() => Active<Animal>().Count == 2, 100));
+		Animal wolf = Active<Animal>().Single(a => a.m_dPlayerBaseData.m_dAIdata.animalType == AnimalType.Wolf01);
+		Animal deer = Active<Animal>().Single(a => a.m_dPlayerBaseData.m_dAIdata.animalType == AnimalType.Deer);
+		Assert.True(AnimalLoader.GetAnimalOriData(1).canAttack);
+		Assert.False(AnimalLoader.GetAnimalOriData(3).canAttack);
+
+		bool fled = false;
+		WalkTo(() => { fled |= StateOf(deer) == "Escape"; return fled ? Me.GetPosition() : deer.m_dPlayer.GetPosition(); }, 1f);
+		Assert.True(fled);
+		Assert.Equal(100, Blood);
+
+		WalkTo(() => wolf.m_dPlayer.GetPosition(), 2f);
+		Assert.True(Boot.Until(() => Blood < 100, 300));
+		Assert.True(StateOf(wolf) == "Attack");
+		Assert.Equal(0, (100 - Blood) % AnimalLoader.GetAnimalOriData(1).attack); // the wolf's bite from its table
+		Assert.Empty(Boot.Errors);
 	}
 
 	[Fact]
-	public void Explore()
+	public void ZombiesInTheCemeteryAndTheOgreInTheForestAttack()
 	{
-		IntoNormalPlay(() => { GameDataSave.ReceivedCurMissionMain = true; GameDataSave.MissionMainID = 0; GameDataSave.MissionTypeCurrentIndex = 1; });
-		for (int i = 0; i < 5; i++) { Engine.Step(60); Dump(); }
-		MyCtrlPlayer me = GameCtrl.GetInstance().m_pCtrlPlayer;
-		for (int i = 0; i < 30; i++) { Boot.Click("HUD_Shoot"); Engine.Step(20); o.WriteLine("aim " + me.currentAimState + " " + (me.currentAimPlayer != null ? me.currentAimPlayer.name : "-") + " cam " + GameCtrl.GetInstance().cameraCtrl.transform.forward + " bullets " + GameDataSave.PistolBullet + " " + me.GetFSM().GetCurrentState().GetType().Name); if (i % 5 == 4) Dump(); }
-		o.WriteLine("drops " + MissionCtrl.GetInstance().dropItems.Count);
-		foreach (GameObject d in MissionCtrl.GetInstance().dropItems) o.WriteLine(" drop " + d.transform.position + " " + d.GetComponent<DropItemCtrl>().GoodIDs + " x" + d.GetComponent<DropItemCtrl>().GoodNum);
-		foreach (var e in Boot.Errors) o.WriteLine(e.ToString());
+		IntoNormalPlay(() => { GameDataSave.ReceivedCurMissionMain = true; GameDataSave.MissionMainID = 8; GameDataSave.MissionTypeCurrentIndex = 1; });
+		GoTo(SceneInOutType.ToCanyon, "Canyon");
+		GoTo(SceneInOutType.ToCemetery, "Cemetery");
+		Assert.True(Boot.Until(() => Blood < 100, 900));
+		Assert.Equal(3, Active<Zombies>().Count);
+		Assert.Contains(Active<Zombies>(), z => StateOf(z) == "Attack");
+
+		IntoNormalPlay(() => { GameDataSave.ReceivedCurMissionMain = true; GameDataSave.MissionMainID = 10; GameDataSave.MissionTypeCurrentIndex = 1; });
+		GoTo(SceneInOutType.ToCanyon, "Canyon");
+		GoTo(SceneInOutType.ToForest, "Forest");
+		Assert.True(Boot.Until(() => Blood < 100, 900));
+		Ogre ogre = Active<Ogre>().Single();
+		Assert.True(StateOf(ogre) == "Attack");
+		Assert.Equal(100 - EnemyOgreLoader.GetOgreOriData(0).attack, Blood);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void TownsfolkWanderFleeFromGunfireAndKillingOneBringsThePolice()
+	{
+		IntoNormalPlay();
+		Assert.True(Boot.Until(() => Active<NonPermanentNpc>().Count > 0, 300));
+		List<NonPermanentNpc> folk = Active<NonPermanentNpc>();
+		Vector3 start = folk[0].m_dPlayer.GetPosition();
+		Engine.Step(60);
+		Assert.NotEqual(start, folk[0].m_dPlayer.GetPosition());
+		Assert.All(folk, f => Assert.True(StateOf(f) == "WanderLine"));
+
+		NonPermanentNpc victim = folk[0];
+		WalkTo(() => victim.m_dPlayer.GetPosition() - new Vector3(0, 0, 8), 1f);
+		int ammo = GameDataSave.PistolBullet;
+		Boot.Click("HUD_Shoot");
+		for (int k = 0; k < 6; k++) { Engine.Step(10); Console.WriteLine("DBG ammo " + GameDataSave.PistolBullet + " clip " + GunLoader.GetGunRealtimeData(0).bulletsNum + " " + Me.GetFSM().GetCurrentState().GetType().Name + " pos " + Me.GetPosition()); }
+		Assert.True(Boot.Until(() => GameDataSave.PistolBullet < ammo, 60)); // the gun is out and fired once
+		Assert.All(folk.Where(f => f.IsDangerousRange()), f => Assert.False(StateOf(f) == "WanderLine"));
+		for (int i = 0; i < 20 && victim.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0; i++)
+		{
+			WalkTo(() => victim.m_dPlayer.GetPosition() - new Vector3(0, 0, 8), 3f);
+			Boot.Click("HUD_Shoot");
+			Engine.Step(15);
+		}
+		Assert.Equal(0f, victim.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood);
+		Assert.DoesNotContain(victim.m_dPlayer, MissionCtrl.GetInstance().nonTaskNonPerNpcPlayers);
+
+		Assert.True(Boot.Until(() => Blood < 100, 1500));
+		Assert.NotEmpty(MissionCtrl.GetInstance().policePlayers);
+		Assert.All(MissionCtrl.GetInstance().policePlayers, p => Assert.Equal(AnimalType.Sheriff, p.m_player.m_dPlayerBaseData.m_dAIdata.animalType));
+		Assert.Empty(Boot.Errors);
 	}
 }

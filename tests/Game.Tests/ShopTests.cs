@@ -69,18 +69,20 @@ public class ShopTests
 		Boot.Click("Shop_Item_0");
 		Boot.Click("Shop_Buy");
 		Assert.Equal(4, GameDataSave.MinBloodCurNum);
+		int ammo = GameDataSave.PistolBullet;
 		Boot.Click("Shop_Item_2");
 		Boot.Click("Shop_Buy");
-		Assert.Equal(90, GameDataSave.PistolBullet);
+		Assert.Equal(ammo + BulletLoader.GetBulletOriData(BulletType.Pistol).buy_num, GameDataSave.PistolBullet);
 		Assert.Equal(2000 - 50 - 100, GameDataSave.Gold);
 
 		Boot.Click("Shop_Tab_Box");
 		Boot.Click("Shop_Item_0");
 		Boot.Click("Shop_Buy");
 		Assert.Equal(1, BoxLoader.GetBoxRealtimeData().GetOpenNum(BoxType.Wooden));
+		Assert.Equal(1, DailyMissionLoader.GetDailyMissionRealtimeData().OpenWoodenNum);
 		Assert.NotEqual(string.Empty, UI_Shop_BoxInfo.instance.labelDrops.text);
 		Boot.Click("Shop_Back");
-		Assert.Equal("x4", UI_PlayingUI_BloodAdd.instance.labelBloodNum.text);
+		Assert.Equal("x" + GameDataSave.MinBloodCurNum, UI_PlayingUI_BloodAdd.instance.labelBloodNum.text);
 		Assert.Empty(Boot.Errors);
 	}
 

@@ -1,18 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>Issue 4: the start through the scene table, the player from the HUD; issue 2: message routing.</summary>
 public class StartTests
 {
-	readonly ITestOutputHelper o;
-	public StartTests(ITestOutputHelper o) { this.o = o; }
-
-	/// <summary>Kept for the callers: Boot.Start does it now.</summary>
-	public static void Fresh() { Boot.Fresh(); }
-
 	static GameCtrl G { get { return GameCtrl.GetInstance(); } }
 	static MyCtrlPlayer P { get { return GameCtrl.GetInstance().m_pCtrlPlayer; } }
 	static string GameState { get { return G.gameCtrlEntity.GetFSM().GetCurrentState().GetType().Name; } }

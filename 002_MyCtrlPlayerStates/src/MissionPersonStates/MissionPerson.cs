@@ -288,6 +288,7 @@ namespace MissionPersonStates
                             MessageDispatcher.Instance.DispatchMsg(player.ID(), GameCtrl.GetInstance().gameCtrlEntity.ID(), FSMMessageType.Die);
                         }
                         player.AudioDie();
+                        player.ReportDeath();
                     }
                     break;
                 case DieStates.PlayingDieAnimation:

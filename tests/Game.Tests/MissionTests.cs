@@ -1,0 +1,261 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issues 7 and 8: missions of every stage kind played from the running game (accept, stages, rewards, failure,
+/// retry and give-up), replaying, dying and reviving, and the end of the game.</summary>
+public class MissionTests
+{
+	static MyCtrlPlayer Me { get { return GameCtrl.GetInstance() != null ? GameCtrl.GetInstance().m_pCtrlPlayer : null; } }
+	static MissionEntity Entity { get { return GameCtrl.GetInstance().m_MissionEntity; } }
+	static UI_MissionRelate_Creator Window { get { return UI_Manage.GetInstance().uiMissionRelateCreator; } }
+	static bool FollowShown { get { return UI_Manage.GetInstance().uiPlayingUICreator.buttonFollow.gameObject.active; } }
+
+	static string StateOf<T>(StateMachine<T> fsm)
+	{
+		return fsm.GetCurrentState().GetType().Name;
+	}
+
+	/// <summary>Normal play on a save where the first main missions are finished (and what else the save holds).</summary>
+	static void IntoPlay(int mainsDone, Action save = null)
+	{
+		Boot.Start();
+		GameCtrl.FinishedTutorial();
+		for (int i = 0; i < mainsDone; i++)
+		{
+			MissionMainLoader.GetMissionMainRealData(i).hasFinished = true;
+		}
+		GameDataSave.MissionMainID = mainsDone;
+		if (save != null) save();
+		GameDataSave.SaveDatas();
+		Boot.IntoGame(true);
+		UnityEngine.Random.seed = 7;
+		Engine.Step(30);
+	}
+
+	/// <summary>A mission received and at the given stage in the save.</summary>
+	static Action Doing(bool main, int id, int stage)
+	{
+		return () =>
+		{
+			GameDataSave.ReceivedCurMissionMain = main;
+			GameDataSave.ReceivedCurMissionBranch = !main;
+			if (!main) GameDataSave.MissionBranchID = id;
+			GameDataSave.MissionTypeCurrentIndex = stage;
+		};
+	}
+
+	/// <summary>Pushes the joystick towards the place (relative to the camera, as a thumb does) until the player is near.</summary>
+	static void WalkTo(Func<Vector3> target, float near = 1f)
+	{
+		for (int i = 0; i < 3000; i++)
+		{
+			Vector3 d = target() - Me.GetPosition();
+			d.y = 0;
+			if (d.magnitude < near) break;
+			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
+			f.y = 0;
+			f.Normalize();
+			Vector3 r = new Vector3(f.z, 0, -f.x);
+			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
+		}
+		Host.Command("joystick 0 0");
+	}
+
+	/// <summary>Walks through the scene exits towards the scene (the way the game's navigation points) into it.</summary>
+	static void GoTo(GameScenes scene)
+	{
+		while (GameSceneCtrl.GetCurrentScene() != scene)
+		{
+			Vector3 exit = ScenePosCtrl.GetInstance().GetSceneJumpPos(GameSceneCtrl.GetCurrentScene(), scene).position;
+			WalkTo(() => exit);
+			Assert.True(Boot.Until(() => FollowShown, 60), "no exit button");
+			GameScenes from = GameSceneCtrl.GetCurrentScene();
+			Boot.Click("HUD_Follow");
+			Assert.True(Boot.Until(() => GameSceneCtrl.GetCurrentScene() != from && GameCtrl.GetInstance() != null && Me != null
+				&& StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()) != "InitialState", 600), "no scene " + scene);
+			Engine.Step(30);
+		}
+	}
+
+	/// <summary>Walks to the mission's giver, clicks the follow button and accepts.</summary>
+	static void Accept(bool main, int id)
+	{
+		Player giver = main ? MissionCtrl.GetInstance().missionMainPlayer[id] : MissionCtrl.GetInstance().missionBranchPlayers[id];
+		WalkTo(() => giver.GetPosition(), 1.5f);
+		Assert.True(Boot.Until(() => FollowShown, 30), "no mission button");
+		Boot.Click("HUD_Follow");
+		Assert.Equal(MissionRelateWindows.MissionAccept, Window.GetCurrentWindow());
+		Boot.Click("Mission_Accept");
+		Assert.True(MissionCtrl.IsInMission());
+	}
+
+	/// <summary>Waits for the success window and takes the rewards.</summary>
+	static void Collect()
+	{
+		Assert.True(Boot.Until(() => Window.IsShowing(), 600), "no success window");
+		Assert.Equal(MissionRelateWindows.MissionSuccess, Window.GetCurrentWindow());
+		Boot.Click("Mission_SuccessOK");
+		Assert.False(MissionCtrl.IsInMission());
+	}
+
+	/// <summary>Drags the screen to turn the camera (and so the aim) towards the place.</summary>
+	static void Face(Vector3 target)
+	{
+		Vector3 d = target - Me.GetPosition();
+		float turn = Mathf.DeltaAngle(GameCtrl.GetInstance().cameraCtrl.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg);
+		float x = 640f + turn / GameCtrl.GetInstance().cameraCtrl.DragSpeed;
+		Host.Command("drag UI_Manage_uiCommon_uiForCameraRotate_objectDragArea 640 360 " + x + " 360");
+	}
+
+	[Fact]
+	public void FindTheHorseAndRideItBackPaysGoldAndTheInTimeGems()
+	{
+		IntoPlay(1);
+		Accept(true, 1);
+		Assert.True(Boot.Until(() => Entity.GetTargetPlayer() != null, 100));
+		Player horse = Entity.GetTargetPlayer();
+		WalkTo(() => horse.GetPosition(), 1.5f);
+		Assert.True(Boot.Until(() => FollowShown, 30));
+		Boot.Click("HUD_Follow");
+		Assert.True(Boot.Until(() => GameDataSave.MissionTypeCurrentIndex == 1 && GameCtrl.GetInstance().GetIsOnHorse() && Entity.m_dMissiondata.m_dMissionPlayer != null, 300));
+		WalkTo(() => Entity.m_dMissiondata.m_dMissionPlayer.GetPosition(), 3f);
+		Collect();
+		Assert.Equal(300 + 250, GameDataSave.Gold);
+		Assert.Equal(2, GameDataSave.Gem); // back within 2 minutes
+		Assert.Equal(2, GameDataSave.MissionMainID);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void FindTheWhiskyInTheForestAndBringItToTheBarOwner()
+	{
+		IntoPlay(9);
+		GoTo(GameScenes.Bar);
+		Accept(true, 9);
+		GoTo(GameScenes.Forest);
+		Assert.True(Boot.Until(() => Entity.GetTargetGameObject() != null, 100));
+		Vector3 bottle = Entity.GetTargetGameObject().transform.position;
+		WalkTo(() => bottle, 3f);
+		Face(bottle);
+		for (int i = 0; i < 5 && GameDataSave.MissionTypeCurrentIndex == 0; i++)
+		{
+			Boot.Click("HUD_Shoot");
+			Engine.Step(30);
+		}
+		Assert.Equal(1, GameDataSave.MissionTypeCurrentIndex);
+		Assert.Equal(1, GameDataSave.CollectableBottle);
+		GoTo(GameScenes.Bar);
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.m_dMissionPlayer != null, 100));
+		WalkTo(() => Entity.m_dMissiondata.m_dMissionPlayer.GetPosition(), 2f);
+		Collect();
+		Assert.Equal(300 + 700, GameDataSave.Gold);
+		Assert.Equal(2, GameDataSave.CollectableBottle); // the reward's whisky in the backpack
+		Assert.Equal(3, GameDataSave.Gem); // done without failing
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void LeavingTheSceneMidStageAsksToGiveUp()
+	{
+		IntoPlay(1, Doing(true, 1, 0));
+		Assert.Equal("FindHorseState", StateOf(Entity.GetFSM()));
+		WalkTo(() => SceneInOutPosCtrl.GetInstance().GetSceneInOutPos(SceneInOutType.ToBar).transform.position);
+		Assert.True(Boot.Until(() => FollowShown, 30));
+		Boot.Click("HUD_Follow");
+		Assert.Equal(MissionRelateWindows.MissionGiveUp, Window.GetCurrentWindow());
+		Boot.Click("Mission_Close");
+		Assert.True(MissionCtrl.IsInMission());
+		Assert.Equal(GameScenes.NoviceVillage, GameSceneCtrl.GetCurrentScene());
+		Boot.Click("HUD_Follow");
+		Boot.Click("Mission_GiveUpOK");
+		Assert.False(MissionCtrl.IsInMission());
+		Assert.Equal(1, GameDataSave.MissionMainID);
+		Assert.True(Boot.Until(() => FollowShown, 30));
+		Boot.Click("HUD_Follow");
+		Assert.True(Boot.Until(() => GameSceneCtrl.GetCurrentScene() == GameScenes.Bar, 300));
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Theory]
+	[InlineData("Mission_Retry")]
+	[InlineData("Mission_Continue")]
+	[InlineData("Mission_GiveUp")]
+	public void DyingInAMissionOffersRetryContinueOrGiveUp(string button)
+	{
+		IntoPlay(0, () => { Doing(true, 0, 1)(); MyPlayerLoader.GetMyPlayerRealtimeData().current_blood = 10; });
+		Assert.True(Boot.Until(() => Window.IsShowing(), 3000), "not dead");
+		Assert.Equal(MissionRelateWindows.MissionFailed_RetryContinue, Window.GetCurrentWindow());
+		Boot.Click(button);
+		Assert.True(Boot.Until(() => Me != null && StateOf(Me.GetFSM()) == "RunWithoutHorseState", 300));
+		switch (button)
+		{
+			case "Mission_Retry": // back to the stage before the fight, the bandits gone, the blood full
+				Assert.True(MissionCtrl.IsInMission());
+				Assert.Equal(0, GameDataSave.MissionTypeCurrentIndex);
+				Assert.Empty(Entity.m_dMissiondata.enemyList);
+				Assert.Equal(100, MyPlayerLoader.GetMyPlayerRealtimeData().current_blood);
+				break;
+			case "Mission_Continue": // the day's free revival: up again amid the same fight
+				Assert.Equal(1, GameDataSave.FreeRevivalTimesToday);
+				Assert.Equal(1, GameDataSave.MissionTypeCurrentIndex);
+				Assert.Equal(2, Entity.m_dMissiondata.enemyList.Count);
+				break;
+			default: // the mission dropped, back to town
+				Assert.False(MissionCtrl.IsInMission());
+				Assert.Empty(Entity.m_dMissiondata.enemyList);
+				break;
+		}
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void ReplayingAFinishedMissionPaysTheReplayReward()
+	{
+		IntoPlay(2);
+		Boot.Click("HUD_Replay");
+		Boot.Click("Replay_Main_1_buttonReplay");
+		Assert.True(Boot.Until(() => Window.IsShowing(), 200));
+		Assert.Equal(MissionRelateWindows.MissionAccept, Window.GetCurrentWindow());
+		Boot.Click("Mission_Accept");
+		Assert.Equal(1, GameDataSave.MissionMainID);
+		Assert.True(Boot.Until(() => Entity.GetTargetPlayer() != null, 100));
+		Player horse = Entity.GetTargetPlayer();
+		WalkTo(() => horse.GetPosition(), 1.5f);
+		Assert.True(Boot.Until(() => FollowShown, 30));
+		Boot.Click("HUD_Follow");
+		Assert.True(Boot.Until(() => GameDataSave.MissionTypeCurrentIndex == 1 && Entity.m_dMissiondata.m_dMissionPlayer != null, 300));
+		WalkTo(() => Entity.m_dMissiondata.m_dMissionPlayer.GetPosition(), 3f);
+		Collect();
+		Assert.Equal(300 + 60, GameDataSave.Gold); // replay_num1, not reward_num1
+		Assert.Equal(2, GameDataSave.MissionMainID); // the next mission is still the next
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Theory]
+	[InlineData("DiedRecover_Revive")]
+	[InlineData("DiedRecover_GiveUp")]
+	public void DyingOutOfAMissionRevivesOrGoesBackToTown(string button)
+	{
+		IntoPlay(1, () => MyPlayerLoader.GetMyPlayerRealtimeData().current_blood = 10);
+		GoTo(GameScenes.Canyon);
+		Animal wolf = EnemyFactory.Instance.GetActivePlayer().OfType<Animal>().First(a => a.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Wolf);
+		WalkTo(() => wolf.m_dPlayer.GetPosition(), 3f);
+		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiDiedRecoverCreator.IsShowing(), 3000), "not dead");
+		Boot.Click(button);
+		if (button == "DiedRecover_Revive")
+		{
+			Assert.True(Boot.Until(() => StateOf(Me.GetFSM()) == "RunWithoutHorseState", 300));
+			Assert.Equal(GameScenes.Canyon, GameSceneCtrl.GetCurrentScene());
+			Assert.Equal(1, GameDataSave.FreeRevivalTimesToday);
+		}
+		else
+		{
+			Assert.True(Boot.Until(() => GameSceneCtrl.GetCurrentScene() == GameScenes.NoviceVillage && Me != null, 300));
+			Assert.Equal(0, GameDataSave.FreeRevivalTimesToday);
+		}
+		Assert.True(MyPlayerLoader.GetMyPlayerRealtimeData().current_blood > 10);
+		Assert.Empty(Boot.Errors);
+	}
+}
