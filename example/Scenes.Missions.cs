@@ -22,8 +22,8 @@ public static partial class Scenes
 		{
 			return;
 		}
-		Ring(missionPos.transform, 12f);
-		Ring(inOut.transform, 24f);
+		Ring(missionPos.transform, 12f, 0f);
+		Ring(inOut.transform, 24f, 180f); // the first exit faces the first place (in the Cell, the captive) across the centre
 	}
 
 	static void Place(GameObject missionPos, ScenePosType type, Vector3 position)
@@ -31,12 +31,12 @@ public static partial class Scenes
 		missionPos.transform.FindChild(type.ToString()).position = position;
 	}
 
-	static void Ring(Transform parent, float radius)
+	static void Ring(Transform parent, float radius, float start)
 	{
 		int n = parent.childCount;
 		for (int k = 0; k < n; k++)
 		{
-			parent.GetChild(k).position = Quaternion.Euler(0f, 360f * k / n, 0f) * new Vector3(0f, 0f, radius);
+			parent.GetChild(k).position = Quaternion.Euler(0f, start + 360f * k / n, 0f) * new Vector3(0f, 0f, radius);
 		}
 	}
 }

@@ -75,7 +75,9 @@ public static partial class Scenes
 		}
 		else if (path == MyString.DropItemPrefab)
 		{
-			go.AddComponent<BoxCollider>().isTrigger = true;
+			BoxCollider near = go.AddComponent<BoxCollider>();
+			near.isTrigger = true;
+			near.size = new Vector3(3f, 2f, 3f); // picked up when the player comes near
 			go.layer = 2; // Ignore Raycast: shots pass through trigger zones
 			go.AddComponent<DropItemCtrl>();
 			ColliderSend send = go.AddComponent<ColliderSend>(); // walking into a drop picks it up

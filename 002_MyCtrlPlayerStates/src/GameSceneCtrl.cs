@@ -65,48 +65,40 @@ public static class GameSceneCtrl
 	}
 
 	/// <summary>
-	/// 从current去target, 下一步要进入的场景(场景之间的连接: 新手村是中心).
+	/// 从current去target, 下一步要进入的场景(场景之间的出口, 同ScenePosCtrl.GetSceneJumpPos: 酒馆和峡谷连着新手村,
+	/// 牢房、墓地和森林连着峡谷, 矿洞连着森林).
 	/// </summary>
 	public static GameScenes GetNextScene(GameScenes current, GameScenes target)
 	{
-		if (current == target)
+		for (GameScenes scene = target; scene != GameScenes.Null; scene = GetOuterScene(scene))
 		{
-			return target;
-		}
-
-		//Forest连着Mine与Cemetery
-		if (IsBehindForest(target))
-		{
-			if (current == GameScenes.Forest)
+			if (scene == current)
 			{
 				return target;
 			}
-			if (IsBehindForest(current))
+			if (GetOuterScene(scene) == current)
 			{
-				return GameScenes.Forest;
+				return scene;
 			}
-			if (current == GameScenes.NoviceVillage)
-			{
-				return GameScenes.Forest;
-			}
-			return GameScenes.NoviceVillage;
 		}
-
-		if (current == GameScenes.NoviceVillage)
-		{
-			return target;
-		}
-
-		if (IsBehindForest(current))
-		{
-			return GameScenes.Forest;
-		}
-
-		return GameScenes.NoviceVillage;
+		return GetOuterScene(current);
 	}
 
-	private static bool IsBehindForest(GameScenes scene)
+	//场景往新手村方向的下一个场景
+	private static GameScenes GetOuterScene(GameScenes scene)
 	{
-		return scene == GameScenes.Mine || scene == GameScenes.Cemetery;
+		switch (scene)
+		{
+			case GameScenes.Bar:
+			case GameScenes.Canyon:
+				return GameScenes.NoviceVillage;
+			case GameScenes.Cell:
+			case GameScenes.Cemetery:
+			case GameScenes.Forest:
+				return GameScenes.Canyon;
+			case GameScenes.Mine:
+				return GameScenes.Forest;
+		}
+		return GameScenes.Null;
 	}
 }

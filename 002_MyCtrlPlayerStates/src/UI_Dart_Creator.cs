@@ -74,6 +74,7 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		}
 		paid = true;
 		PayWin(DartCtrl.winNumber);
+		CountGame(MiniGameType.Dart, !DartCtrl.GiveUp && DartCtrl.currentRound <= 2);
 		if (!DartCtrl.GiveUp)
 		{
 			MissionData data = GetMissionData();

@@ -162,6 +162,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		{
 			paid = true;
 			PayWin(HorseRideCtrl.winNumber);
+			CountGame(MiniGameType.HorseRide, !HorseRideCtrl.GiveUp && GetMedal() == 1);
 		}
 	}
 

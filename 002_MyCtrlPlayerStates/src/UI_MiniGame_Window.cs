@@ -101,6 +101,32 @@ public class UI_MiniGame_Window : MonoBehaviour
 		}
 	}
 
+	// a game played counts for the achievements and the daily missions; reached: the achievement's goal of that game
+	protected void CountGame(MiniGameType type, bool reached)
+	{
+		AchievementRealtimeData ach = AchievementLoader.GetAchievementRealtimeData();
+		DailyMissionRealtimeData daily = DailyMissionLoader.GetDailyMissionRealtimeData();
+		int goal = reached ? 1 : 0;
+		switch (type)
+		{
+			case MiniGameType.ShootPractice:
+				ach.play_shoot_num++; daily.PlayShootNum++; ach.finish_shoot_in_10_round += goal;
+				break;
+			case MiniGameType.QuickDraw:
+				ach.play_draw_num++; daily.PlayDrawNum++; ach.finish_draw_than_5_round += goal;
+				break;
+			case MiniGameType.HorseRide:
+				ach.play_ride_num++; daily.PlayRiderNum++; ach.get_ride_gold_num += goal;
+				break;
+			case MiniGameType.Dart:
+				ach.play_dart_num++; daily.PlayDartsNum++; ach.finish_dart_in_2_round += goal;
+				break;
+			case MiniGameType.TwentyOne:
+				ach.play_blackjack_num++; daily.PlayBlackjackNum++; ach.get_blackjack_num += goal;
+				break;
+		}
+	}
+
 	protected void SetPanels(GameObject[] panels, int current)
 	{
 		for (int i = 0; i < panels.Length; i++)

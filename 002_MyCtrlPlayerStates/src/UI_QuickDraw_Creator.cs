@@ -93,6 +93,7 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		}
 		paid = true;
 		PayWin(QuickDrawCtrl.winNumber);
+		CountGame(MiniGameType.QuickDraw, QuickDrawCtrl.currentRound > 5);
 		if (QuickDrawCtrl.currentRound > 1)
 		{
 			MissionData data = GetMissionData();

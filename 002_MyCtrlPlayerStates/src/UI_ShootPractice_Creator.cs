@@ -99,6 +99,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		}
 		paid = true;
 		PayWin(ShootPracticeCtrl.winNumber);
+		CountGame(MiniGameType.ShootPractice, ShootPracticeCtrl.currentRound >= 10);
 		MissionData data = GetMissionData();
 		data.ShootPracticeCurrentRounds = Mathf.Max(data.ShootPracticeCurrentRounds, ShootPracticeCtrl.currentRound);
 		MissionCtrl.SpecialSmallGame(0, 0, 0, ShootPracticeCtrl.maxComboNum);

@@ -160,6 +160,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 		labelResult.text = result.ToString();
 		labelWin.text = "Win " + TwentyOneCtrl.WinNumber;
 		PayWin(TwentyOneCtrl.WinNumber);
+		CountGame(MiniGameType.TwentyOne, result == TwentyOneVSresult.PlayerBlackJack);
 		MissionCtrl.SpecialSmallGame(0, 0, TwentyOneCtrl.WinNumber, 0);
 		if (result == TwentyOneVSresult.PlayerBlackJack || result == TwentyOneVSresult.DealerBust || result == TwentyOneVSresult.PlayerWin)
 		{

@@ -134,6 +134,10 @@ public class BarGamesTests
 		Assert.Equal(DartScoreState.red_Game_Finish, DartCtrl.currentScoreState);
 		// finished in round 2: three times the bet
 		Assert.Equal(200 + 300, GameDataSave.Gold);
+		// the game counts for the achievements (played, finished within 2 rounds) and the daily missions
+		Assert.Equal(1, AchievementLoader.GetAchievementRealtimeData().play_dart_num);
+		Assert.Equal(1, AchievementLoader.GetAchievementRealtimeData().finish_dart_in_2_round);
+		Assert.Equal(1, DailyMissionLoader.GetDailyMissionRealtimeData().PlayDartsNum);
 		Click("Dart_Leave", 30);
 		Assert.Equal("RunWithoutHorseState", Player.GetFSM().GetCurrentState().GetType().Name);
 		Assert.Empty(Boot.Errors);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -29,8 +30,8 @@ public class MissionTests
 		GameDataSave.MissionMainID = mainsDone;
 		if (save != null) save();
 		GameDataSave.SaveDatas();
-		Boot.IntoGame(true);
 		UnityEngine.Random.seed = 7;
+		Boot.IntoGame(true);
 		Engine.Step(30);
 	}
 
@@ -74,7 +75,7 @@ public class MissionTests
 			GameScenes from = GameSceneCtrl.GetCurrentScene();
 			Boot.Click("HUD_Follow");
 			Assert.True(Boot.Until(() => GameSceneCtrl.GetCurrentScene() != from && GameCtrl.GetInstance() != null && Me != null
-				&& StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()) != "InitialState", 600), "no scene " + scene);
+				&& StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()) != "InitialState", 600), "no scene " + scene + " in " + GameSceneCtrl.GetCurrentScene() + " window " + Window.IsShowing() + " " + Window.GetCurrentWindow());
 			Engine.Step(30);
 		}
 	}
@@ -109,6 +110,34 @@ public class MissionTests
 		Host.Command("drag UI_Manage_uiCommon_uiForCameraRotate_objectDragArea 640 360 " + x + " 360");
 	}
 
+	/// <summary>Turns to the nearest enemy of the mission and shoots until the condition holds.</summary>
+	static void Fight(Func<bool> done, int shots = 120)
+	{
+		Fight(() => Entity.m_dMissiondata.enemyList.Select(e => e.m_dPlayer), done, shots);
+	}
+
+	/// <summary>Turns to the nearest living target (walking up to it when it is far) and shoots until the condition holds.</summary>
+	static void Fight(Func<IEnumerable<Player>> targets, Func<bool> done, int shots = 120)
+	{
+		for (int i = 0; i < shots && !done(); i++)
+		{
+			Player enemy = targets().Where(e => e != null && e.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0)
+				.OrderBy(e => (e.GetPosition() - Me.GetPosition()).sqrMagnitude).FirstOrDefault();
+			if (enemy != null)
+			{
+				WalkTo(() => enemy.GetPosition(), 15f);
+				Face(enemy.GetPosition());
+			}
+			if (MyPlayerLoader.GetMyPlayerRealtimeData().current_blood < 40 && GameDataSave.MinBloodCurNum > 0)
+			{
+				Boot.Click("HUD_BloodAdd_Small"); // a tonic
+			}
+			Boot.Click("HUD_Shoot");
+			Engine.Step(12);
+		}
+		Assert.True(done(), "the fight goes on");
+	}
+
 	[Fact]
 	public void FindTheHorseAndRideItBackPaysGoldAndTheInTimeGems()
 	{
@@ -125,6 +154,28 @@ public class MissionTests
 		Assert.Equal(300 + 250, GameDataSave.Gold);
 		Assert.Equal(2, GameDataSave.Gem); // back within 2 minutes
 		Assert.Equal(2, GameDataSave.MissionMainID);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void WinningTheHorseRaceOfTheSmallGameStagePaysAndTheGoldMedalGivesGems()
+	{
+		IntoPlay(2);
+		Accept(false, 1);
+		Assert.Equal("PlaySmallGameState", StateOf(Entity.GetFSM()));
+		WalkTo(() => MiniGameCtrl.GetInstance().HorseRideEntrance.position);
+		Assert.True(Boot.Until(() => FollowShown, 30));
+		Boot.Click("HUD_Follow");
+		Boot.Click("HorseRide_Bet");
+		Assert.True(Boot.Until(() => GameObject.Find("HorseRide_State") != null && GameObject.Find("HorseRide_State").GetComponent<UILabel>().text == "Go", 300));
+		Host.Command("joystick 0 1");
+		Assert.True(Boot.Until(() => Window.IsShowing(), 3000), "no success window");
+		Host.Command("joystick 0 0");
+		Collect();
+		Boot.Click("HorseRide_Leave");
+		Assert.Equal(300 - 100 + 300 + 250, GameDataSave.Gold); // the bet, the race's win, the mission's reward
+		Assert.Equal(2, GameDataSave.Gem); // a gold medal
+		Assert.True(MissionBranchLoader.IfMissionFinished(1));
 		Assert.Empty(Boot.Errors);
 	}
 
@@ -153,6 +204,84 @@ public class MissionTests
 		Assert.Equal(300 + 700, GameDataSave.Gold);
 		Assert.Equal(2, GameDataSave.CollectableBottle); // the reward's whisky in the backpack
 		Assert.Equal(3, GameDataSave.Gem); // done without failing
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void GoToTheJailFreeTheFarmerAndBringHimBackToTheSheriff()
+	{
+		IntoPlay(7, () => { GameDataSave.PistolBullet = 120; GameDataSave.MinBloodCurNum = 5; });
+		Accept(true, 7);
+		GoTo(GameScenes.Cell);
+		Assert.Equal(1, GameDataSave.MissionTypeCurrentIndex); // arrived
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 2 && Entity.GetTargetPlayer() != null, 200));
+		Player farmer = Entity.GetTargetPlayer();
+		Fight(() => Entity.GetEnemyLeft() == 0);
+		WalkTo(() => farmer.GetPosition(), 1.5f);
+		Assert.True(Boot.Until(() => FollowShown, 60));
+		Boot.Click("HUD_Follow");
+		Assert.True(Boot.Until(() => GameDataSave.MissionTypeCurrentIndex == 2, 100));
+		GoTo(GameScenes.NoviceVillage);
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.m_dMissionPlayer != null, 200));
+		WalkTo(() => Entity.m_dMissiondata.m_dMissionPlayer.GetPosition(), 2f);
+		Collect();
+		Assert.True(GameDataSave.Gold >= 300 + 600, "gold " + GameDataSave.Gold);
+		Assert.Equal(3 + 3, GameDataSave.Gem); // the reward's gems, and no tonic drunk
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void GoToTheForestAndSlayTheOgreThenMainMission11IsNext()
+	{
+		IntoPlay(10, () => { GameDataSave.PistolBullet = 120; GameDataSave.MinBloodCurNum = 5; });
+		Accept(true, 10);
+		Assert.Equal("RunToSceneState", StateOf(Entity.GetFSM()));
+		GoTo(GameScenes.Forest);
+		Assert.Equal(1, GameDataSave.MissionTypeCurrentIndex); // arrived
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 1, 200));
+		Fight(() => Window.IsShowing());
+		Collect();
+		Assert.Equal(300 + 900, GameDataSave.Gold);
+		Assert.Equal(11, GameDataSave.MissionMainID);
+		Assert.Equal("RunToSceneState", StateOf(Entity.GetFSM())); // the way to the next giver, in the village
+		Assert.Equal(GameScenes.NoviceVillage, Entity.m_dMissiondata.m_dTargetScene);
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void TheLastMainMissionEndsTheGameWithTheCreditsAndBackToTown()
+	{
+		IntoPlay(11, () => GameDataSave.PistolBullet = 120);
+		Accept(true, 11);
+		WalkTo(() => Entity.m_dMissiondata.m_dTargetPos);
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 3, 200));
+		Fight(() => UI_Manage.GetInstance().uiCreditsCreator.IsShowing());
+		Assert.Equal("GameFinishState", StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()));
+		Assert.Equal("GameFinishWalkOutTown", StateOf(Me.GetFSM()));
+		Assert.True(GameDataSave.Gold >= 300 + 2000, "gold " + GameDataSave.Gold); // and what the bandits dropped
+		Assert.Equal(10 + 10, GameDataSave.Gem); // the reward, and done without failing
+		Boot.Click("Credits_Skip");
+		Assert.True(Boot.Until(() => Me != null && StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()) == "MissionState", 600));
+		Assert.Equal(GameScenes.NoviceVillage, GameSceneCtrl.GetCurrentScene());
+		Assert.True(MissionMainLoader.GetMissionMainRealData(11).hasFinished);
+		Assert.Empty(MissionCtrl.GetInstance().missionMainPlayer); // no main mission left to give
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void KillingEveryoneInTownEndsTheOutlawMission()
+	{
+		IntoPlay(11, () => { GameDataSave.PistolBullet = 120; GameDataSave.MinBloodCurNum = 5; });
+		Accept(false, 4);
+		Assert.Equal("KillAllPeopleState", StateOf(Entity.GetFSM()));
+		MissionCtrl missions = MissionCtrl.GetInstance();
+		Assert.NotEmpty(missions.nonTaskPerNpcPlayers);
+		Assert.NotEmpty(missions.nonTaskNonPerNpcPlayers);
+		Fight(() => missions.nonTaskPerNpcPlayers.Concat(missions.nonTaskNonPerNpcPlayers), () => Window.IsShowing(), 300);
+		Assert.Empty(missions.policePlayers); // no police in this mission
+		Collect();
+		Assert.Equal(300 + 800, GameDataSave.Gold);
+		Assert.True(MissionBranchLoader.IfMissionFinished(4));
 		Assert.Empty(Boot.Errors);
 	}
 
@@ -207,6 +336,53 @@ public class MissionTests
 				Assert.Empty(Entity.m_dMissiondata.enemyList);
 				break;
 		}
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void ATimedFightThatRunsOutOfTimeFailsAndCanBeRetried()
+	{
+		IntoPlay(1, Doing(false, 2, 0));
+		GoTo(GameScenes.Canyon);
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 2, 200));
+		UI_PlayingUI_Creator hud = UI_Manage.GetInstance().uiPlayingUICreator;
+		Assert.True(hud.labelMissionTime.gameObject.active); // two minutes to go
+		hud.SetMissionTimeRegulator(1f); // (the last second of them)
+		Assert.True(Boot.Until(() => Window.IsShowing(), 60));
+		Assert.Equal(MissionRelateWindows.MissionFailed_Retry, Window.GetCurrentWindow());
+		Assert.False(hud.labelMissionTime.gameObject.active);
+		Boot.Click("Mission_Retry");
+		Assert.True(MissionCtrl.IsInMission());
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 2 && hud.labelMissionTime.gameObject.active, 200));
+		Assert.Matches("^0(1:5|2:00)", hud.labelMissionTime.text); // two minutes again
+		Assert.Empty(Boot.Errors);
+	}
+
+	/// <summary>Main mission 5's goals: not hurt (3 gems), only pistols (200 gold); its reward 500 gold and 15 rifle rounds;
+	/// a replay pays 120 gold and no goal already reached.</summary>
+	[Theory]
+	[InlineData(false, false, false, 700, 3)]
+	[InlineData(true, false, false, 700, 0)]
+	[InlineData(false, true, false, 500, 3)]
+	[InlineData(false, false, true, 120, 0)]
+	public void TheSpecialGoalsChangeTheRewards(bool hurt, bool shotgun, bool replay, int gold, int gems)
+	{
+		IntoPlay(5, () =>
+		{
+			Doing(true, 5, 1)();
+			MissionMainRealData done = MissionMainLoader.GetMissionMainRealData(5);
+			done.hasFinished = done.hasFinishedSpecial1 = done.hasFinishedSpecial2 = replay;
+		});
+		MissionCtrl missions = MissionCtrl.GetInstance();
+		missions.m_dMissionSpecialData.ClearData();
+		MissionCtrl.SpecialShot(); // the Peacemaker
+		if (hurt) MissionCtrl.SpecialPlayerHurt();
+		if (shotgun) missions.m_dMissionSpecialData.SetCurHitGunType(BulletType.Shotgun);
+		int gold0 = GameDataSave.Gold, gems0 = GameDataSave.Gem, rifle0 = GameDataSave.RilfeBullet;
+		missions.MissionSuccessCalculate();
+		Assert.Equal(gold0 + gold, GameDataSave.Gold);
+		Assert.Equal(gems0 + gems, GameDataSave.Gem);
+		Assert.Equal(rifle0 + (replay ? 0 : 15), GameDataSave.RilfeBullet);
 		Assert.Empty(Boot.Errors);
 	}
 

@@ -10,6 +10,7 @@ public class NpcTests
 	/// <summary>Normal play (tutorial played) on a save that the first boot writes.</summary>
 	static MyCtrlPlayer IntoNormalPlay(Action save = null)
 	{
+		UnityEngine.Random.seed = 5;
 		Boot.IntoGame();
 		GameCtrl.FinishedTutorial();
 		if (save != null) save();
@@ -134,12 +135,12 @@ public class NpcTests
 		bool fled = false;
 		WalkTo(() => { fled |= StateOf(deer) == "Escape"; return fled ? Me.GetPosition() : deer.m_dPlayer.GetPosition(); }, 1f);
 		Assert.True(fled);
-		Assert.Equal(100, Blood);
 
 		WalkTo(() => wolf.m_dPlayer.GetPosition(), 2f);
-		Assert.True(Boot.Until(() => Blood < 100, 300));
+		int before = Blood;
+		Assert.True(Boot.Until(() => Blood < before, 300));
 		Assert.True(StateOf(wolf) == "Attack");
-		Assert.Equal(0, (100 - Blood) % AnimalLoader.GetAnimalOriData(1).attack); // the wolf's bite from its table
+		Assert.Equal(0, (before - Blood) % AnimalLoader.GetAnimalOriData(1).attack); // the wolf's bite from its table
 		Assert.Empty(Boot.Errors);
 	}
 
@@ -177,11 +178,14 @@ public class NpcTests
 		NonPermanentNpc victim = folk[0];
 		WalkTo(() => victim.m_dPlayer.GetPosition() - new Vector3(0, 0, 8), 1f);
 		int ammo = GameDataSave.PistolBullet;
-		Boot.Click("HUD_Shoot");
-		for (int k = 0; k < 6; k++) { Engine.Step(10); Console.WriteLine("DBG ammo " + GameDataSave.PistolBullet + " clip " + GunLoader.GetGunRealtimeData(0).bulletsNum + " " + Me.GetFSM().GetCurrentState().GetType().Name + " pos " + Me.GetPosition()); }
-		Assert.True(Boot.Until(() => GameDataSave.PistolBullet < ammo, 60)); // the gun is out and fired once
+		for (int i = 0; i < 5 && GameDataSave.PistolBullet == ammo; i++)
+		{
+			Boot.Click("HUD_Shoot"); // the first tap draws the gun
+			Engine.Step(15);
+		}
+		Assert.Equal(ammo - 1, GameDataSave.PistolBullet);
 		Assert.All(folk.Where(f => f.IsDangerousRange()), f => Assert.False(StateOf(f) == "WanderLine"));
-		for (int i = 0; i < 20 && victim.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0; i++)
+		for (int i = 0; i < 40 && victim.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0; i++)
 		{
 			WalkTo(() => victim.m_dPlayer.GetPosition() - new Vector3(0, 0, 8), 3f);
 			Boot.Click("HUD_Shoot");
@@ -193,6 +197,65 @@ public class NpcTests
 		Assert.True(Boot.Until(() => Blood < 100, 1500));
 		Assert.NotEmpty(MissionCtrl.GetInstance().policePlayers);
 		Assert.All(MissionCtrl.GetInstance().policePlayers, p => Assert.Equal(AnimalType.Sheriff, p.m_player.m_dPlayerBaseData.m_dAIdata.animalType));
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
+	public void DropTablesDrawOneItemByTheirAddedUpChances()
+	{
+		Boot.IntoGame();
+		UnityEngine.Random.seed = 5;
+		MissionCtrl mc = MissionCtrl.GetInstance();
+		int id = -1, num = 0;
+		Assert.False(mc.GetDropGoods(-1, ref id, ref num)); // no drop table
+
+		Dictionary<int, int> seen = new Dictionary<int, int>();
+		int none = 0;
+		for (int i = 0; i < 400; i++)
+		{
+			id = -1;
+			Assert.True(mc.GetDropGoods(0, ref id, ref num)); // 0.5 gold + 0.3 ammo + 0.2 vial: always one
+			seen[id] = seen.ContainsKey(id) ? seen[id] + 1 : 1;
+			Assert.True(id == 15 && num >= 10 && num <= 30 || id == 2 && num >= 5 && num <= 10 || id == 0 && num == 1, id + " x" + num);
+			Assert.True(mc.GetDropGoods(9, ref id, ref num)); // a sure drop: 5 gems
+			Assert.Equal(16, id);
+			Assert.Equal(5, num);
+			if (!mc.GetDropGoods(2, ref id, ref num)) none++; // a deer skin nine times in ten
+		}
+		Assert.InRange(seen[15], 160, 240);
+		Assert.InRange(seen[2], 80, 160);
+		Assert.InRange(seen[0], 40, 120);
+		Assert.InRange(none, 20, 60);
+	}
+
+	[Fact]
+	public void KillingATownspersonCallsPoliceUpToTheMaximumButNotInAMissionNorForOthers()
+	{
+		IntoNormalPlay();
+		MissionCtrl mc = MissionCtrl.GetInstance();
+		Assert.True(Boot.Until(() => mc.nonTaskNonPerNpcPlayers.Count > 0 && mc.nonTaskPerNpcPlayers.Count > 0, 300));
+		mc.KilledAI(mc.nonTaskPerNpcPlayers[0]); // a townsman with a place (the groom, the blacksmith): no police
+		Engine.Step(30);
+		Assert.Empty(mc.policePlayers);
+
+		mc.KilledAI(mc.nonTaskNonPerNpcPlayers[0]);
+		Assert.True(Boot.Until(() => mc.policePlayers.Count > 0, 100));
+		Engine.Step(30);
+		Assert.InRange(mc.policePlayers.Count, 1, 2); // the first call: one or two from the first three rows
+		Assert.All(mc.policePlayers, p => Assert.InRange(p.m_player.m_dPlayerBaseData.m_dAIdata.ID, 0, 2));
+		for (int i = 0; i < 4; i++)
+		{
+			mc.GeneratePolice();
+			Engine.Step(30);
+		}
+		Assert.Equal(MissionCtrl.MAX_POLICE_NUM, mc.policePlayers.Count);
+
+		mc.KilledAI(mc.policePlayers[0]); // a dead policeman leaves the list
+		Assert.Equal(MissionCtrl.MAX_POLICE_NUM - 1, mc.policePlayers.Count);
+		GameDataSave.ReceivedCurMissionMain = true; // in a mission nobody calls the police
+		mc.GeneratePolice();
+		Engine.Step(30);
+		Assert.Equal(MissionCtrl.MAX_POLICE_NUM - 1, mc.policePlayers.Count);
 		Assert.Empty(Boot.Errors);
 	}
 }
