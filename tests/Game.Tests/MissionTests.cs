@@ -75,7 +75,7 @@ public class MissionTests
 			GameScenes from = GameSceneCtrl.GetCurrentScene();
 			Boot.Click("HUD_Follow");
 			Assert.True(Boot.Until(() => GameSceneCtrl.GetCurrentScene() != from && GameCtrl.GetInstance() != null && Me != null
-				&& StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()) != "InitialState", 600), "no scene " + scene + " in " + GameSceneCtrl.GetCurrentScene() + " window " + Window.IsShowing() + " " + Window.GetCurrentWindow());
+				&& StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()) != "InitialState", 600), "no scene " + scene);
 			Engine.Step(30);
 		}
 	}
@@ -347,7 +347,7 @@ public class MissionTests
 		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 2, 200));
 		UI_PlayingUI_Creator hud = UI_Manage.GetInstance().uiPlayingUICreator;
 		Assert.True(hud.labelMissionTime.gameObject.active); // two minutes to go
-		hud.SetMissionTimeRegulator(1f); // (the last second of them)
+		hud.SetMissionTimeRegulator(1f); // the last second of them (not waiting the two minutes)
 		Assert.True(Boot.Until(() => Window.IsShowing(), 60));
 		Assert.Equal(MissionRelateWindows.MissionFailed_Retry, Window.GetCurrentWindow());
 		Assert.False(hud.labelMissionTime.gameObject.active);
