@@ -23,11 +23,17 @@ public class UI_PlayingUI_Bloods : MonoBehaviour
 		if(target == null || bloodBars.ContainsKey(target)){
 			return;
 		}
+		//血条按角色命名(骨骼往上找到角色)
+		Transform owner = target;
+		while(owner.parent != null && owner.GetComponent<Player>() == null){
+			owner = owner.parent;
+		}
+		string barName = "Blood_" + owner.name + "_" + bloodBars.Count;
 		BloodBar bar = new BloodBar();
-		bar.barObject = UIBuild.Child(transform, "Blood_" + target.root.name);
-		bar.spriteBlood = UIBuild.Child<UISprite>(bar.barObject.transform, "Blood_" + target.root.name + "_Sprite");
+		bar.barObject = UIBuild.Child(transform, barName);
+		bar.spriteBlood = UIBuild.Child<UISprite>(bar.barObject.transform, barName + "_Sprite");
 		bar.spriteBlood.fillAmount = 1f;
-		bar.labelBlood = UIBuild.Label(bar.barObject.transform, "Blood_" + target.root.name + "_Label", "");
+		bar.labelBlood = UIBuild.Label(bar.barObject.transform, barName + "_Label", "");
 		bloodBars.Add(target, bar);
 	}
 
