@@ -7,6 +7,14 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
+		// the device's memory sizes in MB, "SYSTEM,GRAPHICS" (e.g. DEVICE_MEMORY=256,128: a very weak phone)
+		string memory = Environment.GetEnvironmentVariable("DEVICE_MEMORY");
+		if (!string.IsNullOrEmpty(memory))
+		{
+			string[] mb = memory.Split(',');
+			SystemInfo.systemMemorySize = int.Parse(mb[0]);
+			SystemInfo.graphicsMemorySize = int.Parse(mb[1]);
+		}
 		Host.Start(args.Length > 0 ? args[0] : "game.prefs.json");
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
