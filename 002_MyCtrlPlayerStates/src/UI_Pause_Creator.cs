@@ -71,8 +71,8 @@ public class UI_Pause_Creator : MonoBehaviour, UIBase
 			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Pause_Hide, null);
 		}
 		else if(button == buttonAchievement.gameObject){
+			//成就界面也盖在暂停界面上（返回时回到暂停界面）
 			AudioController.GetInstance().PlaySound(AudioName.ui_button_normal);
-			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Pause_Hide, null);
 			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Achievement_Show, UIWindows.Pause);
 		}
 		else if(button == buttonCharacter.gameObject){
