@@ -97,6 +97,11 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		//玩家出生位置
 		Vector3 pos = Vector3.zero;
 		Quaternion rot = Quaternion.identity;
+		//存档的位置是别的场景里的, 不能在这个场景出生
+		if (GameDataSave.CurrentSceneID != (int)GameSceneCtrl.GetCurrentScene())
+		{
+			GameDataSave.PlayerHasBurn = false;
+		}
 		if (SceneInOutPosCtrl.GetInstance() != null)
 		{
 			SceneInOutPosCtrl.GetInstance().GetSceneInOutPlayerPos(ref pos, ref rot);

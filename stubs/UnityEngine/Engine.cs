@@ -89,8 +89,8 @@ namespace UnityEngine
 		}
 		internal static void RequestScene(string name, AsyncOperation op) { s_pendingScene = name; s_pendingOp = op; }
 
-		/// <summary>Sends OnApplicationQuit to every behaviour.</summary>
-		public static void Quit() { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationQuit"); }
+		/// <summary>Sends OnApplicationQuit to every behaviour, then writes PlayerPrefs to disk (as Unity does on quit).</summary>
+		public static void Quit() { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationQuit"); PlayerPrefs.Save(); }
 		/// <summary>Sends OnApplicationPause(paused).</summary>
 		public static void Pause(bool paused) { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", paused); }
 		/// <summary>Sends OnApplicationFocus(focus).</summary>

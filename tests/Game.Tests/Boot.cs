@@ -23,7 +23,7 @@ public static class Boot
 		}
 		else
 		{
-			PlayerPrefs.Save(); // the closing app writes its prefs to the file, as Unity does
+			Engine.Quit(); // the closing app: OnApplicationQuit, and the engine writes the prefs to the file
 		}
 		Fresh();
 		Engine.Reset();

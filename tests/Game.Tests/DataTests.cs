@@ -71,6 +71,22 @@ public class DataTests
 		Assert.Equal(2, GameDataSave.MinBloodCurNum);
 		Assert.Equal(5, Clip());
 		Assert.Equal(blood, MyPlayerLoader.GetMyPlayerRealtimeData().current_blood);
+
+		// the place where the player quits is the next start's (the quit writes the save); one in the Bar is not the village's
+		Host.Command("joystick 1 0");
+		Engine.Step(30);
+		Host.Command("joystick 0 0");
+		Vector3 place = GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition();
+		Assert.True(place.x > 1f, "moved " + place);
+		Boot.IntoGame(true);
+		Assert.True(Vector3.Distance(place, GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition()) < 0.01f, "start " + GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition());
+		GameSceneCtrl.LoadingScene(GameScenes.Bar, SceneState.ForUI);
+		Assert.True(Boot.Until(() => Application.loadedLevelName == "bar" && GameCtrl.GetInstance() != null && GameCtrl.GetInstance().HasInitGame()), "no bar");
+		Host.Command("joystick 1 0");
+		Engine.Step(30);
+		Boot.IntoGame(true);
+		Assert.Equal("NoviceVillage", Application.loadedLevelName);
+		Assert.Equal(Vector3.zero, GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition());
 		Assert.Empty(Boot.Errors);
 	}
 
