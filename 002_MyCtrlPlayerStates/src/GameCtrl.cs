@@ -122,8 +122,13 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 
 		SetHorseParam(MyPlayerLoader.GetMyPlayerRealtimeData().horse_ID);
 
+		string noHorseText = string.Empty;
+		if (!m_pCtrlPlayer.CanRideHorse(ref noHorseText))
+		{
+			myHorse.SetActive(false);//这里不能骑马: 马不在身边
+		}
 		//上次离开时在马上
-		if (GameDataSave.PlayerIsOnHorse && GameDataSave.HasPlayedTutorial)
+		else if (GameDataSave.PlayerIsOnHorse && GameDataSave.HasPlayedTutorial)
 		{
 			SetPlayerOnHorse();
 		}

@@ -690,7 +690,8 @@ public partial class MyCtrlPlayer : PlayerBase
 		ctrlPlayer.SetPosition(savedPosition);
 		ctrlPlayer.SetRotation(savedRotation.eulerAngles.y);
 		ctrlPlayer.SetNavMesEnable(true);
-		myHorse.SetActive(true);
+		string noHorseText = string.Empty;
+		myHorse.SetActive(CanRideHorse(ref noHorseText));
 		ctrlPlayer.animationCtrl.PlayAnimation(1f, AnimationType.Idle_01, true);
 		ctrlPlayer.SetCurrentMoveStates(CommonMoveStates.MoveType.RockCtrl, null);
 	}

@@ -69,6 +69,7 @@ public class BarGamesTests
 
 		Click("TwentyOne_Leave", 30);
 		Assert.Equal("RunWithoutHorseState", Player.GetFSM().GetCurrentState().GetType().Name);
+		Assert.False(GameCtrl.GetInstance().myHorse.IsActive()); // back from the table: still no horse in the Bar
 		Assert.Empty(Boot.Errors);
 	}
 

@@ -102,6 +102,18 @@ public class StartTests
 		Assert.Equal("KnifeAttackState", PlayerState);
 		Assert.True(Boot.Until(() => P.m_dMyCtrlPlayerData.currentKnifeAttackStates == MyCtrlPlayerStates.KnifeAttackStates.KnifeAfterHit, 60), "no swing");
 		Assert.True(Boot.Until(() => PlayerState == "RunWithoutHorseState", 200), "knife kept");
+
+		// ridden to the Bar's door: the horse stays out of the Bar and can't be called there
+		Boot.Click("HUD_Horse");
+		Assert.True(Boot.Until(() => G.GetIsOnHorse(), 300), PlayerState);
+		G.Quit(GameScenes.Bar, SceneState.ForFighting);
+		Assert.True(Boot.Until(() => Application.loadedLevelName == "bar" && G != null && G.HasInitGame()), "no bar");
+		Assert.False(G.GetIsOnHorse());
+		Assert.False(G.myHorse.IsActive());
+		Boot.Click("HUD_Horse");
+		Engine.Step(30);
+		Assert.Equal("RunWithoutHorseState", PlayerState);
+		Assert.Equal("You can't ride a horse here.", UI_Manage.GetInstance().uiCommon.uiWordHints.labelWords.text);
 		Assert.Empty(Boot.Errors);
 	}
 
