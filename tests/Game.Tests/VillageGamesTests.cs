@@ -14,7 +14,7 @@ public class VillageGamesTests
 	static void IntoVillage()
 	{
 		Boot.Start();
-		PlayerPrefs.SetInt("HasPlayedTutorial_Name", 1);
+		GameCtrl.FinishedTutorial();
 		Boot.IntoGame(true);
 		Assert.Equal(300, GameDataSave.Gold);
 	}
