@@ -3,7 +3,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The character screen's prefab carries UI_Character, and its item prefab a UI_Character_AnimalItem.</summary>
+	/// <summary>The character screen's prefab carries UI_Character, and its item prefab a UI_Character_AnimalItem; its list is
+	/// a scroll view holding the grid, which carries the UICenterOnChild (as NGUI's prefab).</summary>
 	static void CharacterPrefab(string path, GameObject go)
 	{
 		if (path != "UIPrefab/UI_Character")
@@ -12,7 +13,11 @@ public static partial class Scenes
 		}
 		GameObject item = new GameObject("UI_Character_AnimalItem");
 		UIBuild.Fill(item.AddComponent<UI_Character_AnimalItem>(), 1);
-		go.AddComponent<UI_Character>().ItemPrefab = item;
+		UI_Character ui = go.AddComponent<UI_Character>();
+		ui.ItemPrefab = item;
+		ui.uiScrollView = UIBuild.Child<UIScrollView>(go.transform, "UI_Character_uiScrollView");
+		ui.uiGrid = UIBuild.Child<UIGrid>(ui.uiScrollView.transform, "UI_Character_uiGrid");
+		ui.uicenterOnchild = ui.uiGrid.gameObject.AddComponent<UICenterOnChild>();
 	}
 
 	const float TerrainHalf = 200f;

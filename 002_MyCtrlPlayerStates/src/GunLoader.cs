@@ -20,7 +20,9 @@ public class GunOriData
 	public int own_at_start;	//1:新游戏就拥有
 	public int price;
 	public int price_type;		//PriceType
-	public int upgrade_price;
+	public int upgrade_price;	//升到下一级的价钱（price_type）
+	public DropGoodsType upgrade_part;	//升到下一级要的枪械配件
+	public int upgrade_part_num;
 }
 
 /// <summary>

@@ -2230,7 +2230,7 @@ public class Player : MonoBehaviour
 	{
 		int gunId = MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID;
 			
-		return GunLoader.GetGunRealtimeData(gunId).bulletsNum >= GunLoader.GetGunOriData(gunId).bullet_num;
+		return GunLoader.GetGunRealtimeData(gunId).bulletsNum >= GunLoader.GetOwnedGunLevelData(gunId).bullet_num;
 	}
 	
 	public bool HasBulletsGunType()

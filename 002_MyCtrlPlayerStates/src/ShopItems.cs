@@ -151,11 +151,11 @@ public static class ShopItems
 	}
 
 	/// <summary>
-	/// 付钱：钱不够时什么都不改，返回false
+	/// 付钱：钱不够（或不卖：PriceType.Null）时什么都不改，返回false
 	/// </summary>
 	public static bool Pay(PriceType priceType, int price)
 	{
-		if (GetMoney(priceType) < price)
+		if (priceType == PriceType.Null || GetMoney(priceType) < price)
 			return false;
 		if (price > 0)
 		{
@@ -207,6 +207,34 @@ public static class ShopItems
 				HorseLoader.SaveHorseRealTimeData();
 				break;
 		}
+		return true;
+	}
+
+	/// <summary>
+	/// 拥有的枪还没到最高等级
+	/// </summary>
+	public static bool CanUpgrade(ShopItem item)
+	{
+		if (item.window != ShopWindow.Weapon || item.weaponType == WeaponType.Knife)
+			return false;
+		GunRealtimeData gun = GunLoader.GetGunRealtimeData(item.ID);
+		return gun.isOwned && gun.level < GunLoader.GetGunMaxLevel(item.ID);
+	}
+
+	/// <summary>
+	/// 升级拥有的枪：付当前等级的升级价和枪械配件，等级+1并保存；到顶、钱或配件不够返回false
+	/// </summary>
+	public static bool Upgrade(ShopItem item)
+	{
+		if (!CanUpgrade(item))
+			return false;
+		GunOriData level = GunLoader.GetOwnedGunLevelData(item.ID);
+		int parts = UI_Map_BackPackCtrl.GetGoodsNum(level.upgrade_part);
+		if (parts < level.upgrade_part_num || !Pay(item.priceType, level.upgrade_price))
+			return false;
+		UI_Map_BackPackCtrl.SetGoodsNum(level.upgrade_part, parts - level.upgrade_part_num);
+		GunLoader.GetGunRealtimeData(item.ID).level++;
+		GunLoader.SaveGunRealTimeData();
 		return true;
 	}
 
@@ -428,7 +456,7 @@ public static class ShopItems
 			case BoxDropType.Horse:
 				return HorseLoader.GetHorseOriDataID(drop.item_ID).name;
 			case BoxDropType.Goods:
-				return GoodsLoader.GetGoodsOriData(drop.item_ID).dropGoodsType.ToString() + " x" + drop.item_num;
+				return GoodsLoader.GetGoodsOriData(drop.item_ID).name + " x" + drop.item_num;
 		}
 		return string.Empty;
 	}

@@ -100,6 +100,8 @@ public class UI_Common_TutorialCaption : MonoBehaviour
 				return "tap Shop_Equip";
 			case TutorialStep.ShopWaitingClickBack:
 				return "tap Shop_Back";
+			case TutorialStep.UpgradWeapon:
+				return "tap Shop_Upgrade";
 			case TutorialStep.PickdedBlood:
 				return "tap HUD_Map";
 			case TutorialStep.MapClickUse:

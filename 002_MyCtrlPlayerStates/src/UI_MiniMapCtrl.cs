@@ -11,7 +11,10 @@ public class UI_MiniMapCtrl : MonoBehaviour, UIBase
 	{
 		if(uiIconCtrl == null) uiIconCtrl = UIBuild.Child<UI_MiniMap_IconCtrl>(transform, "MiniMap_IconCtrl");
 		if(uiMapCtrl == null) uiMapCtrl = UIBuild.Child<UI_MiniMap_MapCtrl>(transform, "MiniMap_MapCtrl");
-		if(buttonPack == null) buttonPack = UIBuild.Button(transform, "MiniMap_Pack", ButtonOnClicked);
+		//按钮可能已由UIBuild.Fill建好：每次都挂上点击
+		if(buttonPack == null) buttonPack = UIBuild.Button(transform, "MiniMap_Pack", null);
+		buttonPack.gameObject.name = "MiniMap_Pack";
+		UIEventListener.Get(buttonPack.gameObject).onClick = ButtonOnClicked;
 	}
 
 	public void Show(object param)

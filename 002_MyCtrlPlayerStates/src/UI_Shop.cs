@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// 商店界面：五个分页（武器、服装、补给、马匹、宝箱），商品列表，购买/装备/开箱，模型预览跟随所选商品。
-/// 按钮：Shop_Tab_<ShopWindow>、Shop_Item_<n>、Shop_Buy、Shop_Equip、Shop_Back
+/// 按钮：Shop_Tab_<ShopWindow>、Shop_Item_<n>、Shop_Buy、Shop_Equip、Shop_Upgrade、Shop_Back
 /// </summary>
 public class UI_Shop : MonoInstance<UI_Shop>
 {
@@ -19,8 +19,10 @@ public class UI_Shop : MonoInstance<UI_Shop>
 	UILabel labelPrice;
 	UILabel labelState;
 	UILabel labelHint;
+	UILabel labelUpgrade;
 	UIButton buttonBuy;
 	UIButton buttonEquip;
+	UIButton buttonUpgrade;
 	GameObject listParent;
 	List<UILabel> itemLabels = new List<UILabel>();
 
@@ -54,6 +56,8 @@ public class UI_Shop : MonoInstance<UI_Shop>
 		labelHint = UIBuild.Label(transform, "Shop_Hint", string.Empty);
 		buttonBuy = UIBuild.Button(transform, "Shop_Buy", BuyClicked);
 		buttonEquip = UIBuild.Button(transform, "Shop_Equip", EquipClicked);
+		labelUpgrade = UIBuild.Label(transform, "Shop_UpgradeInfo", string.Empty);
+		buttonUpgrade = UIBuild.Button(transform, "Shop_Upgrade", UpgradeClicked);
 		UIBuild.Button(transform, "Shop_Back", BackClicked);
 		if (uiSupply == null) uiSupply = UIBuild.Window<UI_Shop_Supply>(transform, "Shop_Supply");
 		if (uiBoxInfo == null) uiBoxInfo = UIBuild.Window<UI_Shop_BoxInfo>(transform, "Shop_BoxInfo");
@@ -84,6 +88,7 @@ public class UI_Shop : MonoInstance<UI_Shop>
 			UI_Shop_Model.Instance.SetModelType(ShopModelType.Null);
 		}
 		uiBoxInfo.Hide();
+		ShowUpgradeHint(false);
 		gameObject.SetActiveRecursively(false);
 		GameCtrl.SetTimeScale(1f);
 	}
@@ -231,15 +236,52 @@ public class UI_Shop : MonoInstance<UI_Shop>
 			labelState.text = string.Empty;
 			buttonBuy.isEnabled = false;
 			buttonEquip.isEnabled = false;
+			buttonUpgrade.isEnabled = false;
+			labelUpgrade.text = string.Empty;
 			return;
 		}
 		ShopItem item = m_lItems[m_iSelected];
 		ShopButtonState state = ShopItems.GetState(item);
 		labelName.text = item.name;
-		labelPrice.text = item.price + " " + item.priceType.ToString();
+		labelPrice.text = item.priceType == PriceType.Null ? "Not for sale" : item.price + " " + item.priceType.ToString();
 		labelState.text = state.ToString();
-		buttonBuy.isEnabled = state == ShopButtonState.Buy || state == ShopButtonState.Open;
+		buttonBuy.isEnabled = (state == ShopButtonState.Buy || state == ShopButtonState.Open) && item.priceType != PriceType.Null;
 		buttonEquip.isEnabled = state == ShopButtonState.Owned;
+		buttonUpgrade.isEnabled = ShopItems.CanUpgrade(item);
+		labelUpgrade.text = GetUpgradeInfo(item);
+		ShowUpgradeHint(buttonUpgrade.isEnabled);
+	}
+
+	/// <summary>
+	/// 拥有的枪的等级，和升到下一级要付的钱和配件
+	/// </summary>
+	string GetUpgradeInfo(ShopItem item)
+	{
+		if (item.window != ShopWindow.Weapon || item.weaponType == WeaponType.Knife || !GunLoader.GetGunRealtimeData(item.ID).isOwned)
+			return string.Empty;
+		GunOriData level = GunLoader.GetOwnedGunLevelData(item.ID);
+		string info = level.name + " level " + level.level + "/" + GunLoader.GetGunMaxLevel(item.ID);
+		if (ShopItems.CanUpgrade(item))
+		{
+			info += ", upgrade: " + level.upgrade_price + " " + item.priceType.ToString() + " + " + level.upgrade_part_num + " " + GoodsLoader.GetGoodsOriData(level.upgrade_part).name + " (have " + UI_Map_BackPackCtrl.GetGoodsNum(level.upgrade_part) + ")";
+		}
+		return info;
+	}
+
+	/// <summary>
+	/// 第一次能升级枪时，教学的手指指着升级按钮
+	/// </summary>
+	void ShowUpgradeHint(bool show)
+	{
+		UI_Common_Tutorial tutorial = UI_Manage.GetInstance().uiCommon.uiTutorial;
+		if (show && GameDataSave.HasPlayedTutorial && !GameDataSave.HasPlayedUpgradWeapon)
+		{
+			tutorial.SetTutorialShow(TutorialStep.UpgradWeapon);
+		}
+		else if (tutorial.GetCurStep() == TutorialStep.UpgradWeapon)
+		{
+			tutorial.SetTutorialShow(TutorialStep.FinishedAll);
+		}
 	}
 
 	void BuyClicked(GameObject go)
@@ -305,6 +347,28 @@ public class UI_Shop : MonoInstance<UI_Shop>
 			{
 				SendTutorialMessage(FSMMessageType.ClickedButtonEquiped);
 			}
+		}
+		UpdateState();
+	}
+
+	void UpgradeClicked(GameObject go)
+	{
+		if (m_iSelected < 0)
+			return;
+		ShopItem item = m_lItems[m_iSelected];
+		GunOriData level = GunLoader.GetOwnedGunLevelData(item.ID);
+		GameDataSave.HasPlayedUpgradWeapon = true;
+		GameDataSave.SaveHasPlayedUpgradWeapon(true);
+		if (ShopItems.Upgrade(item))
+		{
+			AudioController.GetInstance().PlaySound(AudioName.ui_upgrade);
+			labelHint.text = GunLoader.GetOwnedGunLevelData(item.ID).name + " OK";
+			UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateMoney();
+		}
+		else
+		{
+			bool partsShort = UI_Map_BackPackCtrl.GetGoodsNum(level.upgrade_part) < level.upgrade_part_num;
+			labelHint.text = "Not enough " + (partsShort ? GoodsLoader.GetGoodsOriData(level.upgrade_part).name : item.priceType.ToString());
 		}
 		UpdateState();
 	}

@@ -149,17 +149,49 @@ public class UIScrollView : MonoBehaviour
 {
 	/// <summary>Scrolls back to the start: the content (this object) at its origin.</summary>
 	public void ResetPosition() { transform.localPosition = Vector3.zero; }
+	/// <summary>A finger on the view (as its UIDragScrollView passes it on): let go, the UICenterOnChild below re-centres (NGUI's onDragFinished).</summary>
+	void OnPress(bool pressed)
+	{
+		UICenterOnChild center = GetComponentInChildren<UICenterOnChild>();
+		if (!pressed && center != null && center.enabled) center.Recenter();
+	}
+	/// <summary>The content follows the finger along the view's movement (horizontal, NGUI's default).</summary>
+	void OnDrag(Vector2 delta) { transform.localPosition += new Vector3(delta.x, 0f, 0f); }
 }
 
 public class UICenterOnChild : MonoBehaviour
 {
 	public GameObject centeredObject { get; private set; }
-	/// <summary>Moves the content so that the target child sits at the centre.</summary>
+	/// <summary>Centres on the (active) child nearest to the scroll view's centre.</summary>
+	public void Recenter()
+	{
+		Transform nearest = null;
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			Transform t = transform.GetChild(i);
+			if (t.gameObject.activeSelf && (nearest == null || Offset(t).sqrMagnitude < Offset(nearest).sqrMagnitude)) nearest = t;
+		}
+		CenterOn(nearest);
+	}
+	/// <summary>Moves the scroll view above so that the target child sits at its centre.</summary>
 	public void CenterOn(Transform target)
 	{
 		if (target == null) return;
-		transform.localPosition = -target.localPosition;
+		ScrollView().localPosition -= Offset(target);
 		centeredObject = target.gameObject;
+	}
+	/// <summary>The scroll view this list is in (NGUI: FindInParents).</summary>
+	Transform ScrollView()
+	{
+		Transform t = transform;
+		while (t.parent != null && t.GetComponent<UIScrollView>() == null) t = t.parent;
+		return t;
+	}
+	/// <summary>Where the child is from the view's centre (the view's place at rest), in the frame of the view's parent.</summary>
+	Vector3 Offset(Transform child)
+	{
+		Transform view = ScrollView();
+		return view.parent != null ? view.parent.InverseTransformPoint(child.position) : child.position;
 	}
 }
 

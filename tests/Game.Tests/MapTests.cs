@@ -58,7 +58,7 @@ public class MapTests
 			MyPlayerLoader.GetMyPlayerRealtimeData().current_blood = 40;
 			GameDataSave.AniSkinWolf = 2;
 		});
-		Boot.Click("HUD_Map");
+		Boot.Click("MiniMap_Pack");
 		Boot.Click("Pack_BloodVial_buttonUse");
 		Assert.Equal(70, MyPlayerLoader.GetMyPlayerRealtimeData().current_blood);
 		Assert.Equal(2, GameDataSave.MinBloodCurNum);

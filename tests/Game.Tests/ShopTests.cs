@@ -61,6 +61,28 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void UpgradeTheGunWithGoldAndGunPartsToItsTopLevelAndThePlayerShootsWithIt()
+	{
+		PlayedGame.Start(() => PlayedGame.Gold(1000));
+		Boot.Click("HUD_Store");
+		Assert.Equal("[tap Shop_Upgrade]", PlayedGame.Label("Tutorial_Caption"));
+		Boot.Click("Shop_Upgrade");
+		Boot.Click("Shop_Upgrade");
+		Assert.Equal("Peacemaker +2 OK", PlayedGame.Label("Shop_Hint"));
+		Assert.Equal(1000 - 300 - 600, GameDataSave.Gold);
+		Assert.Equal(10 - 2 - 3, GameDataSave.GunPart1);
+		Assert.False(UIEventListener.ClickByName("Shop_Upgrade"));
+		Assert.Equal("", PlayedGame.Label("Tutorial_Caption"));
+		Assert.Equal(1, AchievementLoader.GetAchievementRealtimeData().GetCurNum(AchievementType.upgrade_gun_max_level_num));
+		Boot.Click("Shop_Back");
+		GameDataSave.SaveDatas();
+		Boot.IntoGame(true);
+		Assert.Equal(2, GunLoader.GetGunRealtimeData(0).level);
+		Assert.Equal(30f, GameCtrl.GetInstance().m_pCtrlPlayer.GetGunDamage());
+		Assert.Empty(Boot.Errors);
+	}
+
+	[Fact]
 	public void BuyBloodVialsAndAmmoAndOpenABox()
 	{
 		PlayedGame.Start(() => PlayedGame.Gold(2000));
@@ -80,14 +102,14 @@ public class ShopTests
 		Boot.Click("Shop_Buy");
 		Assert.Equal(1, BoxLoader.GetBoxRealtimeData().GetOpenNum(BoxType.Wooden));
 		Assert.Equal(1, DailyMissionLoader.GetDailyMissionRealtimeData().OpenWoodenNum);
-		Assert.NotEqual(string.Empty, UI_Shop_BoxInfo.instance.labelDrops.text);
+		Assert.Contains(UI_Shop_BoxInfo.instance.labelDrops.text, new[] { "Gold x300", "Small Tonic x2", "Gun Part: Hammer x1" });
 		Boot.Click("Shop_Back");
 		Assert.Equal("x" + GameDataSave.MinBloodCurNum, UI_PlayingUI_BloodAdd.instance.labelBloodNum.text);
 		Assert.Empty(Boot.Errors);
 	}
 
 	[Fact]
-	public void APurchaseTheGoldDoesNotCoverLeavesTheGold()
+	public void APurchaseOrUpgradeTheGoldOrPartsDoNotCoverChangesNothing()
 	{
 		PlayedGame.Start();
 		Boot.Click("HUD_Store");
@@ -97,6 +119,18 @@ public class ShopTests
 		Assert.Equal("Buy", PlayedGame.Label("Shop_ItemState"));
 		Assert.False(GunLoader.GetGunRealtimeData(11).isOwned);
 		Assert.Equal("Not enough Gold", PlayedGame.Label("Shop_Hint"));
+
+		GameDataSave.GunPart1 = 1;
+		Boot.Click("Shop_Item_0");
+		Boot.Click("Shop_Upgrade");
+		Assert.Equal("Not enough Gun Part: Hammer", PlayedGame.Label("Shop_Hint"));
+		GameDataSave.GunPart1 = 10;
+		GameDataSave.Gold = 299;
+		Boot.Click("Shop_Upgrade");
+		Assert.Equal("Not enough Gold", PlayedGame.Label("Shop_Hint"));
+		Assert.Equal(0, GunLoader.GetGunRealtimeData(0).level);
+		Assert.Equal(299, GameDataSave.Gold);
+		Assert.Equal(10, GameDataSave.GunPart1);
 	}
 
 	[Fact]
@@ -115,6 +149,9 @@ public class ShopTests
 			Assert.Contains(MyString.GetUICharacterName(type), names);
 		}
 		Assert.DoesNotContain(MyString.GetUICharacterName(AnimalType.Blacksmith), names);
+		Host.Command("drag UI_Character_uiScrollView 640 550 440 550");
+		Engine.Step(31);
+		Assert.Equal(UI_Character.instance.animalItems[1].labelName.text, UI_Character.instance.labelName.text);
 		Boot.Click("UI_Character_buttonBack");
 		Engine.Step(30);
 		Assert.False(UI_Character.instance.gameObject.activeSelf);
@@ -140,6 +177,9 @@ public class ShopTests
 		Assert.Equal(0, GameDataSave.Gem);
 		Assert.Equal(ShopButtonState.Owned, ShopItems.GetState(horses[4]));
 		Assert.False(ShopItems.Buy(horses[4]));
+		// an item not for sale (PriceType.Null: the mission gives it) is not bought
+		Assert.False(ShopItems.Buy(horses[3]));
+		Assert.Equal(ShopButtonState.Buy, ShopItems.GetState(horses[3]));
 
 		// only an owned item is equiped; a full supply is not sold
 		Assert.False(ShopItems.Equip(horses[2]));
