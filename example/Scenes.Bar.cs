@@ -12,14 +12,16 @@ public static partial class Scenes
 	{
 		Transform places = s_built.Find(g => g.name == "MissionPosCtrl").transform;
 		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").GetComponent<MiniGameCtrl>();
-		mini.TwentyOneEntrance = Child(mini.gameObject, "TwentyOneEntrance", places.FindChild("Bar_TwentyOne").position).transform;
-		mini.DartEntrance = Child(mini.gameObject, "DartEntrance", places.FindChild("Bar_Dart").position).transform;
+		// the tables' givers stand at their mission places (MissionReceivePos below), the entrances beside them
+		mini.TwentyOneEntrance = Child(mini.gameObject, "TwentyOneEntrance", places.FindChild("Bar_TwentyOne").position + new Vector3(4f, 0f, 0f)).transform;
+		mini.DartEntrance = Child(mini.gameObject, "DartEntrance", places.FindChild("Bar_Dart").position + new Vector3(4f, 0f, 0f)).transform;
 		// the village's games are not in the Bar: out of reach
 		mini.ShootPracticeEntrance = Child(mini.gameObject, "NoShootPractice", new Vector3(0f, -1000f, 0f)).transform;
 		mini.QuickDrawEntrance = Child(mini.gameObject, "NoQuickDraw", new Vector3(0f, -1000f, 0f)).transform;
 		mini.HorseRideEntrance = Child(mini.gameObject, "NoHorseRide", new Vector3(0f, -1000f, 0f)).transform;
 
 		TwentyOnePosCtrl table = s_built.Find(g => g.name == "TwentyOnePosCtrl").GetComponent<TwentyOnePosCtrl>();
+		table.MissionReceivePos = places.FindChild("Bar_TwentyOne");
 		GameObject cardCam = Child(table.gameObject, "Cam", new Vector3(0f, 1.5f, -1f));
 		table.Cam = cardCam.AddComponent<Camera>();
 		cardCam.AddComponent<Animation>();
@@ -31,6 +33,7 @@ public static partial class Scenes
 		}
 
 		DartPosCtrl board = s_built.Find(g => g.name == "DartPosCtrl").GetComponent<DartPosCtrl>();
+		board.MissionReceivePos = places.FindChild("Bar_Dart");
 		Vector3 eye = new Vector3(board.transform.position.x, 1.6f, 0f);
 		GameObject dartCam = Child(board.gameObject, "DartCam", Vector3.zero);
 		dartCam.transform.position = eye;

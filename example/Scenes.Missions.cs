@@ -26,6 +26,14 @@ public static partial class Scenes
 		Ring(inOut.transform, 24f, 180f); // the first exit faces the first place (in the Cell, the captive) across the centre
 	}
 
+	/// <summary>A game's giver stands at the game's mission place (one object for both, so a replay starts beside him), at the offset from the game's place.</summary>
+	static Transform Giver(GameObject game, ScenePosType type, Vector3 offset)
+	{
+		Transform place = s_built.Find(g => g.name == "MissionPosCtrl").transform.FindChild(type.ToString());
+		place.position = game.transform.position + offset;
+		return place;
+	}
+
 	static void Place(GameObject missionPos, ScenePosType type, Vector3 position)
 	{
 		missionPos.transform.FindChild(type.ToString()).position = position;

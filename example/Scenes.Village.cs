@@ -19,7 +19,7 @@ public static partial class Scenes
 		// the duel: the two stand on a circle around the centre, facing each other
 		GameObject qd = Add("QuickDrawPosCtrl", new Vector3(0f, 0f, 30f), typeof(QuickDrawPosCtrl));
 		QuickDrawPosCtrl q = qd.GetComponent<QuickDrawPosCtrl>();
-		q.MissionReceivePos = Child(qd, "MissionReceivePos", new Vector3(3f, 0f, -12f)).transform;
+		q.MissionReceivePos = Giver(qd, ScenePosType.NV_QuickDraw, new Vector3(3f, 0f, -12f));
 		q.DrawCenterPos = Child(qd, "DrawCenterPos", Vector3.zero).transform;
 		q.PlayerStartPos = Child(qd, "PlayerStartPos", new Vector3(0f, 0f, -8f)).transform;
 		q.PlayerDrawPos = Child(qd, "PlayerDrawPos", new Vector3(0f, 0f, -4f)).transform;
@@ -39,7 +39,7 @@ public static partial class Scenes
 		// the race course: start, two points of the path, finish, ridden towards -z
 		GameObject hr = Add("HorseRidePosCtrl", new Vector3(-20f, 0f, 0f), typeof(HorseRidePosCtrl));
 		HorseRidePosCtrl h = hr.GetComponent<HorseRidePosCtrl>();
-		h.MissionReceivePos = Child(hr, "MissionReceivePos", new Vector3(2f, 0f, 3f)).transform;
+		h.MissionReceivePos = Giver(hr, ScenePosType.NV_RideHorse, new Vector3(2f, 0f, 3f));
 		h.PlayerPos = Child(hr, "PlayerPos", Vector3.zero).transform;
 		h.PlayerPos.localRotation = Quaternion.Euler(0f, 180f, 0f);
 		h.PathPoints = new List<Transform>();
@@ -52,7 +52,7 @@ public static partial class Scenes
 		// targets (ahead, middle, back); a target's board flips up and down, with a body and a head to hit
 		GameObject sp = Add("ShootPracticePosCtrl", new Vector3(20f, 0f, 0f), typeof(ShootPracticePosCtrl));
 		ShootPracticePosCtrl s = sp.GetComponent<ShootPracticePosCtrl>();
-		s.MissionReceivePos = Child(sp, "MissionReceivePos", new Vector3(-2f, 0f, 3f)).transform;
+		s.MissionReceivePos = Giver(sp, ScenePosType.NV_ShootPractice, new Vector3(-2f, 0f, 3f));
 		s.ShootPracticePos = Child(sp, "ShootPracticePos", Vector3.zero).transform;
 		s.ShootPracticePos.localRotation = Quaternion.Euler(0f, 90f, 0f);
 		s.SpCamPos = Child(sp, "SpCamPos", new Vector3(-1.5f, 1.7f, 0.6f)).transform;

@@ -51,8 +51,9 @@ public static class UIGesture
 			Input.SetTouches(Touches(to, TouchPhase.Ended, f + 1));
 			UIEventListener.Press(go, false);
 		}
-		Input.SetTouches();
+		Input.SetTouches(Touches(to, TouchPhase.Ended)); // a frame sees every finger lift (the joystick lets go)
 		Engine.Step();
+		Input.SetTouches();
 		return true;
 	}
 

@@ -8,7 +8,7 @@ public class UI_Credits_Creator : MonoBehaviour, UIBase
 
 	void Awake()
 	{
-		labelCredits = UIBuild.Label(transform, "Credits_Label", "THE END\n\nThanks for playing!");
+		labelCredits = UIBuild.Label(transform, "Credits_Label", "");
 		buttonSkip = UIBuild.Button(transform, "Credits_Skip", ButtonOnClicked);
 		gameObject.SetActiveRecursively(false);
 	}
@@ -16,6 +16,7 @@ public class UI_Credits_Creator : MonoBehaviour, UIBase
 	public void Show(object param)
 	{
 		gameObject.SetActiveRecursively(true);
+		labelCredits.text = "THE END\n\nThanks for playing!";
 		EnableButtons();
 		UI_Manage.GetInstance().PushInputEscapeLisener(KeyEscapeClicked);
 	}

@@ -255,7 +255,10 @@ public class MissionTests
 		Accept(true, 11);
 		WalkTo(() => Entity.m_dMissiondata.m_dTargetPos);
 		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 3, 200));
+		UILabel credits = UI_Manage.GetInstance().uiCreditsCreator.labelCredits;
+		Assert.Equal("", credits.text); // nothing until shown
 		Fight(() => UI_Manage.GetInstance().uiCreditsCreator.IsShowing());
+		Assert.StartsWith("THE END", credits.text);
 		Assert.Equal("GameFinishState", StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()));
 		Assert.Equal("GameFinishWalkOutTown", StateOf(Me.GetFSM()));
 		Assert.True(GameDataSave.Gold >= 300 + 2000, "gold " + GameDataSave.Gold); // and what the bandits dropped
@@ -389,8 +392,16 @@ public class MissionTests
 	[Fact]
 	public void ReplayingAFinishedMissionPaysTheReplayReward()
 	{
-		IntoPlay(2);
+		IntoPlay(2, () => MissionBranchLoader.GetMissionBranchRealData(1).hasFinished = true);
+		// a replay starts beside the giver (the horse race's stands by the course, not at the square)
 		Boot.Click("HUD_Replay");
+		Boot.Click("Replay_TabBranch");
+		Boot.Click("Replay_Branch_1_buttonReplay");
+		Assert.True(Boot.Until(() => Window.IsShowing(), 200));
+		Assert.True((Me.GetPosition() - MissionCtrl.GetInstance().missionBranchPlayers[1].GetPosition()).magnitude < 3f, "far from the giver");
+		Boot.Click("Mission_Close");
+		Boot.Click("HUD_Replay");
+		Boot.Click("Replay_TabMain");
 		Boot.Click("Replay_Main_1_buttonReplay");
 		Assert.True(Boot.Until(() => Window.IsShowing(), 200));
 		Assert.Equal(MissionRelateWindows.MissionAccept, Window.GetCurrentWindow());
