@@ -114,9 +114,11 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		}
 	}
 
+	// a game shot leaves 0 (GetCurrentTeamScoreLeft keeps the old total, as after a bust)
 	public void UpdateShootingScore()
 	{
-		labelLeft.text = "Left " + DartCtrl.GetCurrentTeamScoreLeft();
+		bool gameShot = DartCtrl.currentScoreIndex >= 0 && (DartCtrl.currentScoreState == DartScoreState.red_Game_Finish || DartCtrl.currentScoreState == DartScoreState.blue_Game_Finish);
+		labelLeft.text = "Left " + (gameShot ? 0 : DartCtrl.GetCurrentTeamScoreLeft());
 		if (DartCtrl.currentPlayerColor == TeamColor.Red)
 		{
 			labelDarts.text = DartsText(DartCtrl.redScore1, DartCtrl.redScore2, DartCtrl.redScore3);

@@ -12,7 +12,7 @@ public class UIHrPara
 	}
 }
 
-// The horse race window: enter and bet, ready / go and the ride timer, give up,
+// The horse race window: enter and bet, ready / go and the ride timer, sprint, give up,
 // game over with the medal and the reward, leave.
 public class UI_HorseRide_Creator : UI_MiniGame_Window
 {
@@ -30,6 +30,8 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 	private float startTime = 0;
 	private float costTime = 0;
 	private bool paid = false;
+	private bool sprintHolding = false;
+	private float sprintPressEndTime = -1f;
 
 	protected override void Build()
 	{
@@ -42,6 +44,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		labelTime = AddLabel(panelRiding, "HorseRide_Time", "");
 		labelState = AddLabel(panelRiding, "HorseRide_State", "");
 		AddButton(panelRiding, "HorseRide_GiveUp", OnGiveUp);
+		UIEventListener.Get(AddButton(panelRiding, "HorseRide_Sprint", OnSprint)).onPress = OnSprintPress;
 
 		panelGameOver = AddPanel("HorseRide_GameOver");
 		labelMedal = AddLabel(panelGameOver, "HorseRide_Medal", "");
@@ -116,6 +119,32 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		{
 			labelTime.text = GetCostTime().ToString("F0");
 		}
+		if (sprintPressEndTime > 0f && !sprintHolding && Time.time >= sprintPressEndTime)
+		{
+			StopSprint();
+		}
+	}
+
+	// the sprint, as the playing HUD's: on while held; a click keeps it on for 1.5 s
+	void OnSprintPress(GameObject go, bool isPressed)
+	{
+		sprintHolding = isPressed;
+		InputPool.buttonHorseSprint = isPressed;
+	}
+
+	void OnSprint(GameObject go)
+	{
+		if (!sprintHolding)
+		{
+			InputPool.buttonHorseSprint = true;
+			sprintPressEndTime = Time.time + 1.5f;
+		}
+	}
+
+	private void StopSprint()
+	{
+		sprintPressEndTime = -1f;
+		InputPool.buttonHorseSprint = false;
 	}
 
 	// 1 gold, 2 silver, 3 bronze, 4 lost, by the times of the race table
@@ -141,6 +170,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 	private void ShowGameOver()
 	{
 		riding = false;
+		StopSprint();
 		labelWin.text = "Win " + HorseRideCtrl.winNumber;
 		if (HorseRideCtrl.GiveUp)
 		{

@@ -32,6 +32,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 		panelBet = AddPanel("TwentyOne_BetPanel");
 		AddBetChoice(panelBet, "TwentyOne");
 		AddButton(panelBet, "TwentyOne_Bet", OnBet);
+		AddButton(panelBet, "TwentyOne_Leave", OnLeave);
 
 		panelPlaying = AddPanel("TwentyOne_Playing");
 		labelPlayerScore = AddLabel(panelPlaying, "TwentyOne_PlayerScore", "");

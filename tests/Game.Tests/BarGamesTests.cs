@@ -67,6 +67,8 @@ public class BarGamesTests
 		Assert.Equal(400, TwentyOneCtrl.WinNumber);
 		Assert.Equal(400 - 200 + 400, GameDataSave.Gold);
 
+		// the bet panel has the leave too (the way out with less gold than a bet)
+		Click("TwentyOne_Retry", 15);
 		Click("TwentyOne_Leave", 30);
 		Assert.Equal("RunWithoutHorseState", Player.GetFSM().GetCurrentState().GetType().Name);
 		Assert.Empty(Boot.Errors);
@@ -130,8 +132,10 @@ public class BarGamesTests
 		Throw(640, 467, 30);
 		Throw(577, 273, 30);
 		Assert.Equal(21, DartCtrl.redScore2);
-		Throw(640, 532, 200);
+		Throw(640, 532, 30);
 		Assert.Equal(DartScoreState.red_Game_Finish, DartCtrl.currentScoreState);
+		Assert.Equal("Left 0", GameObject.Find("Dart_ScoreLeft").GetComponent<UILabel>().text);
+		Engine.Step(170);
 		// finished in round 2: three times the bet
 		Assert.Equal(200 + 300, GameDataSave.Gold);
 		// the game counts for the achievements (played, finished within 2 rounds) and the daily missions

@@ -158,7 +158,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void WinningTheHorseRaceOfTheSmallGameStagePaysAndTheGoldMedalGivesGems()
+	public void ASilverMedalInTheHorseRaceFinishesTheSmallGameStage()
 	{
 		IntoPlay(2);
 		Accept(false, 1);
@@ -171,10 +171,11 @@ public class MissionTests
 		Host.Command("joystick 0 1");
 		Assert.True(Boot.Until(() => Window.IsShowing(), 3000), "no success window");
 		Host.Command("joystick 0 0");
+		Assert.StartsWith("Silver ", GameObject.Find("HorseRide_Medal").GetComponent<UILabel>().text); // a ride without sprinting
 		Collect();
 		Boot.Click("HorseRide_Leave");
-		Assert.Equal(300 - 100 + 300 + 250, GameDataSave.Gold); // the bet, the race's win, the mission's reward
-		Assert.Equal(2, GameDataSave.Gem); // a gold medal
+		Assert.Equal(300 - 100 + 200 + 250, GameDataSave.Gold); // the bet, the race's win, the mission's reward
+		Assert.Equal(0, GameDataSave.Gem); // no gold medal
 		Assert.True(MissionBranchLoader.IfMissionFinished(1));
 		Assert.Empty(Boot.Errors);
 	}

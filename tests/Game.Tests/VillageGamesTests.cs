@@ -114,9 +114,19 @@ public class VillageGamesTests
 		Assert.Equal(200, GameDataSave.Gold);
 		Assert.True(Boot.Until(() => Label("HorseRide_State") == "Go", 300));
 		Joystick.SetInput(new Vector2(0f, 1f));
-		Assert.True(Boot.Until(() => Label("HorseRide_Win") != null, 3000), "no finish");
+		// sprinting in bursts wins gold (riding without, silver: MissionTests): two clicks hold the sprint 3 s
+		// (Old Paint's sprint time), then about 7 s to get it back
+		for (int i = 0; i < 10 && Label("HorseRide_Win") == null; i++)
+		{
+			Boot.Click("HorseRide_Sprint");
+			Engine.Step(45);
+			Boot.Click("HorseRide_Sprint");
+			Boot.Until(() => Label("HorseRide_Win") != null, 220);
+		}
 		Joystick.SetInput(Vector2.zero);
 		Assert.StartsWith("Gold ", Label("HorseRide_Medal"));
+		Assert.InRange(UI_Manage.GetInstance().uiHorseRideCreator.GetCostTime(), 50f, 60f); // the course is made for the times
+		Assert.False(InputPool.buttonHorseSprint); // on at the finish, off with the race
 		Assert.Equal("Win 300", Label("HorseRide_Win"));
 		Assert.Equal(500, GameDataSave.Gold);
 		Boot.Click("HorseRide_Leave");

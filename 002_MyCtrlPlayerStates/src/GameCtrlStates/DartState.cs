@@ -36,6 +36,7 @@ namespace GameCtrlStates
 			{
 				case Dartstates.Null:
 					DartCtrl.InitDart(UI_Manage.GetInstance().uiDartCreator.GetBetNumber(), 1);
+					UI_Manage.GetInstance().uiDartCreator.UpdateShootingScore();
 
 					MessageDispatcher.Instance.DispatchMsg(-1, entity.gameCtrl.m_pCtrlPlayer.ID(), FSMMessageType.MyCtrl_AcceptDartGame);
 					UI_Manage.GetInstance().uiCommon.uiScreenEffect.ShowScreenEffect(ScreenColorEffect.Black);
