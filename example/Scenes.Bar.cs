@@ -11,7 +11,7 @@ public static partial class Scenes
 	static void BarTables()
 	{
 		Transform places = s_built.Find(g => g.name == "MissionPosCtrl").transform;
-		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").GetComponent<MiniGameCtrl>();
+		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").AddComponent<MiniGameCtrl>();
 		mini.TwentyOneEntrance = Child(mini.gameObject, "TwentyOneEntrance", places.FindChild("Bar_TwentyOne").position).transform;
 		mini.DartEntrance = Child(mini.gameObject, "DartEntrance", places.FindChild("Bar_Dart").position).transform;
 		// the village's games are not in the Bar: out of reach

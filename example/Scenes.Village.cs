@@ -7,7 +7,7 @@ public static partial class Scenes
 {
 	static void VillageGames()
 	{
-		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").GetComponent<MiniGameCtrl>();
+		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").AddComponent<MiniGameCtrl>();
 		GameObject entrances = Add("MiniGameEntrances", Vector3.zero);
 		mini.QuickDrawEntrance = Child(entrances, "QuickDrawEntrance", new Vector3(0f, 0f, 10f)).transform;
 		mini.ShootPracticeEntrance = Child(entrances, "ShootPracticeEntrance", new Vector3(10f, 0f, 0f)).transform;

@@ -168,7 +168,7 @@ public static partial class Scenes
 			Child(point, "A", new Vector3(4f, 0f, 0f));
 			Child(point, "B", new Vector3(-4f, 0f, 4f));
 		}
-		Add("GameCtrl", Vector3.zero, typeof(GameCtrl), typeof(MiniGameCtrl));
+		Add("GameCtrl", Vector3.zero, typeof(GameCtrl)); // MiniGameCtrl: only where a scene has mini games (NoviceVillage, the Bar)
 		MapCorners();
 	}
 

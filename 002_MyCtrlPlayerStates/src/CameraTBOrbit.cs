@@ -20,6 +20,8 @@ public class CameraTBOrbit
 	private CameraCtrl cameraCtrl;
 	private float fromDistance, fromPitch, fromHeight;
 	private float toDistance = 4.5f, toPitch = 15f, toHeight = 1.6f;
+	//视角本来的俯仰(SetOrbit给的), 玩家拖动屏幕后toPitch离开它
+	private float viewPitch = 15f;
 	private float blendTime = 0f;
 	private float blendTimer = 0f;
 
@@ -50,7 +52,7 @@ public class CameraTBOrbit
 		fromPitch = pitch;
 		fromHeight = height;
 		toDistance = _distance;
-		toPitch = _pitch;
+		toPitch = viewPitch = _pitch;
 		toHeight = _height;
 		blendTime = Mathf.Max(0f, time);
 		blendTimer = 0f;
@@ -70,6 +72,14 @@ public class CameraTBOrbit
 		yaw += deltaYaw;
 		toPitch = Mathf.Clamp(toPitch + deltaPitch, -10f, 60f);
 		pitch = Mathf.Clamp(pitch + deltaPitch, -10f, 60f);
+	}
+
+	/// <summary>
+	/// 玩家把摄像机往上转了多少度(往下转为负).
+	/// </summary>
+	public float TurnedUp()
+	{
+		return viewPitch - toPitch;
 	}
 
 	public void MyUpdate(float deltaTime)

@@ -302,7 +302,9 @@ public class CharacterGenerate : MonoBehaviour
 	private GameObject CreateModel(string config, ModelBonesType type)
 	{
 		GameObject model = LoadOrCreate(CharacterPath, config);
-		AddBones(model.transform);
+		bool human = type == ModelBonesType.Cowboy || type == ModelBonesType.NPC || type == ModelBonesType.Lady
+			|| type == ModelBonesType.Zombies || type == ModelBonesType.Ogre || type == ModelBonesType.OgreBoss;
+		AddBones(model.transform, human);
 
 		if (model.GetComponent<Animation>() == null)
 		{
@@ -326,16 +328,9 @@ public class CharacterGenerate : MonoBehaviour
 				break;
 		}
 
-		switch (type)
+		if (human)
 		{
-			case ModelBonesType.Cowboy:
-			case ModelBonesType.NPC:
-			case ModelBonesType.Lady:
-			case ModelBonesType.Zombies:
-			case ModelBonesType.Ogre:
-			case ModelBonesType.OgreBoss:
-				AddLookControllers(model);
-				break;
+			AddLookControllers(model);
 		}
 
 		if (model.GetComponent<CharacterShadowTest>() == null)
@@ -349,10 +344,13 @@ public class CharacterGenerate : MonoBehaviour
 		return model;
 	}
 
+	//人形(Biped导入后)的骨骼-x朝上, GameRegion的身体和头的碰撞盒沿x
+	private static readonly Quaternion UprightBone = Quaternion.Euler(0, 0, -90);
+
 	/// <summary>
-	/// 补上缺少的骨骼.
+	/// 补上缺少的骨骼(upright: 人形, 骨骼按UprightBone转过, 偏移仍按模型的上下左右).
 	/// </summary>
-	private void AddBones(Transform root)
+	private void AddBones(Transform root, bool upright)
 	{
 		foreach (string path in BonePaths)
 		{
@@ -364,8 +362,8 @@ public class CharacterGenerate : MonoBehaviour
 				{
 					child = new GameObject(name).transform;
 					child.parent = parent;
-					child.localPosition = BoneOffset(name);
-					child.localRotation = Quaternion.identity;
+					child.localPosition = upright && parent != root ? Quaternion.Inverse(UprightBone) * BoneOffset(name) : BoneOffset(name);
+					child.localRotation = upright && parent == root ? UprightBone : Quaternion.identity;
 					child.localScale = Vector3.one;
 				}
 				parent = child;
@@ -374,7 +372,8 @@ public class CharacterGenerate : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 骨骼相对父骨骼的大致位置(人形的比例), 让身体和头的碰撞盒在合适的高度.
+	/// 骨骼相对父骨骼的大致位置(人形的比例), 让身体和头的碰撞盒在合适的高度:
+	/// 胸(Spine1)在1.2米, 头骨在1.9米, 每种人形的头盒都在身体盒之上(NPC的身体盒最长, 到1.83米).
 	/// </summary>
 	private static Vector3 BoneOffset(string name)
 	{
@@ -393,11 +392,11 @@ public class CharacterGenerate : MonoBehaviour
 		}
 		if (name.EndsWith("Spine") || name.EndsWith("Spine1") || name.EndsWith("Spine2"))
 		{
-			return new Vector3(0, 0.15f, 0);
+			return new Vector3(0, 0.1f, 0);
 		}
 		if (name.EndsWith("Neck"))
 		{
-			return new Vector3(0, 0.2f, 0);
+			return new Vector3(0, 0.35f, 0);
 		}
 		if (name.EndsWith("Neck1") || name.EndsWith("Neck2"))
 		{
@@ -405,7 +404,7 @@ public class CharacterGenerate : MonoBehaviour
 		}
 		if (name.EndsWith("Head"))
 		{
-			return new Vector3(0, 0.12f, 0);
+			return new Vector3(0, 0.35f, 0);
 		}
 		if (name.EndsWith("Clavicle"))
 		{

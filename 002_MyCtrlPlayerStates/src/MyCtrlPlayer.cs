@@ -311,7 +311,9 @@ public partial class MyCtrlPlayer : PlayerBase
 		Vector3 dir;
 		if (AimTargetPlayer != null)
 		{
+			//准心跟着上半身; 摄像机往上(下)转了几度, 枪就从上半身往上(下)抬几度, 能打到头
 			dir = AimTargetPlayer.position - from;
+			dir = Quaternion.AngleAxis(GameCtrl.GetInstance().cameraCtrl.cameraTBOrbit.TurnedUp(), Vector3.Cross(dir, Vector3.up)) * dir;
 		}
 		else
 		{

@@ -14,6 +14,8 @@ public class UI_PlayingUI_Bloods : MonoBehaviour
 
 	Dictionary<Transform, BloodBar> bloodBars = new Dictionary<Transform, BloodBar>();
 	List<Transform> removeList = new List<Transform>();
+	//血条编号只增不减: 活着的血条名字不重复
+	int barNumber = 0;
 
 	//血条在头顶的高度
 	Vector3 headOffset = new Vector3(0f, 0.4f, 0f);
@@ -28,7 +30,7 @@ public class UI_PlayingUI_Bloods : MonoBehaviour
 		while(owner.parent != null && owner.GetComponent<Player>() == null){
 			owner = owner.parent;
 		}
-		string barName = "Blood_" + owner.name + "_" + bloodBars.Count;
+		string barName = "Blood_" + owner.name + "_" + barNumber++;
 		BloodBar bar = new BloodBar();
 		bar.barObject = UIBuild.Child(transform, barName);
 		bar.spriteBlood = UIBuild.Child<UISprite>(bar.barObject.transform, barName + "_Sprite");

@@ -90,8 +90,15 @@ public class NpcTests
 		Assert.True(Boot.Until(() => Active<enemy_npc>().Count == 2, 300));
 		List<enemy_npc> bandits = Active<enemy_npc>();
 		List<float> hits = new List<float>();
+		bool up = false;
 		for (int i = 0; i < 60 && bandits.Any(b => b.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0); i++)
 		{
+			if (hits.Count == 1 && !up || hits.Contains(40) && up)
+			{
+				// the camera turned 3 degrees up lifts the shot from the chest to the head (as the bandit comes near), and back
+				up = !up;
+				Host.Command("drag UI_Manage_uiCommon_uiForCameraRotate_objectDragArea 640 360 640 " + (up ? 375 : 345));
+			}
 			float before = bandits.Sum(b => b.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood);
 			Boot.Click("HUD_Shoot");
 			Engine.Step(15);
@@ -100,6 +107,8 @@ public class NpcTests
 		}
 		// the Peacemaker's attack from the gun table, twice for a head shot (the last shot of each may be cut by the blood left)
 		Assert.All(hits, h => Assert.True(h == 20 || h == 40 || h < 20, "hit " + h));
+		Assert.Contains(40f, hits);
+		Assert.Equal(1, MissionCtrl.GetInstance().m_dMissionSpecialData.HeadShotNum); // for the Headshot goals
 		Assert.True(Boot.Until(() => bandits.All(b => b.m_sCurrentDieStates == NPCenemyStates.DieStates.HasDisappeared), 300));
 		Assert.Empty(Active<enemy_npc>());
 
@@ -126,6 +135,7 @@ public class NpcTests
 	{
 		IntoNormalPlay();
 		GoTo(SceneInOutType.ToCanyon, "Canyon");
+		Assert.True(MiniGameCtrl.GetInstance() == null); // no mini-game entrances out of the village and the Bar
 		Assert.True(Boot.Until(() => Active<Animal>().Count == 2, 100));
 		Animal wolf = Active<Animal>().Single(a => a.m_dPlayerBaseData.m_dAIdata.animalType == AnimalType.Wolf01);
 		Animal deer = Active<Animal>().Single(a => a.m_dPlayerBaseData.m_dAIdata.animalType == AnimalType.Deer);
@@ -250,12 +260,18 @@ public class NpcTests
 		}
 		Assert.Equal(MissionCtrl.MAX_POLICE_NUM, mc.policePlayers.Count);
 
-		mc.KilledAI(mc.policePlayers[0]); // a dead policeman leaves the list
+		Me.HitPlayerBase(mc.policePlayers[0].m_player, 1000f, ColliderBodyParts.Body); // a dead policeman leaves the list
+		Engine.Step(60);
 		Assert.Equal(MissionCtrl.MAX_POLICE_NUM - 1, mc.policePlayers.Count);
 		GameDataSave.ReceivedCurMissionMain = true; // in a mission nobody calls the police
 		mc.GeneratePolice();
 		Engine.Step(30);
 		Assert.Equal(MissionCtrl.MAX_POLICE_NUM - 1, mc.policePlayers.Count);
+		GameDataSave.ReceivedCurMissionMain = false; // out of it one comes in his place, his blood bar named apart from the living ones'
+		mc.GeneratePolice();
+		Engine.Step(30);
+		List<string> bars = UI_Manage.GetInstance().uiPlayingUIBloods.transform.Cast<Transform>().Select(t => t.name).ToList();
+		Assert.Equal(bars.Count, bars.Distinct().Count());
 		Assert.Empty(Boot.Errors);
 	}
 }
