@@ -311,9 +311,11 @@ public partial class MyCtrlPlayer : PlayerBase
 		Vector3 dir;
 		if (AimTargetPlayer != null)
 		{
-			//准心跟着上半身; 摄像机往上(下)转了几度, 枪就从上半身往上(下)抬几度, 能打到头
-			dir = AimTargetPlayer.position - from;
-			dir = Quaternion.AngleAxis(GameCtrl.GetInstance().cameraCtrl.cameraTBOrbit.TurnedUp(), Vector3.Cross(dir, Vector3.up)) * dir;
+			//准心跟着上半身; 摄像机往上(下)转了, 瞄的点就随视线在目标处往上(下)移(能打到头)
+			CameraCtrl cam = GameCtrl.GetInstance().cameraCtrl;
+			Vector3 aim = AimTargetPlayer.position;
+			aim.y += Vector3.Distance(cam.transform.position, aim) * Mathf.Tan(cam.cameraTBOrbit.TurnedUp() * Mathf.Deg2Rad);
+			dir = aim - from;
 		}
 		else
 		{

@@ -95,9 +95,9 @@ public class NpcTests
 		{
 			if (hits.Count == 1 && !up || hits.Contains(40) && up)
 			{
-				// the camera turned 3 degrees up lifts the shot from the chest to the head (as the bandit comes near), and back
+				// the camera turned a little up lifts the shot from the chest to the head (as the bandit comes near), and back
 				up = !up;
-				Host.Command("drag UI_Manage_uiCommon_uiForCameraRotate_objectDragArea 640 360 640 " + (up ? 375 : 345));
+				Host.Command("drag UI_Manage_uiCommon_uiForCameraRotate_objectDragArea 640 360 640 " + (up ? 372 : 348));
 			}
 			float before = bandits.Sum(b => b.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood);
 			Boot.Click("HUD_Shoot");
