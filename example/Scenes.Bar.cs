@@ -11,7 +11,7 @@ public static partial class Scenes
 	static void BarTables()
 	{
 		Transform places = s_built.Find(g => g.name == "MissionPosCtrl").transform;
-		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").GetComponent<MiniGameCtrl>();
+		MiniGameCtrl mini = s_built.Find(g => g.name == "GameCtrl").AddComponent<MiniGameCtrl>();
 		// the tables' givers stand at their mission places (MissionReceivePos below), the entrances beside them
 		mini.TwentyOneEntrance = Child(mini.gameObject, "TwentyOneEntrance", places.FindChild("Bar_TwentyOne").position + new Vector3(4f, 0f, 0f)).transform;
 		mini.DartEntrance = Child(mini.gameObject, "DartEntrance", places.FindChild("Bar_Dart").position + new Vector3(4f, 0f, 0f)).transform;
