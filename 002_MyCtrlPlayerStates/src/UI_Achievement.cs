@@ -9,7 +9,6 @@ public class UI_Achievement : MonoBehaviour, UIBase
 
 	Dictionary<int, UI_Achievement_Item> items = new Dictionary<int, UI_Achievement_Item>();
 	bool hasCreatedItems = false;
-	UIWindows whichCallMe;
 
 	void Awake()
 	{
@@ -21,9 +20,6 @@ public class UI_Achievement : MonoBehaviour, UIBase
 	public void Show(object param)
 	{
 		gameObject.SetActiveRecursively(true);
-		if(param != null){
-			whichCallMe = (UIWindows)(int)param;
-		}
 		CreateItems();
 		UpdateState();
 		EnableButtons();
@@ -98,11 +94,6 @@ public class UI_Achievement : MonoBehaviour, UIBase
 	{
 		if(button == buttonBack.gameObject){
 			AudioController.GetInstance().PlaySound(AudioName.ui_button_close);
-			if(whichCallMe == UIWindows.Pause){
-				//从暂停界面打开的: 只关掉自己, 回到暂停界面
-				Hide(null);
-				return;
-			}
 			UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_Achievement_Hide, null);
 		}
 	}

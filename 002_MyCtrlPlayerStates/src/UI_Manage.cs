@@ -119,7 +119,8 @@ public partial class UI_Manage : MonoInstance<UI_Manage>
 
 	void RecoverPlayingUIForWindow()
 	{
-		if(playingUIHiddenByWindow){
+		//从暂停界面打开的界面关闭时, 回到暂停界面
+		if(playingUIHiddenByWindow && !uiPauseCreator.IsShowing()){
 			playingUIHiddenByWindow = false;
 			uiPlayingUICreator.Show(null);
 		}

@@ -61,6 +61,17 @@ public class AchievementTests
 		Assert.Equal(AchievementState.Complete, AchievementLoader.GetAchievementState(type));
 		Assert.True(UI_Manage.GetInstance().uiAchievement.GetItem(AchievementType.kill_man).objectComplete.activeSelf);
 		Assert.False(UIEventListener.ClickByName("Achievement_kill_man_buttonClaim"));
+
+		// opened from the pause, the list goes back to the pause (time stopped, no HUD); from the HUD, back to play
+		Boot.Click("Achievement_Back");
+		Boot.Click("HUD_Pause");
+		Boot.Click("Pause_Achievement");
+		Boot.Click("Achievement_Back");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(UIEventListener.ClickByName("HUD_Shoot"));
+		Boot.Click("Pause_Resume");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(UIEventListener.ClickByName("HUD_Shoot"));
 		Assert.Empty(Boot.Errors);
 	}
 
