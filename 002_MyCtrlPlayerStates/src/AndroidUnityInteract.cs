@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// The game's bridge to its Android side (statistics, feature view, small full-screen ad), over AndroidJavaClass
-// like Evledex4Unity. Without Java the calls do nothing.
+//游戏和安卓端的桥(统计, 推荐位, 全屏小广告), 和Evledex4Unity一样通过AndroidJavaClass调用.
+//没有Java时这些调用什么也不做.
 public static class AndroidUnityInteract
 {
 	public enum FlurryType

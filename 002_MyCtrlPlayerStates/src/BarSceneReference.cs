@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Objects of the Bar scene that the mini-games switch: the cards lying on the twenty-one table when nobody plays.
+//酒吧场景里小游戏要开关的物体: 没人玩时二十一点桌上摆着的牌.
 public class BarSceneReference : MonoInstance<BarSceneReference>
 {
 	public GameObject TablePokerShow;

@@ -1,32 +1,32 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The dart board of the Bar: the score where a dart lands (sectors 1-20, doubles, trebles, bull 25/50),
-// the darts of each team, the landing marks, the aim hint and the dart camera.
+//酒吧的飞镖盘: 飞镖落点的得分(1-20分区, 双倍, 三倍, 靶心25/50),
+//每队的飞镖, 落点标记, 瞄准提示和飞镖镜头.
 public class DartPosCtrl : MonoInstance<DartPosCtrl>
 {
 	public Transform MissionReceivePos = null;
 
-	// centre of the board; its local x is the thrower's right, its local y is up
+	//盘面中心; 它的本地x是投掷者的右方, 本地y朝上
 	public Transform BoardCenter = null;
-	// radius of the outer edge of the double ring, in world units (a real board: 0.170 m)
+	//双倍环外沿的半径, 世界单位(真的飞镖盘: 0.170米)
 	public float BoardRadius = 0.17f;
 
 	public Camera DartCam = null;
 	public Transform CamTargetPos = null;
 	public float CamSpeed = 5f;
 
-	// three darts per team, thrown in order
+	//每队三支飞镖, 按顺序投
 	public List<DartFollowing> RedDarts = new List<DartFollowing>();
 	public List<DartFollowing> BlueDarts = new List<DartFollowing>();
-	// a mark where each dart of the visit landed
+	//这一轮每支飞镖落点的标记
 	public List<GameObject> Shadows = new List<GameObject>();
 	public GameObject TargetHintPlane = null;
 
-	// sectors clockwise from the top
+	//分区, 从顶上顺时针
 	private static readonly int[] sectors = { 20, 1, 18, 4, 13, 6, 10, 15, 2, 17, 3, 19, 7, 16, 8, 11, 14, 9, 12, 5 };
 
-	// ring radii of a standard board, in mm
+	//标准飞镖盘各环的半径, 单位毫米
 	private const float BullR = 6.35f;
 	private const float OuterBullR = 15.9f;
 	private const float TrebleInR = 99f;
@@ -44,7 +44,7 @@ public class DartPosCtrl : MonoInstance<DartPosCtrl>
 		return instance;
 	}
 
-	// score of the point on the board; true when it is a double (the ring or the bull 50), which ends a game
+	//盘上这一点的得分; 是双倍(双倍环或靶心50)时返回true, 双倍才能结束一局
 	public bool GetScore(Vector3 pos, out int score)
 	{
 		Vector3 d = pos - BoardCenter.position;
@@ -99,7 +99,7 @@ public class DartPosCtrl : MonoInstance<DartPosCtrl>
 		return darts[index];
 	}
 
-	// the finger touched the screen: the dart of this throw follows it
+	//手指碰到屏幕: 这次投掷的飞镖跟着它
 	public void SetDartBegin(Vector2 screenPos, TeamColor color, int index)
 	{
 		DartFollowing dart = GetDart(color, index);
@@ -111,7 +111,7 @@ public class DartPosCtrl : MonoInstance<DartPosCtrl>
 		dart.InitDart(screenPos, DartCam);
 	}
 
-	// a failed throw: the dart goes back, unthrown
+	//投掷失败: 飞镖退回, 不算投出
 	public void ResetCurrentDart(TeamColor color, int index)
 	{
 		DartFollowing dart = GetDart(color, index);
@@ -123,7 +123,7 @@ public class DartPosCtrl : MonoInstance<DartPosCtrl>
 		dart.gameObject.SetActiveRecursively(false);
 	}
 
-	// end of a visit: all darts off the board
+	//一轮结束: 飞镖全部从盘上取下
 	public void ResetDartPrefab()
 	{
 		for (int i = 0; i < RedDarts.Count; i++)
@@ -178,7 +178,7 @@ public class DartPosCtrl : MonoInstance<DartPosCtrl>
 		}
 	}
 
-	// the camera flies to the board to show the visit, then back
+	//镜头飞到飞镖盘前展示这一轮, 然后飞回
 	public void PlayCamFly2Target()
 	{
 		if (!camSaved)

@@ -9,7 +9,7 @@ public enum SupplyType
     Blood,
     Null
 }
-#if DUPLICATE_ENUMS // built from TwentyOneCtrl.cs
+#if DUPLICATE_ENUMS //编译用的是TwentyOneCtrl.cs里的
 public enum TwentyOneVSresult
 {
     PlayerBlackJack,

@@ -1,20 +1,20 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// The horse race course: the start (PlayerPos), the points of the course shown as the path on the mini map,
-// and the finish, which sends GameHorseRideArrive when the player reaches it.
+//赛马的赛道: 起点(PlayerPos), 赛道上的点(在小地图上显示为路线),
+//和终点, 玩家到达终点时发出GameHorseRideArrive.
 public class HorseRidePosCtrl : MonoInstance<HorseRidePosCtrl>
 {
 	public Transform MissionReceivePos = null;
-	// where and facing where the player and his horse start
+	//玩家和他的马出发的位置和朝向
 	public Transform PlayerPos = null;
 	public List<Transform> PathPoints = new List<Transform>();
 	public Transform FinishPos = null;
-	// the finish is reached within this distance (in the ground plane)
+	//离终点这个距离以内(地面平面上)就算到达
 	public float FinishRadius = 3f;
-	// a point of the course counts as passed within this distance
+	//离赛道上的点这个距离以内就算经过
 	public float PassRadius = 8f;
-	// the course's objects (flags, finish line), shown only during a race
+	//赛道上的物体(旗子, 终点线), 只在比赛时显示
 	public GameObject RideObjects = null;
 
 	private int nextPoint = 0;
@@ -35,14 +35,14 @@ public class HorseRidePosCtrl : MonoInstance<HorseRidePosCtrl>
 		}
 	}
 
-	// the whole course on the mini map, from the start
+	//从起点开始的整条赛道, 显示在小地图上
 	public void SetPathPoint()
 	{
 		nextPoint = 0;
 		UpdateMinMipPath(PlayerPos != null ? PlayerPos.position : Vector3.zero);
 	}
 
-	// the course still to ride, from the player through the points not yet passed to the finish
+	//还要跑的路线: 从玩家经过还没经过的点到终点
 	public void UpdateMinMipPath(Vector3 playerPos)
 	{
 		while (nextPoint < PathPoints.Count && GroundDistance(playerPos, PathPoints[nextPoint].position) <= PassRadius)
@@ -79,7 +79,7 @@ public class HorseRidePosCtrl : MonoInstance<HorseRidePosCtrl>
 		}
 	}
 
-	// the finish line: once, when the player is there after the "Go"
+	//终点线: "Go"之后玩家到达时, 只一次
 	void Update()
 	{
 		if (!racing || FinishPos == null)

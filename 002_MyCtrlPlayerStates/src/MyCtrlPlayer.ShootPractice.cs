@@ -2,10 +2,10 @@ using UnityEngine;
 
 public partial class MyCtrlPlayer
 {
-	// how far the practice shot reaches
+	//练习射击的射程
 	public static float ShootPracticeRange = 200f;
 
-	// the part of a target along the aim (the centre of the camera's view), past the player himself; null when none
+	//瞄准方向上(镜头视野中心)玩家自己之外的靶子部位; 没有时为null
 	public static ShootTargetCollider GetAimedShootTarget()
 	{
 		Camera cam = GameCtrl.GetInstance().cameraCtrl.MainCamera;
@@ -22,8 +22,8 @@ public partial class MyCtrlPlayer
 		return hit.collider.GetComponent<ShootTargetCollider>();
 	}
 
-	// the practice shot: along the aim it hits the raised target or nothing;
-	// a hit of the current target marks it (and the part: head or body) and tells the game
+	//练习射击: 沿瞄准方向打中升起的靶子或什么也打不中;
+	//打中当前靶子时标记它(和部位: 头或身体)并通知游戏
 	public void GunShootPracticeTarget()
 	{
 		MissionCtrl.SpecialShot();

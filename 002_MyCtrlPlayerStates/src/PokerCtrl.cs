@@ -1,16 +1,16 @@
 using UnityEngine;
 
-// One card of the twenty-one table: dealt from the deck to the player's or the dealer's row, face up or down,
-// and turned face up when the dealer shows his hand.
+//二十一点桌上的一张牌: 从牌堆发到玩家或庄家的那一排, 正面或背面朝上,
+//庄家亮牌时翻到正面.
 public class PokerCtrl : MonoBehaviour
 {
-	// the number and the suit mark on the card's face (materials with the UV atlases of TwentyOneCtrl)
+	//牌面上的点数和花色(用TwentyOneCtrl的UV图集的材质)
 	public Renderer NumberRenderer = null;
 	public Renderer ColorRenderer = null;
 
 	public float MoveSpeed = 4f;
 	public float TurnSpeed = 360f;
-	// distance between two cards of a row
+	//一排里两张牌之间的距离
 	public float CardSpacing = 0.06f;
 
 	public int card = 0;

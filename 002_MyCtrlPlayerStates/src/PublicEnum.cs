@@ -16,7 +16,7 @@ public enum ShootPracticeWindows {
     GameOver
 }
 
-#if DUPLICATE_ENUMS // built from ShootTargetRotate.cs
+#if DUPLICATE_ENUMS //编译用的是ShootTargetRotate.cs里的
 public enum ShootTargetRotateState {
     DoNothing,
     IsUping,

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// The darts (301) window of the Bar: enter and bet, the scores while throwing (the swipe on the screen
-// is read here into InputPool), game over with the reward, leave.
+//酒吧的飞镖(301)界面: 进入和下注, 投掷时的得分(屏幕上的滑动
+//在这里读进InputPool), 结束和奖励, 离开.
 public class UI_Dart_Creator : UI_MiniGame_Window
 {
 	private GameObject panelEnter;
@@ -64,7 +64,7 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// the reward of DartCtrl.Calculate / GiveUpCalculate goes to the gold once per game
+	//DartCtrl.Calculate / GiveUpCalculate的奖励每局只加到金币一次
 	private void ShowGameOver()
 	{
 		labelWin.text = "Win " + DartCtrl.winNumber;
@@ -84,13 +84,13 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// the score of the dart just landed
+	//刚落下的飞镖的得分
 	public void ShowCurrentScore()
 	{
 		labelCurrent.text = DartCtrl.CurrentScore.ToString();
 	}
 
-	// a new round (no dart thrown yet), or the visit just over: its sum, a bust or the finish
+	//新的一轮(还没投飞镖), 或刚结束的一轮: 它的总分, 爆分或打完
 	public void ShowRoundScore()
 	{
 		if (DartCtrl.currentScoreIndex < 0)
@@ -114,7 +114,7 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// a game shot leaves 0 (GetCurrentTeamScoreLeft keeps the old total, as after a bust)
+	//正好打完剩下0(GetCurrentTeamScoreLeft保留原来的总分, 和爆分后一样)
 	public void UpdateShootingScore()
 	{
 		bool gameShot = DartCtrl.currentScoreIndex >= 0 && (DartCtrl.currentScoreState == DartScoreState.red_Game_Finish || DartCtrl.currentScoreState == DartScoreState.blue_Game_Finish);
@@ -136,7 +136,7 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		return (index >= 0 ? s1.ToString() : "-") + " " + (index >= 1 ? s2.ToString() : "-") + " " + (index >= 2 ? s3.ToString() : "-");
 	}
 
-	// the finger on the screen while throwing: touch begin, hold, end and where
+	//投掷时屏幕上的手指: 按下, 按住, 松开和位置
 	void Update()
 	{
 		if (!panelShooting.active || Input.touchCount == 0)
@@ -176,7 +176,7 @@ public class UI_Dart_Creator : UI_MiniGame_Window
 		SendToGame(FSMMessageType.GameDartBegin);
 	}
 
-	// before the game: close; while throwing: give up (a fifth of the bet back); after: leave the table
+	//开始前: 关闭; 投掷中: 放弃(退回五分之一的赌注); 结束后: 离开桌子
 	void OnLeave(GameObject go)
 	{
 		if (!m_bInGame)

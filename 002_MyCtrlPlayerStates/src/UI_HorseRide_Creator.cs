@@ -12,8 +12,8 @@ public class UIHrPara
 	}
 }
 
-// The horse race window: enter and bet, ready / go and the ride timer, sprint, give up,
-// game over with the medal and the reward, leave.
+//赛马界面: 进入和下注, 预备/开始和计时, 冲刺, 放弃,
+//结束时的奖牌和奖励, 离开.
 public class UI_HorseRide_Creator : UI_MiniGame_Window
 {
 	private GameObject panelEnter;
@@ -125,7 +125,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// the sprint, as the playing HUD's: on while held; a click keeps it on for 1.5 s
+	//冲刺, 和游戏HUD的一样: 按住时开着; 点一下保持1.5秒
 	void OnSprintPress(GameObject go, bool isPressed)
 	{
 		sprintHolding = isPressed;
@@ -147,7 +147,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		InputPool.buttonHorseSprint = false;
 	}
 
-	// 1 gold, 2 silver, 3 bronze, 4 lost, by the times of the race table
+	//1金, 2银, 3铜, 4输了, 按比赛表里的时间
 	private int GetMedal()
 	{
 		RideGameOriData data = HorseRideCtrl.GetHorseGameOriData();
@@ -166,7 +166,7 @@ public class UI_HorseRide_Creator : UI_MiniGame_Window
 		return 4;
 	}
 
-	// the reward of HorseRideCtrl goes to the gold once per race
+	//HorseRideCtrl的奖励每场比赛只加到金币一次
 	private void ShowGameOver()
 	{
 		riding = false;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
-// What the five mini-game windows share: panels, labels and buttons built as child objects,
-// the bet taken out of the gold, the payout put into it, and the messages to the game and the player.
+//五个小游戏界面共用的部分: 作为子物体建出的面板, 标签和按钮,
+//从金币里扣下注, 把赢的钱加进金币, 以及发给游戏和玩家的消息.
 public class UI_MiniGame_Window : MonoBehaviour
 {
 	public int BetStep = 100;
@@ -51,7 +51,7 @@ public class UI_MiniGame_Window : MonoBehaviour
 		return UIBuild.Button(parent.transform, name, onClick).gameObject;
 	}
 
-	// the bet choice: a label and two buttons (prefix_BetUp, prefix_BetDown) in the given panel
+	//下注选择: 给定面板里的一个标签和两个按钮(prefix_BetUp, prefix_BetDown)
 	protected void AddBetChoice(GameObject parent, string prefix)
 	{
 		m_lBet = AddLabel(parent, prefix + "_BetNumber", "");
@@ -80,7 +80,7 @@ public class UI_MiniGame_Window : MonoBehaviour
 		}
 	}
 
-	// takes the bet out of the gold; false when the gold is short
+	//从金币里扣下注; 金币不够时返回false
 	protected bool TakeBet(int bet)
 	{
 		if (bet <= 0 || GameDataSave.Gold < bet)
@@ -101,7 +101,7 @@ public class UI_MiniGame_Window : MonoBehaviour
 		}
 	}
 
-	// a game played counts for the achievements and the daily missions; reached: the achievement's goal of that game
+	//玩过一局计入成就和每日任务; reached: 达到了这个小游戏的成就目标
 	protected void CountGame(MiniGameType type, bool reached)
 	{
 		AchievementRealtimeData ach = AchievementLoader.GetAchievementRealtimeData();
@@ -150,7 +150,7 @@ public class UI_MiniGame_Window : MonoBehaviour
 		MessageDispatcher.Instance.DispatchMsg(-1, GameCtrl.GetInstance().m_pCtrlPlayer.ID(), msg);
 	}
 
-	// the mission in PlaySmallGameState checks the counters and the kind of game
+	//PlaySmallGameState里的任务检查这些计数和小游戏种类
 	protected void SendSmallGameWin(MiniGameType type)
 	{
 		if (GameCtrl.GetInstance().m_MissionEntity != null)
@@ -164,14 +164,14 @@ public class UI_MiniGame_Window : MonoBehaviour
 		return GameCtrl.GetInstance().m_MissionCtrl.m_dMissionData;
 	}
 
-	// leaving the window before a game began: back to the playing HUD
+	//游戏开始前离开界面: 回到游戏HUD
 	protected void CloseBeforeGame(UI_Manage_Message hideMsg)
 	{
 		UI_Manage.GetInstance().HandleMessage(hideMsg, null);
 		UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_PlayingUI_Show, null);
 	}
 
-	// UI_Manage calls Show() and keeps the message's parameter in currentParam
+	//UI_Manage调用Show(), 消息的参数存在currentParam里
 	protected object GetShowParam(object param)
 	{
 		if (param == null && UI_Manage.GetInstance() != null)
@@ -181,7 +181,7 @@ public class UI_MiniGame_Window : MonoBehaviour
 		return param;
 	}
 
-	// the joystick of the game (the duel's steps, the practice's aim); turned off, it comes back when the window hides
+	//小游戏的摇杆(决斗的走步, 练习射击的瞄准); 关掉后界面隐藏时再打开
 	public void SetMyJoystickEnable(bool enable)
 	{
 		UI_Common common = UI_Manage.GetInstance().uiCommon;

@@ -12,8 +12,8 @@ public class UIQrPara
 	}
 }
 
-// The quick-draw window of NoviceVillage: enter and bet, the duel (round, ready, fire, the aim mark
-// on the opponent, the fire button), give up, game over with the win, retry or leave.
+//新手村的快速拔枪界面: 进入和下注, 决斗(回合, 预备, 开火, 对手身上的
+//瞄准标记, 开火按钮), 放弃, 结束时的输赢, 重来或离开.
 public class UI_QuickDraw_Creator : UI_MiniGame_Window
 {
 	private GameObject panelEnter;
@@ -82,7 +82,7 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// the win of QuickDrawCtrl.Calculate goes to the gold once per game
+	//QuickDrawCtrl.Calculate的赢钱每局只加到金币一次
 	private void ShowGameOver()
 	{
 		labelWin.text = "Win " + QuickDrawCtrl.winNumber;
@@ -129,7 +129,7 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		labelState.text = "Miss";
 	}
 
-	// the mark on the opponent that tells whether he is in the angle
+	//对手身上的标记, 表示他是否在角度内
 	public void SetCanShootUiTarget(Transform target, Camera uiCam, Camera worldCam)
 	{
 		canShootTarget = target;
@@ -174,8 +174,8 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		SendToGame(FSMMessageType.GameQuickDrawBegin);
 	}
 
-	// "Fire": the tap the player state waits for. A tap while "Fire" is just showing counts once the duel can fire;
-	// a tap before "Fire" misses: no shot left in that round.
+	//"Fire": 玩家状态等的点击. "Fire"刚显示时的点击, 等决斗能开火时算一次;
+	//"Fire"之前点击就是没打中: 这一回合不能再开枪.
 	void OnFire(GameObject go)
 	{
 		GameCtrlStates.QDstates state = GameCtrl.GetInstance().gameCtrlEntity.m_dGCEdata.m_sCurQdState;

@@ -12,9 +12,9 @@ public class UISpPara
 	}
 }
 
-// The shooting practice window of NoviceVillage: enter and bet, the rounds (score, round time, the shoot
-// button, headshot / combo / score hints), give up, game over with the win, leave.
-// The round timer ends the round through GameCtrl.SetRoundTimeOver(true).
+//新手村的射击练习界面: 进入和下注, 各回合(得分, 回合时间, 射击
+//按钮, 爆头/连击/得分提示), 放弃, 结束时的输赢, 离开.
+//回合计时到了通过GameCtrl.SetRoundTimeOver(true)结束这一回合.
 public class UI_ShootPractice_Creator : UI_MiniGame_Window
 {
 	private GameObject panelEnter;
@@ -87,7 +87,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// the win of ShootPracticeCtrl.CalculateWin goes to the gold once per game
+	//ShootPracticeCtrl.CalculateWin的赢钱每局只加到金币一次
 	private void ShowGameOver()
 	{
 		roundEnable = false;
@@ -117,7 +117,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		labelHint.text = "Round " + ShootPracticeCtrl.currentRound;
 	}
 
-	// one hit: headshot and combo come first, the score added last shows them together
+	//一次命中: 先记下爆头和连击, 最后加上的得分把它们一起显示
 	public void ShowHeadshot()
 	{
 		hitHint += "Headshot ";
@@ -134,7 +134,7 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		hitHint = "";
 	}
 
-	// a new round: its time, counted once SetRoundEnable(true)
+	//新的一回合: 它的时间, SetRoundEnable(true)后才开始计
 	public void ResetRoundTimeLeft(float time)
 	{
 		roundTimeLeft = time;
@@ -147,8 +147,8 @@ public class UI_ShootPractice_Creator : UI_MiniGame_Window
 		roundEnable = enable;
 	}
 
-	// where the raised target is from the aim (the crosshair), as the screen shows it: "On head", "On body",
-	// or the turn still to make in degrees; shown while the joystick (which turns the aim) is let go
+	//升起的靶子相对瞄准点(准星)的位置, 和屏幕上看到的一样: "On head", "On body",
+	//或还要转的角度; 松开摇杆(它转动瞄准)时显示
 	private void UpdateAim()
 	{
 		ShootTarget target = ShootPracticeCtrl.currentShootTarget;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using MyCtrlPlayerStates;
 
-// The twenty-one window of the Bar: enter, bet, hit / stand / double, insurance, game over with retry or leave.
+//酒吧的二十一点界面: 进入, 下注, 要牌/停牌/加倍, 保险, 结束后重来或离开.
 public class UI_TwentyOne_Creator : UI_MiniGame_Window
 {
 	private GameObject panelEnter;
@@ -133,7 +133,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 		labelDealerScore.text = "Dealer " + ScoreText(d1, d2, dAce, isFinal);
 	}
 
-	// a soft hand shows both values ("7/17") until the hand is over
+	//软牌(A算11)显示两个值("7/17"), 直到这手结束
 	private string ScoreText(int low, int high, bool soft, bool isFinal)
 	{
 		if (!soft || high > 21)
@@ -153,7 +153,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 		labelHint.text = "Bust!";
 	}
 
-	// the payout of CalculateGold goes to the gold once per hand, here where it is shown
+	//CalculateGold的赔付每手只加到金币一次, 就在显示它的这里
 	private void ShowGameOver()
 	{
 		SetPanels(panels, 3);
@@ -171,7 +171,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 
 	void Update()
 	{
-		// the table is ready (camera at the table, player waiting): the hand can begin
+		//桌子准备好了(镜头在桌前, 玩家在等): 这手可以开始
 		if (waitingBeginPlay && GameCtrl.GetInstance().m_pCtrlPlayer.m_dMyCtrlPlayerData.curTOStates == TwentyOneStates.WaitingToStart)
 		{
 			waitingBeginPlay = false;
@@ -179,7 +179,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 		}
 	}
 
-	// the player is at the table once the game handed him MyCtrl_AcceptTwentyOneGame
+	//游戏给了玩家MyCtrl_AcceptTwentyOneGame后, 玩家就在桌前了
 	private bool InGame()
 	{
 		return GameCtrl.GetInstance().m_pCtrlPlayer.GetFSM().IsInState(TwentyOne.Instance);
@@ -215,7 +215,7 @@ public class UI_TwentyOne_Creator : UI_MiniGame_Window
 		SendToPlayer(FSMMessageType.MyCtrl_TwentyOneStand);
 	}
 
-	// doubling takes the bet once more out of the gold
+	//加倍再从金币里扣一次下注
 	void OnDouble(GameObject go)
 	{
 		if (!TakeBet(TwentyOneCtrl.BetNumber))
