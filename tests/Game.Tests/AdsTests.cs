@@ -23,80 +23,47 @@ public class AdsTests
 	}
 
 	[Fact]
-	public void TheAdBridgeStartsWithoutJavaAndCreatesTheCallbackObjects()
-	{
-		Boot.IntoGame();
-		Assert.Null(GameObject.Find("AdVedioCallBack"));
-		Assert.NotNull(Evledex4Unity.Instance);
-		Assert.NotNull(GameObject.Find("AdVedioCallBack").GetComponent<AdVedioCallBack>());
-		Assert.NotNull(GameObject.Find("PayCallback").GetComponent<AdPayCallback>());
-		Assert.Same(GameObject.Find("AdVedioCallBack").GetComponent<AdVedioCallBack>(), AdVedioCallBack.Instance);
-		Assert.NotNull(AdPayCallback.Instance);
-		Engine.Step(5);
-		Assert.Empty(Boot.Errors);
-	}
-
-	[Fact]
-	public void AdsAreAskedForUntilNoAdsIsSet()
-	{
-		Boot.IntoGame();
-		string asked = Log(() => { Evledex4Unity.Instance.ShowBanner("top"); Evledex4Unity.Instance.ShowFullScreenAd("11"); });
-		Assert.Contains("+++ ShowBanner: top", asked);
-		Assert.Contains("+++ ShowFullScreenAd: 11", asked);
-		PlayerPrefs.SetInt("NoAds", 1);
-		string skipped = Log(() => { Evledex4Unity.Instance.ShowBanner("top"); Evledex4Unity.Instance.ShowFullScreenAd("11"); });
-		Assert.DoesNotContain("ShowBanner", skipped);
-		Assert.DoesNotContain("ShowFullScreenAd", skipped);
-	}
-
-	[Fact]
-	public void AWatchedVideoGrantsItsRewardOnceAndTheHudShowsIt()
+	public void TheShopsChestVideoOpensTheChestOnlyWhenTheSdkReportsItWatched()
 	{
 		PlayedGame.Start();
-		int gem = GameDataSave.Gem, gold = GameDataSave.Gold, vials = GameDataSave.MinBloodCurNum;
-		Evledex4Unity.Instance.ShowVideoIcon3();
+		Boot.Click("HUD_Store");
+		Boot.Click("Shop_Tab_Box");
+		Boot.Click("Shop_Item_0"); // the wooden chest's page offers a free opening for a video
+		UILabel drops = UI_Shop_BoxInfo.instance.labelDrops;
+		string asked = Log(() => Host.Command("tap 114 148"));
+		Assert.Contains("+++ CheckInVideoIconArea", asked); // the tap goes to the SDK, which answers nothing here
+		Engine.Step(30);
+		AdVedioCallBack.Instance.handleResult("0"); // a video not watched
+		Assert.Equal("", drops.text);
+		Assert.Equal(300, GameDataSave.Gold);
+
+		Boot.Click("Shop_Item_0"); // offered again
+		UnityEngine.Random.seed = 1;
+		AdVedioCallBack.Instance.handleResult("1"); // watched: the chest opens for free, once
 		AdVedioCallBack.Instance.handleResult("1");
-		Assert.Equal(gem + 20, GameDataSave.Gem);
-		Evledex4Unity.Instance.ShowVideoIcon2();
-		AdVedioCallBack.Instance.handleResult("1");
-		Assert.Equal(gold + 1000, GameDataSave.Gold);
-		Assert.Equal(gem + 20, GameDataSave.Gem);
-		AdVedioCallBack.Instance.SetCallback(AdVedioCallBack.Instance.VideoCallBackBloodMain);
-		AdVedioCallBack.Instance.handleResult("1");
-		Assert.Equal(vials + 1, GameDataSave.MinBloodCurNum);
-		Assert.Equal(gold + 1000, GameDataSave.Gold);
-		Engine.Step();
-		Assert.Equal((gem + 20).ToString(), UI_Manage.GetInstance().uiPlayingUICreator.labelGem.text);
-		Assert.Equal((gold + 1000).ToString(), UI_Manage.GetInstance().uiPlayingUICreator.labelGold.text);
-		Assert.Equal("x" + (vials + 1), UI_PlayingUI_BloodAdd.instance.labelBloodNum.text);
+		Assert.Equal("Gold x300", drops.text);
+		Assert.Equal(300 + 300, GameDataSave.Gold);
+		Boot.Click("Shop_Back");
+		Assert.Equal("600", UI_Manage.GetInstance().uiPlayingUICreator.labelGold.text);
 		Assert.Empty(Boot.Errors);
 	}
 
 	[Fact]
-	public void APaymentOfPayIdOneSetsNoAdsOfPayIdZeroNot()
+	public void AdsAreAskedForUntilAPaymentForNoAds()
 	{
 		Boot.IntoGame();
-		Evledex4Unity.Instance.Pay(1);
-		Assert.Equal(0, PlayerPrefs.GetInt("NoAds", 0));
-		AdPayCallback.Instance.handleResult("1,0,coins");
+		Action ads = () => { Evledex4Unity.Instance.ShowBanner("top"); Evledex4Unity.Instance.ShowFullScreenAd("11"); };
+		string asked = Log(ads);
+		Assert.Contains("+++ ShowBanner: top", asked);
+		Assert.Contains("+++ ShowFullScreenAd: 11", asked);
+		Evledex4Unity.Instance.Pay(1); // asked for, never paid here
+		AdPayCallback.Instance.handleResult("0,1,noads"); // a failed payment
+		AdPayCallback.Instance.handleResult("1,0,coins"); // pay id 0 buys no freedom from ads
 		Assert.Equal(0, PlayerPrefs.GetInt("NoAds", 0));
 		AdPayCallback.Instance.handleResult("1,1,noads");
 		Assert.Equal(1, PlayerPrefs.GetInt("NoAds", 0));
-	}
-
-	[Fact]
-	public void AFailedReportGrantsNothing()
-	{
-		PlayedGame.Start();
-		int gem = GameDataSave.Gem;
-		string paid = null;
-		Evledex4Unity.Instance.ShowVideoIcon3();
-		AdVedioCallBack.Instance.handleResult("0");
-		AdVedioCallBack.Instance.handleResult("");
-		AdPayCallback.Instance.SetCallback(s => paid = s);
-		AdPayCallback.Instance.handleResult("0,1,noads");
-		Assert.Equal(gem, GameDataSave.Gem);
-		Assert.Null(paid);
-		Assert.Equal(0, PlayerPrefs.GetInt("NoAds", 0));
+		string skipped = Log(ads);
+		Assert.DoesNotContain("ShowBanner", skipped);
+		Assert.DoesNotContain("ShowFullScreenAd", skipped);
 	}
 }

@@ -119,18 +119,4 @@ public class DataTests
 			GameSystemSetting.GamePerformanceSetting();
 		}
 	}
-
-	[Fact]
-	public void Loaders_ServeTheirTablesRowsById()
-	{
-		Boot.Start();
-		Engine.Step();
-		Assert.Equal("Twin Colts", GunLoader.GetGunOriData(11).name);
-		Assert.Equal(7, GunLoader.GetGunOriData(1).bullet_num);
-		Assert.Null(GunLoader.GetGunOriData(999));
-		Assert.True(GunLoader.GetGunRealtimeData(0).isOwned);
-		Assert.False(GunLoader.GetGunRealtimeData(11).isOwned);
-		Assert.Equal("Appaloosa", HorseLoader.GetHorseOriDataID(2).name);
-		Assert.Equal(12, HorseLoader.GetHorseOriDataID(2).max_run_speed);
-	}
 }

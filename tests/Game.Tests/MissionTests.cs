@@ -362,31 +362,20 @@ public class MissionTests
 		Assert.Empty(Boot.Errors);
 	}
 
-	/// <summary>Main mission 5's goals: not hurt (3 gems), only pistols (200 gold); its reward 500 gold and 15 rifle rounds;
-	/// a replay pays 120 gold and no goal already reached.</summary>
-	[Theory]
-	[InlineData(false, false, false, 700, 3)]
-	[InlineData(true, false, false, 700, 0)]
-	[InlineData(false, true, false, 500, 3)]
-	[InlineData(false, false, true, 120, 0)]
-	public void TheSpecialGoalsChangeTheRewards(bool hurt, bool shotgun, bool replay, int gold, int gems)
+	/// <summary>Main mission 5's goals: not hurt (3 gems), only pistols (200 gold), beside its reward of 500 gold and 15 rifle rounds.</summary>
+	[Fact]
+	public void TheSpecialGoalsChangeTheRewards()
 	{
-		IntoPlay(5, () =>
-		{
-			Doing(true, 5, 1)();
-			MissionMainRealData done = MissionMainLoader.GetMissionMainRealData(5);
-			done.hasFinished = done.hasFinishedSpecial1 = done.hasFinishedSpecial2 = replay;
-		});
-		MissionCtrl missions = MissionCtrl.GetInstance();
-		missions.m_dMissionSpecialData.ClearData();
-		MissionCtrl.SpecialShot(); // the Peacemaker
-		if (hurt) MissionCtrl.SpecialPlayerHurt();
-		if (shotgun) missions.m_dMissionSpecialData.SetCurHitGunType(BulletType.Shotgun);
-		int gold0 = GameDataSave.Gold, gems0 = GameDataSave.Gem, rifle0 = GameDataSave.RilfeBullet;
-		missions.MissionSuccessCalculate();
-		Assert.Equal(gold0 + gold, GameDataSave.Gold);
-		Assert.Equal(gems0 + gems, GameDataSave.Gem);
-		Assert.Equal(rifle0 + (replay ? 0 : 15), GameDataSave.RilfeBullet);
+		IntoPlay(5, () => { GameDataSave.PistolBullet = 120; GameDataSave.MinBloodCurNum = 5; });
+		Accept(true, 5);
+		GoTo(GameScenes.Canyon);
+		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 3, 200));
+		Fight(() => Window.IsShowing()); // the Peacemaker against bandits who shoot back
+		int gold = GameDataSave.Gold, gems = GameDataSave.Gem, rifle = GameDataSave.RilfeBullet;
+		Collect();
+		Assert.Equal(gold + 500 + 200, GameDataSave.Gold); // only a pistol shot
+		Assert.Equal(gems, GameDataSave.Gem); // hurt by the bandits
+		Assert.Equal(rifle + 15, GameDataSave.RilfeBullet);
 		Assert.Empty(Boot.Errors);
 	}
 

@@ -238,38 +238,37 @@ public class NpcTests
 		Assert.InRange(none, 20, 60);
 	}
 
+	/// <summary>Kills the character as the player's hit does; waits until his death is reported (and what it calls comes).</summary>
+	static void Kill(Player who)
+	{
+		MissionCtrl mc = MissionCtrl.GetInstance();
+		Me.HitPlayerBase(who.m_player, 1000f, ColliderBodyParts.Body);
+		Assert.True(Boot.Until(() => !mc.nonTaskNonPerNpcPlayers.Contains(who) && !mc.policePlayers.Contains(who), 300));
+		Engine.Step(30);
+	}
+
+	/// <summary>A townsperson out in the street (they come one by one).</summary>
+	static Player Townsperson()
+	{
+		Func<NonPermanentNpc> alive = () => Active<NonPermanentNpc>().FirstOrDefault(f => f.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0);
+		Assert.True(Boot.Until(() => alive() != null, 1500), "no townsfolk");
+		return alive().m_dPlayer;
+	}
+
 	[Fact]
-	public void KillingATownspersonCallsPoliceUpToTheMaximumButNotInAMissionNorForOthers()
+	public void KillingTownsfolkCallsPoliceUpToTheMaximum()
 	{
 		IntoNormalPlay();
 		MissionCtrl mc = MissionCtrl.GetInstance();
-		Assert.True(Boot.Until(() => mc.nonTaskNonPerNpcPlayers.Count > 0 && mc.nonTaskPerNpcPlayers.Count > 0, 300));
-		mc.KilledAI(mc.nonTaskPerNpcPlayers[0]); // a townsman with a place (the groom, the blacksmith): no police
-		Engine.Step(30);
-		Assert.Empty(mc.policePlayers);
-
-		mc.KilledAI(mc.nonTaskNonPerNpcPlayers[0]);
-		Assert.True(Boot.Until(() => mc.policePlayers.Count > 0, 100));
-		Engine.Step(30);
+		Kill(Townsperson());
 		Assert.InRange(mc.policePlayers.Count, 1, 2); // the first call: one or two from the first three rows
 		Assert.All(mc.policePlayers, p => Assert.InRange(p.m_player.m_dPlayerBaseData.m_dAIdata.ID, 0, 2));
-		for (int i = 0; i < 4; i++)
-		{
-			mc.GeneratePolice();
-			Engine.Step(30);
-		}
+		Kill(Townsperson());
+		int police = mc.policePlayers.Count;
+		Kill(mc.policePlayers[0]); // a dead policeman leaves the list
+		Assert.Equal(police - 1, mc.policePlayers.Count);
+		Kill(Townsperson()); // more come in his place, up to the maximum, their blood bars named apart from the living ones'
 		Assert.Equal(MissionCtrl.MAX_POLICE_NUM, mc.policePlayers.Count);
-
-		Me.HitPlayerBase(mc.policePlayers[0].m_player, 1000f, ColliderBodyParts.Body); // a dead policeman leaves the list
-		Engine.Step(60);
-		Assert.Equal(MissionCtrl.MAX_POLICE_NUM - 1, mc.policePlayers.Count);
-		GameDataSave.ReceivedCurMissionMain = true; // in a mission nobody calls the police
-		mc.GeneratePolice();
-		Engine.Step(30);
-		Assert.Equal(MissionCtrl.MAX_POLICE_NUM - 1, mc.policePlayers.Count);
-		GameDataSave.ReceivedCurMissionMain = false; // out of it one comes in his place, his blood bar named apart from the living ones'
-		mc.GeneratePolice();
-		Engine.Step(30);
 		List<string> bars = UI_Manage.GetInstance().uiPlayingUIBloods.transform.Cast<Transform>().Select(t => t.name).ToList();
 		Assert.Equal(bars.Count, bars.Distinct().Count());
 		Assert.Empty(Boot.Errors);

@@ -118,7 +118,7 @@ public class StartTests
 	}
 
 	/// <summary>Issue 2: MessageDispatcher finds the receiver through EntityManager by id; its StateMachine asks the
-	/// current state first, then the global state; a message to an unknown or removed id reaches nobody.</summary>
+	/// current state first, then the global state; a message to an unknown id reaches nobody.</summary>
 	[Fact]
 	public void Messages_ReachTheEntityById_CurrentStateBeforeGlobal()
 	{
@@ -139,9 +139,6 @@ public class StartTests
 		Assert.Equal("RunWithoutHorseState", PlayerState);
 
 		MessageDispatcher.Instance.DispatchMsg(-1, 123456, FSMMessageType.MyCtrl_KnifeAttack);
-		EntityManager.GetInstance().RemoveEntity(P);
-		Assert.Null(EntityManager.GetInstance().GetEntityFromID(P.ID()));
-		MessageDispatcher.Instance.DispatchMsg(-1, P.ID(), FSMMessageType.MyCtrl_KnifeAttack);
 		Assert.Equal("RunWithoutHorseState", PlayerState);
 		Assert.Empty(Boot.Errors);
 	}

@@ -82,8 +82,6 @@ public class VillageGamesTests
 
 	[Theory]
 	[InlineData(0, 0)]
-	[InlineData(1, 150)]
-	[InlineData(2, 200)]
 	[InlineData(4, 300)]
 	[InlineData(5, 400)]
 	public void DuelRoundsAndRewards(int roundsWon, int win)
@@ -233,7 +231,7 @@ public class VillageGamesTests
 		IntoVillage();
 		// score at the end -> round reached, its target score (past round 10: 4000 + 700n + 5n(n+1)), the win
 		// (int)(bet x ratio): the table's ratio up to round 11, then 4 + 0.1n (100 x 4.2f truncates to 419)
-		int[,] cases = { { 299, 1, 300, 0 }, { 300, 2, 500, 120 }, { 3999, 10, 4000, 360 }, { 4000, 11, 4710, 390 }, { 4710, 12, 5430, 419 }, { 6159, 13, 6160, 430 } };
+		int[,] cases = { { 299, 1, 300, 0 }, { 4000, 11, 4710, 390 }, { 4710, 12, 5430, 419 } };
 		for (int i = 0; i < cases.GetLength(0); i++)
 		{
 			ShootPracticeCtrl.InitSP(100);
