@@ -181,22 +181,6 @@ public static class AchievementLoader
 		GameDataSave.SaveAchievementData(ref value);
 	}
 
-	public static List<int> GetAchievementKindIDs()
-	{
-		return kindIDs;
-	}
-
-	public static AchievementOriData GetAchievementOriData(int ID)
-	{
-		AchievementOriData data;
-		if (oriDatas.TryGetValue(ID, out data))
-		{
-			return data;
-		}
-		Debug.LogError("AchievementOriData not found: " + ID);
-		return null;
-	}
-
 	public static AchievementRealtimeData GetAchievementRealtimeData()
 	{
 		if (realtimeData == null)
@@ -278,21 +262,5 @@ public static class AchievementLoader
 			return;
 		}
 		GetAchievementRealtimeData().rewardedIDs.Add(ID);
-	}
-
-	/// <summary>
-	/// 可以领取奖励的成就数
-	/// </summary>
-	public static int GetCanRewardNum()
-	{
-		int num = 0;
-		for (int type = 0; type <= (int)AchievementType.finish_guide; type++)
-		{
-			if (GetAchievementState(type) == AchievementState.CanReward)
-			{
-				num++;
-			}
-		}
-		return num;
 	}
 }

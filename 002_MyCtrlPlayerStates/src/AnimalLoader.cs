@@ -22,22 +22,14 @@ public class AnimalOriData
 public static class AnimalLoader
 {
 	static Dictionary<int, AnimalOriData> oriDatas = new Dictionary<int, AnimalOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (AnimalOriData data in DataTableReader.Read<AnimalOriData>("Animal"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetAnimalKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static AnimalOriData GetAnimalOriData(int ID)

@@ -9,7 +9,6 @@ public class BoxDropOriData
 	public int ID;
 	public BoxType boxType;
 	public BoxDropType dropType;
-	public BoxDropLevel dropLevel;
 	public int item_ID;
 	public int item_num;
 	public float prob;

@@ -20,12 +20,6 @@ public class BoxRealtimeData
 {
 	public List<int> openNum = new List<int>();
 
-	public int GetOpenNum(BoxType boxType)
-	{
-		int index = (int)boxType;
-		return index < openNum.Count ? openNum[index] : 0;
-	}
-
 	public void AddOpenNum(BoxType boxType)
 	{
 		int index = (int)boxType;
@@ -96,11 +90,6 @@ public static class BoxLoader
 		}
 		Debug.LogError("BoxOriData not found: " + ID);
 		return null;
-	}
-
-	public static BoxOriData GetBoxOriData(BoxType boxType)
-	{
-		return GetBoxOriData((int)boxType);
 	}
 
 	public static BoxRealtimeData GetBoxRealtimeData()

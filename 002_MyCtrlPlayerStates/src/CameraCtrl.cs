@@ -63,11 +63,6 @@ public class CameraCtrl : MonoBehaviour
 		cameraTBOrbit.Init();
 	}
 
-	public CameraTBOrbitPos GetCurrentTarget()
-	{
-		return currentPos;
-	}
-
 	/// <summary>
 	/// 切换视角, 在time秒内过渡过去.
 	/// </summary>
@@ -147,11 +142,6 @@ public class CameraCtrl : MonoBehaviour
 				fieldViewState = CameraFieldViewState.Normal;
 				break;
 		}
-	}
-
-	public CameraFieldViewState GetCameraFieldOfView()
-	{
-		return fieldViewState;
 	}
 
 	//拖动屏幕(UI_ForCameraRotate)转动镜头

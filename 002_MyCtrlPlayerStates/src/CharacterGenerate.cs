@@ -22,10 +22,8 @@ public class CharacterGenerate : MonoBehaviour
 	private const string MaterialPath = "Materials/";
 
 	//已经准备好的配置
-	private HashSet<string> m_dReadyCharacters = new HashSet<string>();
 	private HashSet<string> m_dReadyGuns = new HashSet<string>();
 	private HashSet<string> m_dReadyKnifes = new HashSet<string>();
-	private bool m_bHorseReady = false;
 
 	//所有骨骼模型用到的骨骼路径(叶子, 中间的节点一起生成)
 	private static readonly string[] BonePaths = new string[]
@@ -146,13 +144,11 @@ public class CharacterGenerate : MonoBehaviour
 	#region Generate
 	public IEnumerator GenerateCommonCharacter(string config)
 	{
-		m_dReadyCharacters.Add(config);
 		yield return null;
 	}
 
 	public IEnumerator GenerateHorse()
 	{
-		m_bHorseReady = true;
 		yield return null;
 	}
 

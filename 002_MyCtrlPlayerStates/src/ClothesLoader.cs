@@ -6,8 +6,6 @@ public class ClothesOriData
 	public int ID;
 	public string name;
 	public int clothesType;		//ClothesType
-	public int src_index;
-	public int add_blood;
 	public int own_at_start;	//1:新游戏就拥有
 	public int price;
 	public int price_type;		//PriceType
@@ -60,22 +58,6 @@ public static class ClothesLoader
 	public static List<int> GetClothesKindIDs()
 	{
 		return kindIDs;
-	}
-
-	/// <summary>
-	/// 某一部位的所有衣服
-	/// </summary>
-	public static List<int> GetClothesKindIDs(ClothesType clothesType)
-	{
-		List<int> IDs = new List<int>();
-		for (int i = 0; i < kindIDs.Count; i++)
-		{
-			if (oriDatas[kindIDs[i]].clothesType == (int)clothesType)
-			{
-				IDs.Add(kindIDs[i]);
-			}
-		}
-		return IDs;
 	}
 
 	public static ClothesOriData GetClothesOriData(int ID)

@@ -202,11 +202,6 @@ public static class DailyMissionLoader
 		}
 	}
 
-	public static List<int> GetDailyMissionKindIDs()
-	{
-		return kindIDs;
-	}
-
 	public static DailyMissionOriData GetDailyMissionOriData(int ID)
 	{
 		DailyMissionOriData data;

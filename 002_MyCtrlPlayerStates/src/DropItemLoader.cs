@@ -24,22 +24,14 @@ public class DropItemOriData
 public static class DropItemLoader
 {
 	static Dictionary<int, DropItemOriData> oriDatas = new Dictionary<int, DropItemOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (DropItemOriData data in DataTableReader.Read<DropItemOriData>("DropItem"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetDropItemKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static DropItemOriData GetDropItemOriData(int ID)

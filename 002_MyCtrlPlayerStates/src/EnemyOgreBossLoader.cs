@@ -20,22 +20,14 @@ public class EnemyOgreBossOriData
 public static class EnemyOgreBossLoader
 {
 	static Dictionary<int, EnemyOgreBossOriData> oriDatas = new Dictionary<int, EnemyOgreBossOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (EnemyOgreBossOriData data in DataTableReader.Read<EnemyOgreBossOriData>("EnemyOgreBoss"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetEnemyOgreBossKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static EnemyOgreBossOriData GetOgreBossOriData(int ID)

@@ -20,22 +20,14 @@ public class EnemyOgreOriData
 public static class EnemyOgreLoader
 {
 	static Dictionary<int, EnemyOgreOriData> oriDatas = new Dictionary<int, EnemyOgreOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (EnemyOgreOriData data in DataTableReader.Read<EnemyOgreOriData>("EnemyOgre"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetEnemyOgreKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static EnemyOgreOriData GetOgreOriData(int ID)

@@ -21,22 +21,14 @@ public class EnemyZombiesOriData
 public static class EnemyZombiesLoader
 {
 	static Dictionary<int, EnemyZombiesOriData> oriDatas = new Dictionary<int, EnemyZombiesOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (EnemyZombiesOriData data in DataTableReader.Read<EnemyZombiesOriData>("EnemyZombies"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetEnemyZombiesKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static EnemyZombiesOriData GetZombiesEnemyOriData(int ID)

@@ -67,11 +67,6 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		return instance;
 	}
 
-	public bool HasInitGame()
-	{
-		return hasInitGame;
-	}
-
 	void Start()
 	{
 		Time.timeScale = 1f;
@@ -400,9 +395,7 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 	}
 	public bool GetCanHitPlayer() { return canHitPlayer; }
 	public void SetCanHitPlayer(bool canHit) { canHitPlayer = canHit; }
-	public bool GetIsHoldingGun() { return isHoldingGun; }
 	public void SetIsHoldingGun(bool holding) { isHoldingGun = holding; }
-	public bool GetIsShooting() { return isShooting; }
 	public void SetIsShooting(bool shooting) { isShooting = shooting; }
 	public bool GetIsPlayerDead() { return isPlayerDead; }
 	public void SetIsPlayerDead(bool dead) { isPlayerDead = dead; }

@@ -8,7 +8,6 @@ public static class GameSceneCtrl
 	//当前(或正在载入的)场景
 	private static GameScenes currentScene = GameScenes.FirstLoading;
 	//进入当前场景的方式
-	private static SceneState currentSceneState = SceneState.ForUI;
 	//上一个战斗场景(玩家从哪个场景走过来), 用来决定玩家在新场景的出生点
 	public static GameScenes lastFightingScene = GameScenes.Null;
 
@@ -18,11 +17,6 @@ public static class GameSceneCtrl
 	public static GameScenes GetCurrentScene()
 	{
 		return currentScene;
-	}
-
-	public static SceneState GetCurrentSceneState()
-	{
-		return currentSceneState;
 	}
 
 	public static bool IsFightingScene(GameScenes scene)
@@ -54,7 +48,6 @@ public static class GameSceneCtrl
 		}
 
 		currentScene = scene;
-		currentSceneState = state;
 
 		if (UI_Manage.GetInstance() != null && UI_Manage.GetInstance().uiCommon != null)
 		{

@@ -15,22 +15,14 @@ public class GoodsOriData
 public static class GoodsLoader
 {
 	static Dictionary<int, GoodsOriData> oriDatas = new Dictionary<int, GoodsOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (GoodsOriData data in DataTableReader.Read<GoodsOriData>("Goods"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetGoodsKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static GoodsOriData GetGoodsOriData(int ID)

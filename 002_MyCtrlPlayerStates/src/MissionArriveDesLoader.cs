@@ -14,22 +14,14 @@ public class MissionArriveDesOriData
 public static class MissionArriveDesLoader
 {
 	static Dictionary<int, MissionArriveDesOriData> oriDatas = new Dictionary<int, MissionArriveDesOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (MissionArriveDesOriData data in DataTableReader.Read<MissionArriveDesOriData>("MissionArriveDes"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetMissionArriveDesKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static MissionArriveDesOriData GetMissionArriveDesOriData(int ID)

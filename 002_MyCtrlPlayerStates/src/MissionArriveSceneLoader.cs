@@ -13,22 +13,14 @@ public class MissionArriveSceneOriData
 public static class MissionArriveSceneLoader
 {
 	static Dictionary<int, MissionArriveSceneOriData> oriDatas = new Dictionary<int, MissionArriveSceneOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (MissionArriveSceneOriData data in DataTableReader.Read<MissionArriveSceneOriData>("MissionArriveScene"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetMissionArriveSceneKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static MissionArriveSceneOriData GetMissionArriveSceneOriData(int ID)

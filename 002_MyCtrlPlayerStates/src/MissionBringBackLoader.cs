@@ -16,22 +16,14 @@ public class MissionBringBackOriData
 public static class MissionBringBackLoader
 {
 	static Dictionary<int, MissionBringBackOriData> oriDatas = new Dictionary<int, MissionBringBackOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (MissionBringBackOriData data in DataTableReader.Read<MissionBringBackOriData>("MissionBringBack"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetMissionBringBackKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static MissionBringBackOriData GetMissionBringBackOriData(int ID)

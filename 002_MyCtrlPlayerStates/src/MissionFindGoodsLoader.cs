@@ -17,22 +17,14 @@ public class MissionFindGoodsOriData
 public static class MissionFindGoodsLoader
 {
 	static Dictionary<int, MissionFindGoodsOriData> oriDatas = new Dictionary<int, MissionFindGoodsOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (MissionFindGoodsOriData data in DataTableReader.Read<MissionFindGoodsOriData>("MissionFindGoods"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetMissionFindGoodsKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static MissionFindGoodsOriData GetMissionFindGoodsOriData(int ID)

@@ -18,22 +18,14 @@ public class MissionKillEnemyOriData
 public static class MissionKillEnemyLoader
 {
 	static Dictionary<int, MissionKillEnemyOriData> oriDatas = new Dictionary<int, MissionKillEnemyOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (MissionKillEnemyOriData data in DataTableReader.Read<MissionKillEnemyOriData>("MissionKillEnemy"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetMissionKillEnemyKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static MissionKillEnemyOriData GetMissionKillEnemyOriData(int ID)

@@ -15,22 +15,14 @@ public class MissionSmallGameOriData
 public static class MissionSmallGameLoader
 {
 	static Dictionary<int, MissionSmallGameOriData> oriDatas = new Dictionary<int, MissionSmallGameOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (MissionSmallGameOriData data in DataTableReader.Read<MissionSmallGameOriData>("MissionSmallGame"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetMissionSmallGameKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static MissionSmallGameOriData GetMissionSmallGameOriData(int ID)

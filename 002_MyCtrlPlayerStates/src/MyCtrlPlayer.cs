@@ -21,8 +21,6 @@ public partial class MyCtrlPlayer : PlayerBase
 	//瞄准的目标(敌人的上身), 摄像机看的目标
 	public Transform AimTargetPlayer;
 	public Transform AimTargetForCamera;
-	public AimTargetState currentAimState = AimTargetState.Nobody;
-	public Player currentAimPlayer;
 
 	//玩家开枪能打多远
 	public static float GunShootRange = 60f;
@@ -209,8 +207,6 @@ public partial class MyCtrlPlayer : PlayerBase
 
 	public void SetAimState(AimTargetState state, Player target, bool showUI)
 	{
-		currentAimState = state;
-		currentAimPlayer = target;
 		AimTargetPlayer = target != null ? (target.UpperArm != null ? target.UpperArm : target.transform) : null;
 		if (UI_Manage.GetInstance() != null && UI_Manage.GetInstance().uiPlayingUICreator != null)
 		{

@@ -106,11 +106,6 @@ public class HorseTimeCtrl
 				break;
 		}
 	}
-
-	public float GetLeftPercent()
-	{
-		return leftRunTime / maxRunTime;
-	}
 }
 
 /// <summary>
@@ -118,32 +113,10 @@ public class HorseTimeCtrl
 /// </summary>
 public class PlayerPropertyAdd
 {
-	public float HpAdd = 0f;
 	public float KnifeUp = 0f;
 	public float HeadshotUp = 0f;
 	public float GetMoreGold = 0f;
-	public float MoveUp = 0f;
 	public float HumanUp = 0f;
 	public float NonhumanUp = 0f;
 	public float Defense = 0f;
-
-	public void Clear()
-	{
-		HpAdd = KnifeUp = HeadshotUp = GetMoreGold = MoveUp = HumanUp = NonhumanUp = Defense = 0f;
-	}
-
-	public void Add(PropertyAddType type, float value)
-	{
-		switch (type)
-		{
-			case PropertyAddType.HpAdd: HpAdd += value; break;
-			case PropertyAddType.KnifeUp: KnifeUp += value; break;
-			case PropertyAddType.HeadshotUp: HeadshotUp += value; break;
-			case PropertyAddType.GoldUp: GetMoreGold += value; break;
-			case PropertyAddType.MoveUp: MoveUp += value; break;
-			case PropertyAddType.HumanUp: HumanUp += value; break;
-			case PropertyAddType.NonhumanUp: NonhumanUp += value; break;
-			case PropertyAddType.Defense: Defense += value; break;
-		}
-	}
 }

@@ -37,11 +37,6 @@ public class MyJoystick : MonoBehaviour
 		}
 	}
 
-	public bool IsEnable()
-	{
-		return isEnable;
-	}
-
 	/// <summary>
 	/// 宿主直接推动摇杆: dir为偏离中心的方向(长度0~1), 零向量为松开.
 	/// </summary>

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class MyPlayerOriData
 {
-	public int ID;
 	public int head_ID;		//ClothesLoader
 	public int body_ID;
 	public int pant_ID;

@@ -9,7 +9,6 @@ public class NonTaskNpcOriData
 	public int ID;
 	public AnimalType animalType;
 	public int max_blood;
-	public bool isUsingGun;
 	public int gun_ID = -1;
 	public int horse_ID = -1;
 	public int bullet_num;
@@ -25,22 +24,14 @@ public class NonTaskNpcOriData
 public static class NonTaskNpcLoader
 {
 	static Dictionary<int, NonTaskNpcOriData> oriDatas = new Dictionary<int, NonTaskNpcOriData>();
-	static List<int> kindIDs = new List<int>();
 
 	public static void LoadData()
 	{
 		oriDatas.Clear();
-		kindIDs.Clear();
 		foreach (NonTaskNpcOriData data in DataTableReader.Read<NonTaskNpcOriData>("NonTaskNpc"))
 		{
 			oriDatas[data.ID] = data;
-			kindIDs.Add(data.ID);
 		}
-	}
-
-	public static List<int> GetNPCenemyKindIDs()
-	{
-		return kindIDs;
 	}
 
 	public static NonTaskNpcOriData GetNPCenemyOriData(int ID)

@@ -84,11 +84,6 @@ public partial class PlayerBase : BaseEntity
 		}
 	}
 
-	private bool IsWoman()
-	{
-		return m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Lady;
-	}
-
 	public void AudioGunShoot()
 	{
 		switch (m_dPlayer.GetCurrentGunType())

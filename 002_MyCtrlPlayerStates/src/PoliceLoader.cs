@@ -9,9 +9,7 @@ public class PoliceOriData
 	public int ID;
 	public AnimalType animalType;
 	public int max_blood;
-	public bool isUsingGun;
 	public int gun_ID = -1;
-	public int knife_ID = -1;
 	public int horse_ID = -1;
 	public int bullet_num;
 	public int attack;

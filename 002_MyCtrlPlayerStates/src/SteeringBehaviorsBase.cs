@@ -47,11 +47,6 @@ public class SteeringBehaviorsBase
 		m_iFlags |= (int)behavior_type.separation;
 	}
 
-	public void IdleOn()
-	{
-		m_iFlags |= (int)behavior_type.idle;
-	}
-
 	private bool On(behavior_type type)
 	{
 		return (m_iFlags & (int)type) == (int)type;
@@ -184,7 +179,6 @@ public class SteerData
 	public float m_dMaxWalkSpeed = 2.5f;
 	public float m_dMaxRunSpeed = 3f;
 	public float m_dMaxSprintSpeed = 3f;
-	public bool m_bCanSprint;
 
 	public void SetMaxSpeed(MaxSpeedSprint maxSpeed)
 	{
@@ -194,7 +188,6 @@ public class SteerData
 		m_dNormalAcc = maxSpeed.NormalAcc;
 		m_dSpritAcc = maxSpeed.CanSprint ? maxSpeed.NormalAcc * 2 : maxSpeed.NormalAcc;
 		m_dDec = maxSpeed.Dec;
-		m_bCanSprint = maxSpeed.CanSprint;
 		if (m_dCurAcc <= 0)
 		{
 			m_dCurAcc = m_dNormalAcc;

@@ -32,11 +32,6 @@ public class UI_Achievement : MonoBehaviour, UIBase
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public bool IsShowing()
-	{
-		return gameObject.active;
-	}
-
 	//有数据的成就类型各一项
 	void CreateItems()
 	{
@@ -53,13 +48,6 @@ public class UI_Achievement : MonoBehaviour, UIBase
 			UIBuild.Fill(item, 1);
 			items.Add((int)type, item);
 		}
-	}
-
-	public UI_Achievement_Item GetItem(AchievementType type)
-	{
-		UI_Achievement_Item item;
-		items.TryGetValue((int)type, out item);
-		return item;
 	}
 
 	public void UpdateState()

@@ -27,11 +27,6 @@ public class UI_Credits_Creator : MonoBehaviour, UIBase
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public bool IsShowing()
-	{
-		return gameObject.active;
-	}
-
 	public void EnableButtons()
 	{
 		buttonSkip.isEnabled = true;

@@ -32,11 +32,6 @@ public class UI_DiedRecover_Creator : MonoBehaviour, UIBase
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public bool IsShowing()
-	{
-		return gameObject.active;
-	}
-
 	//新的一天，免费复活次数清零
 	static void CheckNewDay()
 	{

@@ -6,7 +6,6 @@ public class UI_ForCameraRotate : MonoBehaviour
 	public GameObject objectDragArea;
 
 	public static Vector2 DragDelta = Vector2.zero;
-	public static bool IsDragging = false;
 
 	int dragFrame = -1;
 
@@ -26,14 +25,12 @@ public class UI_ForCameraRotate : MonoBehaviour
 
 	public void Hide()
 	{
-		IsDragging = false;
 		DragDelta = Vector2.zero;
 		gameObject.SetActiveRecursively(false);
 	}
 
 	void OnAreaPress(GameObject go, bool isPressed)
 	{
-		IsDragging = isPressed;
 		if(!isPressed){
 			DragDelta = Vector2.zero;
 		}

@@ -7,9 +7,7 @@ public class UI_Map : MonoInstance<UI_Map>, UIBase
 	public UI_Map_BackPackCtrl uiBackPack;
 	public UIButton buttonBack;
 
-	UIWindows whichCallMe = UIWindows.PlayingUI;
 	UIMapTutorialStep tutorialStep = UIMapTutorialStep.Step_Recoiver;
-	bool isTouchingMap = false;
 
 	protected override void Awake()
 	{
@@ -58,10 +56,6 @@ public class UI_Map : MonoInstance<UI_Map>, UIBase
 
 	public void Show(object param)
 	{
-		if(param is UIWindows){
-			whichCallMe = (UIWindows)param;
-		}
-
 		gameObject.SetActiveRecursively(true);
 		uiMapCtrl.Show();
 		uiBackPack.Show();
@@ -77,11 +71,6 @@ public class UI_Map : MonoInstance<UI_Map>, UIBase
 		uiMapCtrl.Hide();
 		uiBackPack.Hide();
 		gameObject.SetActiveRecursively(false);
-	}
-
-	public bool IsShowing()
-	{
-		return gameObject.active;
 	}
 
 	public void EnableButtons()
@@ -134,13 +123,7 @@ public class UI_Map : MonoInstance<UI_Map>, UIBase
 	//拖动或点击了地图：关掉动物皮毛的提示
 	public void IsTouchingMap()
 	{
-		isTouchingMap = true;
 		uiMapCtrl.HideAnimalSkinHints();
-	}
-
-	public bool GetIsTouchingMap()
-	{
-		return isTouchingMap;
 	}
 
 	void CommonButtonClicked(UICommonButtons button)

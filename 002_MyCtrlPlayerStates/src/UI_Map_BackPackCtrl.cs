@@ -83,11 +83,6 @@ public class UI_Map_BackPackCtrl : MonoBehaviour, UIBase
 		}
 	}
 
-	public PackWindow GetEquipmentType()
-	{
-		return equipmentType;
-	}
-
 	//切换分页
 	public void SetEquipmentType(PackWindow type)
 	{
@@ -127,13 +122,6 @@ public class UI_Map_BackPackCtrl : MonoBehaviour, UIBase
 				pair.Value.Hide();
 			}
 		}
-	}
-
-	public UI_Map_BackPackItem GetItem(DropGoodsType type)
-	{
-		UI_Map_BackPackItem item;
-		items.TryGetValue(type, out item);
-		return item;
 	}
 
 	//背包里能卖的物品数量

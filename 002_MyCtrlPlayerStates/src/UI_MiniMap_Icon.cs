@@ -29,12 +29,6 @@ public class UI_MiniMap_Icon : MonoBehaviour
 		return targetPosition;
 	}
 
-	public void SetActive(bool active)
-	{
-		isActive = active;
-		gameObject.active = active;
-	}
-
 	//世界坐标投影到小地图的圆里
 	public void UpdatePos()
 	{

@@ -113,16 +113,6 @@ public class UI_MissionRelate_Creator : MonoBehaviour, UIBase
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public bool IsShowing()
-	{
-		return gameObject.active;
-	}
-
-	public MissionRelateWindows GetCurrentWindow()
-	{
-		return para != null ? para.window : MissionRelateWindows.MissionAccept;
-	}
-
 	static string GetMissionTitle(MissionUnlockType missionType, int missionID)
 	{
 		if(missionType == MissionUnlockType.Branch){

@@ -89,11 +89,6 @@ public class UI_ReplayMission : MonoBehaviour, UIBase
 		UpdateState();
 	}
 
-	public MissionUnlockType GetTab()
-	{
-		return curTab;
-	}
-
 	//当前分页的任务ID：已解锁的主线、已解锁的支线、今天的每日任务
 	List<int> GetMissionIDs(MissionUnlockType tab)
 	{
@@ -137,11 +132,6 @@ public class UI_ReplayMission : MonoBehaviour, UIBase
 			items.Add(key, item);
 		}
 		return item;
-	}
-
-	public List<UI_ReplayMission_Item> GetShownItems()
-	{
-		return shownItems;
 	}
 
 	public void UpdateState()

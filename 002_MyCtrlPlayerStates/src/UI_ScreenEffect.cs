@@ -30,16 +30,6 @@ public class UI_ScreenEffect : MonoBehaviour
 		spriteEffect.color = GetColor(effect, 1f);
 	}
 
-	public ScreenColorEffect GetCurrentEffect()
-	{
-		return currentEffect;
-	}
-
-	public bool IsPlaying()
-	{
-		return effectStartTime > 0f;
-	}
-
 	static Color GetColor(ScreenColorEffect effect, float alpha)
 	{
 		switch(effect)

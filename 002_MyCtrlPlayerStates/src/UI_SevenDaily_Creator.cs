@@ -54,11 +54,6 @@ public class UI_SevenDaily_Creator : MonoBehaviour, UIBase
 		gameObject.SetActiveRecursively(false);
 	}
 
-	public bool IsShowing()
-	{
-		return gameObject.active;
-	}
-
 	void UpdateState()
 	{
 		List<int> ids = DailyBonusLoader.GetDailyBonusKindIDs();

@@ -22,11 +22,6 @@ public class UI_Shop_Creator : MonoBehaviour
 		}
 	}
 
-	public bool IsShowing()
-	{
-		return uiShop != null && uiShop.gameObject.active;
-	}
-
 	public void Show()
 	{
 		Show(null);

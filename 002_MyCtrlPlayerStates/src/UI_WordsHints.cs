@@ -28,11 +28,6 @@ public class UI_WordsHints : MonoBehaviour
 		hideTime = Time.realtimeSinceStartup + showTime;
 	}
 
-	public string GetWords()
-	{
-		return labelWords.gameObject.active ? labelWords.text : "";
-	}
-
 	void Update()
 	{
 		if(hideTime > 0f && Time.realtimeSinceStartup >= hideTime){

@@ -55,11 +55,11 @@ public class AchievementTests
 		UI_Manage.GetInstance().HandleMessage(UI_Manage_Message.UMM_MissionRelate_Hide);
 		Boot.Click("HUD_Achievement");
 		Boot.Click("Achievement_kill_man_buttonClaim");
-		Assert.Equal(gold + AchievementLoader.GetAchievementOriData(0).reward_gold, GameDataSave.Gold);
+		Assert.Equal(gold + 200, GameDataSave.Gold);
 		Boot.Click("Achievement_kill_man_buttonClaim");
-		Assert.Equal(gem + AchievementLoader.GetAchievementOriData(1).reward_gem, GameDataSave.Gem);
+		Assert.Equal(gem + 5, GameDataSave.Gem);
 		Assert.Equal(AchievementState.Complete, AchievementLoader.GetAchievementState(type));
-		Assert.True(UI_Manage.GetInstance().uiAchievement.GetItem(AchievementType.kill_man).objectComplete.activeSelf);
+		Assert.NotNull(GameObject.Find("Achievement_kill_man_objectComplete"));
 		Assert.False(UIEventListener.ClickByName("Achievement_kill_man_buttonClaim"));
 
 		// opened from the pause, the list goes back to the pause (time stopped, no HUD); from the HUD, back to play
@@ -123,7 +123,7 @@ public class AchievementTests
 		GameCtrl.FinishedTutorial();
 		GameDataSave.SaveDatas();
 		Boot.IntoGame(true);
-		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiSevenDailyCreator.IsShowing(), 30), "the bonus shows on the day's first start");
+		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiSevenDailyCreator.gameObject.active, 30), "the bonus shows on the day's first start");
 		int gold = GameDataSave.Gold;
 		Boot.Click("SevenDaily_Claim");
 		Assert.Equal(gold + DailyBonusLoader.GetDailyBonusOriData(DailyBonusLoader.GetDailyBonusKindIDs()[0]).reward_num, GameDataSave.Gold);
@@ -133,11 +133,11 @@ public class AchievementTests
 
 		Boot.IntoGame(true);
 		Engine.Step(10);
-		Assert.False(UI_Manage.GetInstance().uiSevenDailyCreator.IsShowing());
+		Assert.False(UI_Manage.GetInstance().uiSevenDailyCreator.gameObject.active);
 
 		GameDataSave.SaveDailuBonusRewardDay(Yesterday());
 		Boot.IntoGame(true);
-		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiSevenDailyCreator.IsShowing(), 30), "the next day");
+		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiSevenDailyCreator.gameObject.active, 30), "the next day");
 		Assert.Contains("(today)", PlayedGame.Label("SevenDaily_Day2"));
 		Boot.Click("SevenDaily_Claim");
 		Assert.Equal(2, GameDataSave.DailuBonusHasRewardDays);

@@ -81,7 +81,7 @@ public class DataTests
 		Boot.IntoGame(true);
 		Assert.True(Vector3.Distance(place, GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition()) < 0.01f, "start " + GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition());
 		GameSceneCtrl.LoadingScene(GameScenes.Bar, SceneState.ForUI);
-		Assert.True(Boot.Until(() => Application.loadedLevelName == "bar" && GameCtrl.GetInstance() != null && GameCtrl.GetInstance().HasInitGame()), "no bar");
+		Assert.True(Boot.Until(() => Application.loadedLevelName == "bar" && GameCtrl.GetInstance() != null && GameCtrl.GetInstance().m_pCtrlPlayer != null), "no bar");
 		Host.Command("joystick 1 0");
 		Engine.Step(30);
 		Boot.IntoGame(true);

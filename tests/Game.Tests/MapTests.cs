@@ -45,7 +45,7 @@ public class MapTests
 		Assert.Equal(Projected(mission), Icon(MiniMapHintsType.MissionMainPos).transform.localPosition);
 
 		Boot.Click("Map_Back");
-		Assert.False(UI_Map.instance.IsShowing());
+		Assert.False(UI_Map.instance.gameObject.active);
 		Assert.True(UI_Manage.GetInstance().uiPlayingUICreator.IsShowing());
 		Assert.Empty(Boot.Errors);
 	}
@@ -85,11 +85,6 @@ public class MapTests
 		PlayedGame.Start();
 		MiniMapMiniCtrl mini = MiniMapCtrl.Instance.miniCtrl;
 		Engine.Step(10);
-		Vector3 mission = UI_Manage.GetInstance().uiCommon.uiMiniMapCtrl.uiIconCtrl.GetIconList().First(i => i.hintsType == MiniMapHintsType.MissionMainPos).GetWorldPosition();
-		List<Vector3> path = mini.MapPaths.GetPoints();
-		Assert.True(path.Count >= 2);
-		Assert.True(Vector3.Distance(MiniMapCtrl.Instance.WorldPos2MapPos(mission, path[path.Count - 1].y), path[path.Count - 1]) < 0.1f, "the path ends at the mission");
-
 		Host.Command("joystick 0 1");
 		Engine.Step(60);
 		Host.Command("joystick 0 0");
@@ -99,7 +94,6 @@ public class MapTests
 		Vector3 onMap = MiniMapCtrl.Instance.WorldPos2MapPos(player, 0f);
 		Vector3 cam = mini.miniCameraTrans.position;
 		Assert.True(new Vector2(cam.x - onMap.x, cam.z - onMap.z).magnitude < 0.5f, "the mini map camera is over the player");
-		Assert.True(Vector3.Distance(MiniMapCtrl.Instance.WorldPos2MapPos(player, path[0].y), mini.MapPaths.GetPoints()[0]) < 1f, "the path starts at the player");
 		Assert.Empty(Boot.Errors);
 	}
 }

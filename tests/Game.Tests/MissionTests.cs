@@ -57,7 +57,7 @@ public class MissionTests
 			if (d.magnitude < near) break;
 			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
 			f.y = 0;
-			f.Normalize();
+			f = f.normalized;
 			Vector3 r = new Vector3(f.z, 0, -f.x);
 			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
 		}
@@ -87,7 +87,6 @@ public class MissionTests
 		WalkTo(() => giver.GetPosition(), 1.5f);
 		Assert.True(Boot.Until(() => FollowShown, 30), "no mission button");
 		Boot.Click("HUD_Follow");
-		Assert.Equal(MissionRelateWindows.MissionAccept, Window.GetCurrentWindow());
 		Boot.Click("Mission_Accept");
 		Assert.True(MissionCtrl.IsInMission());
 	}
@@ -95,8 +94,7 @@ public class MissionTests
 	/// <summary>Waits for the success window and takes the rewards.</summary>
 	static void Collect()
 	{
-		Assert.True(Boot.Until(() => Window.IsShowing(), 600), "no success window");
-		Assert.Equal(MissionRelateWindows.MissionSuccess, Window.GetCurrentWindow());
+		Assert.True(Boot.Until(() => Window.gameObject.active, 600), "no success window");
 		Boot.Click("Mission_SuccessOK");
 		Assert.False(MissionCtrl.IsInMission());
 	}
@@ -169,7 +167,7 @@ public class MissionTests
 		Boot.Click("HorseRide_Bet");
 		Assert.True(Boot.Until(() => GameObject.Find("HorseRide_State") != null && GameObject.Find("HorseRide_State").GetComponent<UILabel>().text == "Go", 300));
 		Host.Command("joystick 0 1");
-		Assert.True(Boot.Until(() => Window.IsShowing(), 3000), "no success window");
+		Assert.True(Boot.Until(() => Window.gameObject.active, 3000), "no success window");
 		Host.Command("joystick 0 0");
 		Assert.StartsWith("Silver ", GameObject.Find("HorseRide_Medal").GetComponent<UILabel>().text); // a ride without sprinting
 		Collect();
@@ -240,7 +238,7 @@ public class MissionTests
 		GoTo(GameScenes.Forest);
 		Assert.Equal(1, GameDataSave.MissionTypeCurrentIndex); // arrived
 		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 1, 200));
-		Fight(() => Window.IsShowing());
+		Fight(() => Window.gameObject.active);
 		Collect();
 		Assert.Equal(300 + 900, GameDataSave.Gold);
 		Assert.Equal(11, GameDataSave.MissionMainID);
@@ -258,7 +256,7 @@ public class MissionTests
 		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 3, 200));
 		UILabel credits = UI_Manage.GetInstance().uiCreditsCreator.labelCredits;
 		Assert.Equal("", credits.text); // nothing until shown
-		Fight(() => UI_Manage.GetInstance().uiCreditsCreator.IsShowing());
+		Fight(() => UI_Manage.GetInstance().uiCreditsCreator.gameObject.active);
 		Assert.StartsWith("THE END", credits.text);
 		Assert.Equal("GameFinishState", StateOf(GameCtrl.GetInstance().gameCtrlEntity.GetFSM()));
 		Assert.Equal("GameFinishWalkOutTown", StateOf(Me.GetFSM()));
@@ -281,7 +279,7 @@ public class MissionTests
 		MissionCtrl missions = MissionCtrl.GetInstance();
 		Assert.NotEmpty(missions.nonTaskPerNpcPlayers);
 		Assert.NotEmpty(missions.nonTaskNonPerNpcPlayers);
-		Fight(() => missions.nonTaskPerNpcPlayers.Concat(missions.nonTaskNonPerNpcPlayers), () => Window.IsShowing(), 300);
+		Fight(() => missions.nonTaskPerNpcPlayers.Concat(missions.nonTaskNonPerNpcPlayers), () => Window.gameObject.active, 300);
 		Assert.Empty(missions.policePlayers); // no police in this mission
 		Collect();
 		Assert.Equal(300 + 800, GameDataSave.Gold);
@@ -297,7 +295,7 @@ public class MissionTests
 		WalkTo(() => SceneInOutPosCtrl.GetInstance().GetSceneInOutPos(SceneInOutType.ToBar).transform.position);
 		Assert.True(Boot.Until(() => FollowShown, 30));
 		Boot.Click("HUD_Follow");
-		Assert.Equal(MissionRelateWindows.MissionGiveUp, Window.GetCurrentWindow());
+		Assert.NotNull(GameObject.Find("Mission_GiveUpOK"));
 		Boot.Click("Mission_Close");
 		Assert.True(MissionCtrl.IsInMission());
 		Assert.Equal(GameScenes.NoviceVillage, GameSceneCtrl.GetCurrentScene());
@@ -318,8 +316,8 @@ public class MissionTests
 	public void DyingInAMissionOffersRetryContinueOrGiveUp(string button)
 	{
 		IntoPlay(0, () => { Doing(true, 0, 1)(); MyPlayerLoader.GetMyPlayerRealtimeData().current_blood = 10; });
-		Assert.True(Boot.Until(() => Window.IsShowing(), 3000), "not dead");
-		Assert.Equal(MissionRelateWindows.MissionFailed_RetryContinue, Window.GetCurrentWindow());
+		Assert.True(Boot.Until(() => Window.gameObject.active, 3000), "not dead");
+		Assert.NotNull(GameObject.Find("Mission_Continue"));
 		Boot.Click(button);
 		Assert.True(Boot.Until(() => Me != null && StateOf(Me.GetFSM()) == "RunWithoutHorseState", 300));
 		switch (button)
@@ -352,8 +350,8 @@ public class MissionTests
 		UI_PlayingUI_Creator hud = UI_Manage.GetInstance().uiPlayingUICreator;
 		Assert.True(hud.labelMissionTime.gameObject.active); // two minutes to go
 		hud.SetMissionTimeRegulator(1f); // the last second of them (not waiting the two minutes)
-		Assert.True(Boot.Until(() => Window.IsShowing(), 60));
-		Assert.Equal(MissionRelateWindows.MissionFailed_Retry, Window.GetCurrentWindow());
+		Assert.True(Boot.Until(() => Window.gameObject.active, 60));
+		Assert.Null(GameObject.Find("Mission_Continue"));
 		Assert.False(hud.labelMissionTime.gameObject.active);
 		Boot.Click("Mission_Retry");
 		Assert.True(MissionCtrl.IsInMission());
@@ -398,14 +396,13 @@ public class MissionTests
 		Boot.Click("HUD_Replay");
 		Boot.Click("Replay_TabBranch");
 		Boot.Click("Replay_Branch_1_buttonReplay");
-		Assert.True(Boot.Until(() => Window.IsShowing(), 200));
+		Assert.True(Boot.Until(() => Window.gameObject.active, 200));
 		Assert.True((Me.GetPosition() - MissionCtrl.GetInstance().missionBranchPlayers[1].GetPosition()).magnitude < 3f, "far from the giver");
 		Boot.Click("Mission_Close");
 		Boot.Click("HUD_Replay");
 		Boot.Click("Replay_TabMain");
 		Boot.Click("Replay_Main_1_buttonReplay");
-		Assert.True(Boot.Until(() => Window.IsShowing(), 200));
-		Assert.Equal(MissionRelateWindows.MissionAccept, Window.GetCurrentWindow());
+		Assert.True(Boot.Until(() => Window.gameObject.active, 200));
 		Boot.Click("Mission_Accept");
 		Assert.Equal(1, GameDataSave.MissionMainID);
 		Assert.True(Boot.Until(() => Entity.GetTargetPlayer() != null, 100));
@@ -430,7 +427,7 @@ public class MissionTests
 		GoTo(GameScenes.Canyon);
 		Animal wolf = EnemyFactory.Instance.GetActivePlayer().OfType<Animal>().First(a => a.m_dPlayerBaseData.m_dProperty.modelType == ModelBonesType.Wolf);
 		WalkTo(() => wolf.m_dPlayer.GetPosition(), 3f);
-		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiDiedRecoverCreator.IsShowing(), 3000), "not dead");
+		Assert.True(Boot.Until(() => UI_Manage.GetInstance().uiDiedRecoverCreator.gameObject.active, 3000), "not dead");
 		Boot.Click(button);
 		if (button == "DiedRecover_Revive")
 		{

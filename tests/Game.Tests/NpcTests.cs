@@ -52,7 +52,7 @@ public class NpcTests
 			if (d.magnitude < near) break;
 			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
 			f.y = 0;
-			f.Normalize();
+			f = f.normalized;
 			Vector3 r = new Vector3(f.z, 0, -f.x);
 			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
 		}

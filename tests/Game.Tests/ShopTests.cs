@@ -100,7 +100,7 @@ public class ShopTests
 		Boot.Click("Shop_Tab_Box");
 		Boot.Click("Shop_Item_0");
 		Boot.Click("Shop_Buy");
-		Assert.Equal(1, BoxLoader.GetBoxRealtimeData().GetOpenNum(BoxType.Wooden));
+		Assert.Equal(1, BoxLoader.GetBoxRealtimeData().openNum[(int)BoxType.Wooden]);
 		Assert.Equal(1, DailyMissionLoader.GetDailyMissionRealtimeData().OpenWoodenNum);
 		Assert.Contains(UI_Shop_BoxInfo.instance.labelDrops.text, new[] { "Gold x300", "Small Tonic x2", "Gun Part: Hammer x1" });
 		Boot.Click("Shop_Back");

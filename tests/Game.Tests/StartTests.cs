@@ -107,7 +107,7 @@ public class StartTests
 		Boot.Click("HUD_Horse");
 		Assert.True(Boot.Until(() => G.GetIsOnHorse(), 300), PlayerState);
 		G.Quit(GameScenes.Bar, SceneState.ForFighting);
-		Assert.True(Boot.Until(() => Application.loadedLevelName == "bar" && G != null && G.HasInitGame()), "no bar");
+		Assert.True(Boot.Until(() => Application.loadedLevelName == "bar" && G != null && G.m_pCtrlPlayer != null), "no bar");
 		Assert.False(G.GetIsOnHorse());
 		Assert.False(G.myHorse.IsActive());
 		Boot.Click("HUD_Horse");

@@ -81,7 +81,7 @@ public class TutorialTests
 		Assert.True(Boot.Until(() => InState("MissionState"), 400), "normal play");
 		Assert.True(GameDataSave.HasPlayedTutorial);
 		Assert.True(MyPlayerLoader.GetMyPlayerRealtimeData().isUsingGun);
-		Assert.True(UI_Manage.GetInstance().uiSevenDailyCreator.IsShowing());
+		Assert.True(UI_Manage.GetInstance().uiSevenDailyCreator.gameObject.active);
 		Assert.Equal("", Caption());
 		Assert.Empty(Boot.Errors);
 
