@@ -15,7 +15,6 @@ public abstract class UITweener : MonoBehaviour
 	public void PlayReverse() { Play(false); }
 	public void Play(bool forward) { m_dir = forward ? 1f : -1f; m_delayLeft = delay; enabled = true; }
 	public void ResetToBeginning() { tweenFactor = m_dir > 0f ? 0f : 1f; Sample(tweenFactor, false); }
-	public void Toggle() { Play(m_dir < 0f); }
 
 	protected virtual void Update()
 	{

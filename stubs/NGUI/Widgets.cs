@@ -7,10 +7,7 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color = Color.white;
-	public int depth;
-	public int width = 100, height = 100;
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
-	public virtual Texture mainTexture { get; set; }
 	/// <summary>"root/child/…/this" path of an object, as the labels print it.</summary>
 	public static string PathOf(Transform t) { string p = t.name; for (t = t.parent; t != null; t = t.parent) p = t.name + "/" + p; return p; }
 }
@@ -18,7 +15,6 @@ public class UIWidget : MonoBehaviour
 public class UIBasicSprite : UIWidget
 {
 	public float fillAmount = 1f;
-	public bool invert;
 }
 
 public class UISprite : UIBasicSprite
@@ -29,7 +25,7 @@ public class UISprite : UIBasicSprite
 public class UITexture : UIBasicSprite
 {
 	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
-	public override Texture mainTexture { get; set; }
+	public Texture mainTexture { get; set; }
 }
 
 public class UILabel : UIWidget
@@ -51,7 +47,6 @@ public class UILabel : UIWidget
 
 public class UIButtonColor : MonoBehaviour
 {
-	public GameObject tweenTarget;
 	bool m_isEnabled = true;
 	/// <summary>A disabled button takes no clicks.</summary>
 	public virtual bool isEnabled { get { return m_isEnabled && enabled; } set { m_isEnabled = value; } }
@@ -60,7 +55,6 @@ public class UIButtonColor : MonoBehaviour
 public class UIButton : UIButtonColor
 {
 	public string normalSprite;
-	public string hoverSprite, pressedSprite, disabledSprite;
 	/// <summary>Called after the object's OnClick listeners when the button is clicked.</summary>
 	public List<System.Action> onClick = new List<System.Action>();
 	void OnClick() { foreach (System.Action a in onClick.ToArray()) a(); }
@@ -71,8 +65,7 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
-	public object parameter;
-	public VoidDelegate onClick, onDoubleClick, onSubmit;
+	public VoidDelegate onClick, onDoubleClick;
 	public BoolDelegate onPress, onHover, onSelect;
 	public VectorDelegate onDrag;
 
@@ -100,7 +93,6 @@ public class UIEventListener : MonoBehaviour
 	public static bool Click(GameObject go)
 	{
 		if (!Takes(go)) return false;
-		UICamera.currentTouchObject = go;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
@@ -116,7 +108,6 @@ public class UIEventListener : MonoBehaviour
 
 public class UICamera : MonoBehaviour
 {
-	public static GameObject currentTouchObject;
 	/// <summary>Touches on the screen now (from Input).</summary>
 	public static int touchCount { get { return Input.touchCount; } }
 	/// <summary>Where the last touch is or was.</summary>
@@ -125,7 +116,7 @@ public class UICamera : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
+	public enum Arrangement { Horizontal }
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f, cellHeight = 200f;
 	public int maxPerLine;
@@ -199,5 +190,4 @@ public static class RealTime
 {
 	/// <summary>Frame time not scaled by Time.timeScale.</summary>
 	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
-	public static float time { get { return Time.realtimeSinceStartup; } }
 }

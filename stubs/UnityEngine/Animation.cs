@@ -6,11 +6,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+	public enum AnimationCullingType { BasedOnRenderers = 1 }
 
 	public sealed class AnimationEvent
 	{
@@ -20,7 +18,6 @@ namespace UnityEngine
 		public float floatParameter;
 		public int intParameter;
 		public Object objectReferenceParameter;
-		public AnimationState animationState { get; internal set; }
 	}
 
 	public sealed class AnimationClip : Object
@@ -29,36 +26,28 @@ namespace UnityEngine
 		/// <summary>Clips the missing art would hold are placeholders of this length (seconds).</summary>
 		public const float PlaceholderLength = 1f;
 		public float length { get; set; }
-		public float frameRate { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public AnimationClip() { length = PlaceholderLength; frameRate = 30f; }
+		public AnimationClip() { length = PlaceholderLength; }
 		public void AddEvent(AnimationEvent e) { m_events.Add(e); m_events.Sort((a, b) => a.time.CompareTo(b.time)); }
-		public AnimationEvent[] events { get { return m_events.ToArray(); } }
 	}
 
 	public sealed class AnimationState
 	{
 		internal Animation m_owner;
 		internal bool m_enabled;
-		public string name { get; set; }
 		public AnimationClip clip { get; internal set; }
 		public float time { get; set; }
 		public float speed { get; set; }
 		public float weight { get; set; }
 		public int layer { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public float length { get { return clip != null ? clip.length : 0f; } }
 		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { return length > 0f ? speed / length : 0f; } set { speed = value * length; } }
-		internal readonly List<Transform> m_mixing = new List<Transform>();
-		public void AddMixingTransform(Transform mix) { m_mixing.Add(mix); }
-		public void AddMixingTransform(Transform mix, bool recursive) { m_mixing.Add(mix); }
-		public void RemoveMixingTransform(Transform mix) { m_mixing.Remove(mix); }
-		internal AnimationState(Animation owner, string name, AnimationClip clip)
+		public void AddMixingTransform(Transform mix) { }
+		internal AnimationState(Animation owner, AnimationClip clip)
 		{
-			m_owner = owner; this.name = name; this.clip = clip; speed = 1f; weight = 0f;
+			m_owner = owner; this.clip = clip; speed = 1f; weight = 0f;
 			wrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
 		}
 		internal AnimationState Copy(Animation owner) { AnimationState s = (AnimationState)MemberwiseClone(); s.m_owner = owner; return s; }
@@ -96,7 +85,6 @@ namespace UnityEngine
 			foreach (AnimationEvent e in clip.m_events.ToArray())
 				if ((e.time > from || (from == 0f && e.time == 0f)) && e.time <= to)
 				{
-					e.animationState = this;
 					m_owner.FireEvent(e);
 				}
 		}
@@ -108,8 +96,6 @@ namespace UnityEngine
 		public bool playAutomatically { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public AnimationCullingType cullingType { get; set; }
-		public bool animatePhysics { get; set; }
-		public AnimationClip clip { get; set; }
 		public Animation() { playAutomatically = true; }
 		internal override void OnCloned(Func<Object, Object> remap)
 		{
@@ -125,23 +111,19 @@ namespace UnityEngine
 			{
 				if (name == null) return null;
 				AnimationState s;
-				if (!m_states.TryGetValue(name, out s)) { AnimationClip c = new AnimationClip(); c.name = name; s = new AnimationState(this, name, c); m_states[name] = s; }
+				if (!m_states.TryGetValue(name, out s)) { AnimationClip c = new AnimationClip(); c.name = name; s = new AnimationState(this, c); m_states[name] = s; }
 				return s;
 			}
 		}
-		public int GetClipCount() { return m_states.Count; }
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			AnimationState old;
-			AnimationState s = new AnimationState(this, newName, clip);
+			AnimationState s = new AnimationState(this, clip);
 			if (m_states.TryGetValue(newName, out old)) { s.wrapMode = old.wrapMode; s.layer = old.layer; s.speed = old.speed; }
 			m_states[newName] = s;
 		}
-		public void RemoveClip(string name) { m_states.Remove(name); }
 		public AnimationClip GetClip(string name) { AnimationState s; return m_states.TryGetValue(name, out s) ? s.clip : null; }
-		public bool isPlaying { get { foreach (AnimationState s in m_states.Values) if (s.m_enabled) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s; return m_states.TryGetValue(name, out s) && s.m_enabled; }
-		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		/// <summary>Plays the state: stops the others of its layer (or all); an already playing state is not rewound.</summary>
 		public bool Play(string name, PlayMode mode)
@@ -152,16 +134,9 @@ namespace UnityEngine
 			s.m_enabled = true; s.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
-		public void Blend(string name, float targetWeight = 1f, float fadeLength = 0.3f) { AnimationState s = this[name]; s.m_enabled = true; s.weight = targetWeight; }
-		public AnimationState PlayQueued(string name, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { Play(name, mode); return this[name]; }
-		public AnimationState CrossFadeQueued(string name, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { return PlayQueued(name, queue, mode); }
 		public void Stop() { foreach (AnimationState s in m_states.Values) { s.m_enabled = false; s.time = 0f; s.weight = 0f; } }
 		public void Stop(string name) { AnimationState s; if (m_states.TryGetValue(name, out s)) { s.m_enabled = false; s.time = 0f; s.weight = 0f; } }
-		public void Rewind() { foreach (AnimationState s in m_states.Values) s.time = 0f; }
-		public void Rewind(string name) { this[name].time = 0f; }
 		public void Sample() { }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_states.Values).GetEnumerator(); }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool m_destroyed;
 		string m_name = "";
 		public virtual string name { get { return m_name; } set { m_name = value ?? ""; } }
-		public HideFlags hideFlags { get; set; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 		/// <summary>Like Unity: a destroyed object compares equal to null.</summary>
@@ -23,17 +22,14 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : (o == null && IsNull(this)); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		/// <summary>Destroys at the end of the current frame (or after t seconds).</summary>
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.QueueDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowAssets) { DestroyImmediate(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -48,25 +44,11 @@ namespace UnityEngine
 			return o;
 		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type t) { Object[] a = FindObjectsOfType(t); return a.Length > 0 ? a[0] : null; }
-		public static Object[] FindObjectsOfType(Type t)
-		{
-			List<Object> r = new List<Object>();
-			foreach (GameObject go in Engine.s_objects.ToArray())
-				if (go.activeInHierarchy)
-				{
-					if (t.IsInstanceOfType(go)) r.Add(go);
-					foreach (Component c in go.m_components) if (t.IsInstanceOfType(c) && !c.m_destroyed) r.Add(c);
-				}
-			return r.ToArray();
-		}
 		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 	}
 
-	[Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-	public enum Space { World = 0, Self = 1 }
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum Space { Self = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public class GameObject : Object
 	{
@@ -79,10 +61,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, Engine.s_assetMode) { }
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asAsset)
 		{
 			this.name = name; tag = "Untagged"; m_isAsset = asAsset;
@@ -110,7 +88,6 @@ namespace UnityEngine
 		{
 			Engine.ChangeActive(this, delegate { foreach (Transform t in m_transform.SelfAndDescendants()) t.m_gameObject.m_activeSelf = value; });
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
@@ -124,7 +101,6 @@ namespace UnityEngine
 		}
 		public T GetComponent<T>() { foreach (Component c in m_components) if (!c.m_destroyed && c is T) return (T)(object)c; return default(T); }
 		public Component GetComponent(Type t) { foreach (Component c in m_components) if (!c.m_destroyed && t.IsInstanceOfType(c)) return c; return null; }
-		public Component GetComponent(string typeName) { foreach (Component c in m_components) if (!c.m_destroyed && c.GetType().Name == typeName) return c; return null; }
 		public T[] GetComponents<T>() { List<T> r = new List<T>(); foreach (Component c in m_components) if (!c.m_destroyed && c is T) r.Add((T)(object)c); return r.ToArray(); }
 		public T GetComponentInChildren<T>() { T[] a = GetComponentsInChildren<T>(); return a.Length > 0 ? a[0] : default(T); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -147,20 +123,12 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{
 			foreach (Component c in m_components.ToArray())
 				if (c is MonoBehaviour && !c.m_destroyed) Engine.Send((MonoBehaviour)c, method, value);
-		}
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in m_transform.SelfAndDescendants()) if (t.m_gameObject.activeInHierarchy) t.m_gameObject.SendMessage(method, value, options);
 		}
 
 		/// <summary>First active object with that name, or a path "a/b" from a root object.</summary>
@@ -181,9 +149,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { foreach (GameObject go in Engine.s_objects.ToArray()) if (go.activeInHierarchy && go.tag == tag) return go; return null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.s_objects.FindAll(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object
@@ -192,7 +157,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject == null ? null : m_gameObject.transform; } }
 		public override string name { get { return m_gameObject == null ? "" : m_gameObject.name; } set { if (m_gameObject != null) m_gameObject.name = value; } }
-		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 		internal virtual void OnAdded() { }
 		/// <summary>Called on a fresh copy made by Instantiate: copy internal state that must not be shared.</summary>
 		internal virtual void OnCloned(Func<Object, Object> remap) { }
@@ -201,22 +165,14 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type t) { return m_gameObject.GetComponent(t); }
-		public Component GetComponent(string t) { return m_gameObject.GetComponent(t); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return m_gameObject.tag == t; }
-		public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_gameObject.SendMessage(method, value, o); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { m_gameObject.BroadcastMessage(method, value, o); }
 
 		public Animation animation { get { return m_gameObject.animation; } }
-		public Renderer renderer { get { return m_gameObject.renderer; } }
-		public Rigidbody rigidbody { get { return m_gameObject.rigidbody; } }
 		public Collider collider { get { return m_gameObject.collider; } }
 		public Camera camera { get { return m_gameObject.camera; } }
-		public Light light { get { return m_gameObject.light; } }
-		public AudioSource audio { get { return m_gameObject.audio; } }
 		public ParticleSystem particleSystem { get { return m_gameObject.particleSystem; } }
 	}
 
@@ -239,7 +195,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; } }
 		internal override bool IsEnabled { get { return m_enabled; } }
 	}
 
@@ -250,8 +205,6 @@ namespace UnityEngine
 		internal float m_seconds;
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	/// <summary>A running coroutine; yielding it waits until it has finished.</summary>
 	public sealed class Coroutine : YieldInstruction
@@ -270,8 +223,6 @@ namespace UnityEngine
 		internal List<Coroutine> m_coroutines = new List<Coroutine>();
 		internal override void OnCloned(Func<Object, Object> remap) { m_awoken = false; m_started = false; m_coroutines = new List<Coroutine>(); }
 
-		public bool useGUILayout { get; set; }
-		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -283,17 +234,10 @@ namespace UnityEngine
 			IEnumerator e = m.Invoke(this, args) as IEnumerator;
 			return e == null ? null : Engine.StartCoroutine(this, e, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in m_coroutines.ToArray()) if (c.m_methodName == methodName) { c.m_done = true; m_coroutines.Remove(c); } }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_coroutines.ToArray()) if (c.m_routine == routine) { c.m_done = true; m_coroutines.Remove(c); } }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.m_done = true; m_coroutines.Remove(routine); } }
 		public void StopAllCoroutines() { foreach (Coroutine c in m_coroutines) c.m_done = true; m_coroutines.Clear(); }
 
 		public void Invoke(string methodName, float time) { Engine.StartCoroutine(this, Engine.InvokeLater(this, methodName, time, -1f), "Invoke:" + methodName); }
-		public void InvokeRepeating(string methodName, float time, float rate) { Engine.StartCoroutine(this, Engine.InvokeLater(this, methodName, time, rate), "Invoke:" + methodName); }
-		public void CancelInvoke() { foreach (Coroutine c in m_coroutines.ToArray()) if (c.m_methodName != null && c.m_methodName.StartsWith("Invoke:")) StopCoroutine(c); }
-		public void CancelInvoke(string methodName) { StopCoroutine("Invoke:" + methodName); }
-		public bool IsInvoking(string methodName) { return m_coroutines.Exists(c => c.m_methodName == "Invoke:" + methodName); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -337,12 +281,9 @@ namespace UnityEngine
 			return new Vector3(Div(r.x, m_localScale.x), Div(r.y, m_localScale.y), Div(r.z, m_localScale.z));
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		/// <summary>Setting the parent keeps the world position, rotation and (approximately) scale, like Unity.</summary>
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_parent) return;
@@ -365,8 +306,6 @@ namespace UnityEngine
 		public int childCount { get { return m_children.Count; } }
 		public int GetChildCount() { return m_children.Count; }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 		/// <summary>Direct child by name, or a path "a/b/c" of child names (inactive children included).</summary>
 		public Transform Find(string name)
 		{
@@ -389,10 +328,6 @@ namespace UnityEngine
 			foreach (Transform c in m_children.ToArray()) foreach (Transform d in c.SelfAndDescendants()) yield return d;
 		}
 
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
-		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? TransformDirection(v) : v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo == null ? v : relativeTo.TransformDirection(v); }
 		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space)
 		{
@@ -401,15 +336,6 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
 		public void Rotate(Vector3 axis, float angle) { rotation = rotation * Quaternion.AngleAxis(angle, axis); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { Vector3 d = worldPosition - position; if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp); }
 		internal override void OnCloned(Func<Object, Object> remap) { }
 	}
 
@@ -420,11 +346,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get { return frameDuration; } set { frameDuration = value; } }
 		public static float time { get; internal set; }
-		public static float timeSinceLevelLoad { get { return time - Engine.s_levelLoadTime; } }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		/// <summary>Unscaled seconds of all frames run so far (deterministic, not the wall clock).</summary>
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }

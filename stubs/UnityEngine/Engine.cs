@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		internal static readonly List<GameObject> s_objects = new List<GameObject>();
 		internal static bool s_assetMode;
-		internal static float s_levelLoadTime;
 		static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly HashSet<long> s_triggerPairs = new HashSet<long>();
 		static readonly Dictionary<long, Collider[]> s_triggerPairObjs = new Dictionary<long, Collider[]>();
@@ -25,8 +24,6 @@ namespace UnityEngine
 		public static Action<Exception> OnException = e => Console.Error.WriteLine("[Exception] " + e);
 		/// <summary>True after Application.Quit().</summary>
 		public static bool QuitRequested { get; internal set; }
-		/// <summary>All live objects of the scene (children included).</summary>
-		public static GameObject[] AllObjects { get { return s_objects.ToArray(); } }
 
 		/// <summary>Clears the world: every object, pending destroy, scene load, time, input (for tests).</summary>
 		public static void Reset()
@@ -34,8 +31,8 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray()) { go.m_destroyed = true; foreach (Component c in go.m_components) c.m_destroyed = true; }
 			s_objects.Clear(); s_destroyQueue.Clear(); s_triggerPairs.Clear(); s_triggerPairObjs.Clear();
 			s_pendingScene = null; s_pendingOp = null; QuitRequested = false;
-			Time.time = 0f; Time.realtimeSinceStartup = 0f; Time.frameCount = 0; Time.deltaTime = 0f; Time.timeScale = 1f; s_levelLoadTime = 0f;
-			Input.Reset(); Resources.ClearCache(); Camera.s_main = null;
+			Time.time = 0f; Time.realtimeSinceStartup = 0f; Time.frameCount = 0; Time.deltaTime = 0f; Time.timeScale = 1f;
+			Input.Reset(); Resources.ClearCache();
 		}
 
 		/// <summary>Runs one frame: Start, FixedUpdate, triggers, Update, coroutines, animations/agents, LateUpdate, destroys, scene load.</summary>
@@ -70,7 +67,7 @@ namespace UnityEngine
 				string scene = s_pendingScene; AsyncOperation op = s_pendingOp;
 				s_pendingScene = null; s_pendingOp = null;
 				LoadScene(scene);
-				if (op != null) { op.isDone = true; op.progress = 1f; }
+				if (op != null) { op.isDone = true; }
 			}
 		}
 		/// <summary>Runs n frames.</summary>
@@ -82,7 +79,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray())
 				if (!go.m_destroyed && go.transform.m_parent == null && !go.m_dontDestroy) DestroyNow(go);
 			Application.loadedLevelName = name;
-			s_levelLoadTime = Time.time;
 			if (Application.sceneLoader != null) Application.sceneLoader(name);
 			else Debug.Log("[Engine] no Application.sceneLoader: scene '" + name + "' is empty");
 			foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnLevelWasLoaded", 0);
@@ -91,10 +87,6 @@ namespace UnityEngine
 
 		/// <summary>Sends OnApplicationQuit to every behaviour, then writes PlayerPrefs to disk (as Unity does on quit).</summary>
 		public static void Quit() { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationQuit"); PlayerPrefs.Save(); }
-		/// <summary>Sends OnApplicationPause(paused).</summary>
-		public static void Pause(bool paused) { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", paused); }
-		/// <summary>Sends OnApplicationFocus(focus).</summary>
-		public static void Focus(bool focus) { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationFocus", focus); }
 
 		// ---- behaviours and messages ----
 		static List<MonoBehaviour> Behaviours(bool enabledOnly = true)

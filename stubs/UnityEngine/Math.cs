@@ -7,18 +7,14 @@ namespace UnityEngine
 	public struct Mathf
 	{
 		public const float PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI, Epsilon = 1.401298E-45f;
-		public const float Infinity = float.PositiveInfinity, NegativeInfinity = float.NegativeInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float LerpAngle(float a, float b, float t) { float d = Repeat(b - a, 360f); if (d > 180f) d -= 360f; return a + d * Clamp01(t); }
-		public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0f; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Max(params float[] v) { float m = v[0]; foreach (float f in v) if (f > m) m = f; return m; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
@@ -28,24 +24,16 @@ namespace UnityEngine
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Exp(float f) { return (float)Math.Exp(f); }
-		public static float Log(float f) { return (float)Math.Log(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
-		public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), 1.1E-44f); }
 		public static float MoveTowards(float c, float target, float maxDelta) { return Abs(target - c) <= maxDelta ? target : c + Sign(target - c) * maxDelta; }
 		public static float MoveTowardsAngle(float c, float target, float maxDelta) { float d = DeltaAngle(c, target); return -maxDelta < d && d < maxDelta ? target : MoveTowards(c, c + d, maxDelta); }
 		public static float DeltaAngle(float c, float t) { float d = Repeat(t - c, 360f); if (d > 180f) d -= 360f; return d; }
-		public static float SmoothStep(float from, float to, float t) { t = Clamp01(t); t = -2f * t * t * t + 3f * t * t; return to * t + from * (1f - t); }
 	}
 
 	public struct Vector2
@@ -55,23 +43,18 @@ namespace UnityEngine
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public static Vector2 up { get { return new Vector2(0, 1); } }
-		public static Vector2 right { get { return new Vector2(1, 0); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
 		public Vector2 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static Vector2 ClampMagnitude(Vector2 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public override bool Equals(object o) { return o is Vector2 && ((Vector2)o).x == x && ((Vector2)o).y == y; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
@@ -82,7 +65,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 		public float this[int i]
 		{
 			get { return i == 0 ? x : (i == 1 ? y : z); }
@@ -91,33 +73,22 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return Mathf.Sqrt(sqrMagnitude); } }
 		public Vector3 normalized { get { return Normalize(this); } }
-		public void Normalize() { this = Normalize(this); }
-		public void Set(float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1E-05f ? v / m : zero; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Magnitude(Vector3 a) { return a.magnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
-		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
 		public static float Angle(Vector3 from, Vector3 to)
 		{
 			float d = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
 			return d < 1E-15f ? 0f : Mathf.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
 		}
 		public static Vector3 Project(Vector3 v, Vector3 n) { float s = Dot(n, n); return s < Mathf.Epsilon ? zero : n * (Dot(v, n) / s); }
-		public static Vector3 ProjectOnPlane(Vector3 v, Vector3 n) { return v - Project(v, n); }
-		public static Vector3 Reflect(Vector3 d, Vector3 n) { return -2f * Dot(n, d) * n + d; }
-		public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 MoveTowards(Vector3 c, Vector3 target, float maxDelta)
 		{
@@ -147,13 +118,6 @@ namespace UnityEngine
 			}
 			return dir * (ma + (mb - ma) * t);
 		}
-		public static Vector3 RotateTowards(Vector3 c, Vector3 target, float maxRadians, float maxMag)
-		{
-			float angle = Angle(c, target) * Mathf.Deg2Rad;
-			float t = angle < 1E-06f ? 1f : Mathf.Min(1f, maxRadians / angle);
-			Vector3 dir = Slerp(c.normalized, target.normalized, t).normalized;
-			return dir * Mathf.MoveTowards(c.magnitude, target.magnitude, maxMag);
-		}
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -172,8 +136,6 @@ namespace UnityEngine
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
-		public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
-		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 
@@ -314,38 +276,23 @@ namespace UnityEngine
 
 	public struct Matrix4x4
 	{
-		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
-		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4(); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
+		public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23;
 		public static Matrix4x4 TRS(Vector3 p, Quaternion q, Vector3 s)
 		{
 			Vector3 c0 = q * new Vector3(s.x, 0, 0), c1 = q * new Vector3(0, s.y, 0), c2 = q * new Vector3(0, 0, s.z);
 			Matrix4x4 m = new Matrix4x4();
 			m.m00 = c0.x; m.m10 = c0.y; m.m20 = c0.z; m.m01 = c1.x; m.m11 = c1.y; m.m21 = c1.z;
-			m.m02 = c2.x; m.m12 = c2.y; m.m22 = c2.z; m.m03 = p.x; m.m13 = p.y; m.m23 = p.z; m.m33 = 1f;
+			m.m02 = c2.x; m.m12 = c2.y; m.m22 = c2.z; m.m03 = p.x; m.m13 = p.y; m.m23 = p.z;
 			return m;
 		}
 		public Vector3 MultiplyPoint3x4(Vector3 v) { return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23); }
-		public Vector3 MultiplyPoint(Vector3 v) { return MultiplyPoint3x4(v); }
-		public Vector3 MultiplyVector(Vector3 v) { return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z); }
 	}
 
 	public struct Color
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color blue { get { return new Color(0, 0, 1, 1); } }
-		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
-		public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t); }
-		public static Color operator *(Color x, float d) { return new Color(x.r * d, x.g * d, x.b * d, x.a * d); }
-		public static Color operator *(Color x, Color y) { return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
-		public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
 		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
 		public static bool operator !=(Color x, Color y) { return !(x == y); }
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
@@ -357,13 +304,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
-		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-		public bool Contains(Vector2 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }
-		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
 		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Rect && this == (Rect)o; }
@@ -382,15 +322,11 @@ namespace UnityEngine
 		/// <summary>Int range: max excluded (returns min when max &lt;= min).</summary>
 		public static int Range(int min, int max) { return max <= min ? min : s_rng.Next(min, max); }
 		public static Vector2 insideUnitCircle { get { float a = Range(0f, Mathf.PI * 2f), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
-		public static Vector3 insideUnitSphere { get { Vector3 v; do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1f); return v; } }
 	}
 
 	public struct LayerMask
 	{
 		static readonly System.Collections.Generic.List<string> s_names = new System.Collections.Generic.List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { LayerMask m; m.value = v; return m; }
 		/// <summary>Built-in layers keep Unity's numbers; each new project layer name gets the next free number from 8.</summary>
 		public static int NameToLayer(string name)
 		{
@@ -399,6 +335,5 @@ namespace UnityEngine
 			if (s_names.Count >= 32) return -1;
 			s_names.Add(name); return s_names.Count - 1;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_names.Count ? s_names[layer] : ""; }
 	}
 }

@@ -10,14 +10,12 @@ namespace UnityEngine
 	{
 		public Vector3 center, extents;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
 		public bool Intersects(Bounds b)
 		{
 			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
 		}
-		public bool Contains(Vector3 p) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
 		/// <summary>Slab test; distance along the (normalized) ray, or false.</summary>
 		public bool IntersectRay(Ray ray, out float distance)
 		{
@@ -33,8 +31,6 @@ namespace UnityEngine
 			}
 			distance = tmin; return true;
 		}
-		public bool IntersectRay(Ray ray) { float d; return IntersectRay(ray, out d); }
-		public void Encapsulate(Vector3 p) { Vector3 mn = Vector3.Min(min, p), mx = Vector3.Max(max, p); center = (mn + mx) * 0.5f; extents = (mx - mn) * 0.5f; }
 	}
 
 	public struct Ray
@@ -50,10 +46,7 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Collider : Component
@@ -62,7 +55,6 @@ namespace UnityEngine
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		internal override bool IsEnabled { get { return m_enabled; } }
 		public bool isTrigger { get; set; }
-		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody r = t.GetComponent<Rigidbody>(); if (r != null) return r; } return null; } }
 		/// <summary>World axis-aligned box around the collider.</summary>
 		public virtual Bounds bounds { get { return new Bounds(transform.position, AbsScale()); } }
 		internal Vector3 AbsScale() { Vector3 s = transform.lossyScale; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
@@ -78,7 +70,7 @@ namespace UnityEngine
 		{
 			float d; hit = new RaycastHit();
 			if (!bounds.IntersectRay(ray, out d) || d > distance) return false;
-			hit.collider = this; hit.distance = d; hit.point = ray.GetPoint(d); hit.normal = -ray.direction;
+			hit.collider = this; hit.distance = d; hit.point = ray.GetPoint(d);
 			return true;
 		}
 	}
@@ -89,55 +81,17 @@ namespace UnityEngine
 		public BoxCollider() { size = Vector3.one; }
 		public override Bounds bounds { get { return RotatedBox(center, size); } }
 	}
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; }
-		public SphereCollider() { radius = 0.5f; }
-		public override Bounds bounds { get { Vector3 s = AbsScale(); float r = radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z)); return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * r); } }
-	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; }
-		public float height { get; set; }
-		/// <summary>0 = X, 1 = Y, 2 = Z axis.</summary>
-		public int direction { get; set; }
-		public CapsuleCollider() { radius = 0.5f; height = 2f; direction = 1; }
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 size = Vector3.one * 2f * radius;
-				size[direction] = Mathf.Max(height, 2f * radius);
-				return RotatedBox(center, size);
-			}
-		}
-	}
-	public class MeshCollider : Collider { }
-	public class CharacterController : Collider
-	{
-		public float radius = 0.5f, height = 2f;
-		public Vector3 center;
-		public bool isGrounded { get { return true; } }
-		public override Bounds bounds { get { Vector3 s = new Vector3(2f * radius, height, 2f * radius); return RotatedBox(center, s); } }
-	}
 
 	public class Rigidbody : Component
 	{
 		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; }
 		public Vector3 velocity { get; set; }
-		public float mass { get; set; }
-		public Rigidbody() { useGravity = true; mass = 1f; }
-		public void AddForce(Vector3 f) { velocity += f / mass * Time.deltaTime; }
 		internal override void EngineUpdate(float dt) { if (!isKinematic && velocity != Vector3.zero) transform.position += velocity * dt; }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		public const int DefaultRaycastLayers = -5;
 		/// <summary>Nearest enabled collider of an active object, on a layer of the mask, whose box the ray enters within distance.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -165,45 +119,32 @@ namespace UnityEngine
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
-		public static Collider[] OverlapSphere(Vector3 p, float r, int layerMask = AllLayers)
-		{
-			Bounds s = new Bounds(p, Vector3.one * 2f * r);
-			return Engine.ActiveColliders().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(s)).ToArray();
-		}
 	}
 
-	public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4 }
-	public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+	public enum ObstacleAvoidanceType { NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1 }
 
 	public sealed class NavMeshPath
 	{
 		public Vector3[] corners { get; internal set; }
-		public NavMeshPathStatus status { get; internal set; }
-		public NavMeshPath() { corners = new Vector3[0]; status = NavMeshPathStatus.PathInvalid; }
-		public void ClearCorners() { corners = new Vector3[0]; }
+		public NavMeshPath() { corners = new Vector3[0]; }
 	}
 
 	public struct NavMeshHit
 	{
 		public Vector3 position { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public int mask { get; set; }
-		public bool hit { get; set; }
 	}
 
 	/// <summary>The whole world is walkable: paths are straight lines.</summary>
 	public static class NavMesh
 	{
 		static readonly List<string> s_layers = new List<string> { "Default", "Not Walkable", "Jump" };
-		public const int AllAreas = -1;
 		public static bool CalculatePath(Vector3 source, Vector3 target, int passableMask, NavMeshPath path)
 		{
-			path.corners = new[] { source, target }; path.status = NavMeshPathStatus.PathComplete; return true;
+			path.corners = new[] { source, target }; return true;
 		}
 		public static bool SamplePosition(Vector3 source, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = source, hit = true, mask = areaMask }; return true;
+			hit = new NavMeshHit { position = source }; return true;
 		}
 		public static int GetNavMeshLayerFromName(string name)
 		{
@@ -219,34 +160,18 @@ namespace UnityEngine
 		Vector3 m_destination;
 		bool m_hasPath, m_stopped;
 		public float speed { get; set; }
-		public float angularSpeed { get; set; }
-		public float acceleration { get; set; }
 		public float radius { get; set; }
-		public float height { get; set; }
 		public float stoppingDistance { get; set; }
-		public float baseOffset { get; set; }
 		public bool updatePosition { get; set; }
 		public bool updateRotation { get; set; }
-		public bool autoBraking { get; set; }
 		public int walkableMask { get; set; }
-		public int avoidancePriority { get; set; }
 		public ObstacleAvoidanceType obstacleAvoidanceType { get; set; }
 		public Vector3 velocity { get; set; }
-		public Vector3 desiredVelocity { get { return m_hasPath && !m_stopped ? (m_destination - transform.position).normalized * speed : Vector3.zero; } }
-		public Vector3 nextPosition { get { return transform.position; } }
-		public NavMeshAgent() { speed = 3.5f; angularSpeed = 120f; acceleration = 8f; radius = 0.5f; height = 2f; updatePosition = true; updateRotation = true; autoBraking = true; walkableMask = -1; obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance; }
-		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
+		public NavMeshAgent() { speed = 3.5f; radius = 0.5f; updatePosition = true; updateRotation = true; walkableMask = -1; }
 		public bool SetDestination(Vector3 target) { m_destination = target; m_hasPath = true; m_stopped = false; return true; } // Unity 4: a new destination resumes a stopped agent
-		public bool hasPath { get { return m_hasPath; } }
-		public bool pathPending { get { return false; } }
-		public bool isStopped { get { return m_stopped; } set { m_stopped = value; } }
-		public float remainingDistance { get { return m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; } }
-		public NavMeshPath path { get { NavMeshPath p = new NavMeshPath(); if (m_hasPath) NavMesh.CalculatePath(transform.position, m_destination, walkableMask, p); return p; } }
 		public void Stop() { m_stopped = true; velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) { Stop(); }
 		public void Resume() { m_stopped = false; }
 		public void ResetPath() { m_hasPath = false; velocity = Vector3.zero; }
-		public bool Warp(Vector3 p) { transform.position = p; return true; }
 		public void Move(Vector3 offset) { transform.position += offset; }
 		internal override void EngineUpdate(float dt)
 		{

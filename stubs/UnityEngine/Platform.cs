@@ -13,11 +13,8 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
-		public Touch(int fingerId, Vector2 position, TouchPhase phase) : this() { this.fingerId = fingerId; this.position = position; this.phase = phase; tapCount = 1; }
+		public Touch(int fingerId, Vector2 position, TouchPhase phase) : this() { this.fingerId = fingerId; this.position = position; this.phase = phase; }
 	}
 
 	/// <summary>Touches come from the host: SetTouches (held until changed) or Tap/Drag (played over the next frames).</summary>
@@ -25,16 +22,12 @@ namespace UnityEngine
 	{
 		static Touch[] s_touches = new Touch[0];
 		static readonly Queue<Touch[]> s_script = new Queue<Touch[]>();
-		static readonly HashSet<int> s_buttons = new HashSet<int>(), s_down = new HashSet<int>(), s_up = new HashSet<int>();
 		public static Vector3 mousePosition { get; set; }
-		public static bool multiTouchEnabled { get; set; }
-		public static Vector3 acceleration { get; set; }
 		public static int touchCount { get { return s_touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
 		/// <summary>Host hook: the touches of the next frames (held until changed).</summary>
 		public static void SetTouches(params Touch[] touches) { s_script.Clear(); s_touches = touches ?? new Touch[0]; }
-		/// <summary>Host hook: a tap at a screen point: Began next frame, Ended the frame after (mouse button 0 likewise).</summary>
+		/// <summary>Host hook: a tap at a screen point: Began next frame, Ended the frame after.</summary>
 		public static void Tap(float x, float y)
 		{
 			Vector2 p = new Vector2(x, y);
@@ -47,34 +40,22 @@ namespace UnityEngine
 		{
 			frames = Math.Max(1, frames);
 			s_script.Enqueue(new[] { new Touch(0, a, TouchPhase.Began) });
-			Vector2 last = a;
-			for (int i = 1; i <= frames; i++) { Vector2 p = Vector2.Lerp(a, b, (float)i / frames); s_script.Enqueue(new[] { new Touch(0, p, TouchPhase.Moved) { deltaPosition = p - last } }); last = p; }
+			for (int i = 1; i <= frames; i++) { Vector2 p = Vector2.Lerp(a, b, (float)i / frames); s_script.Enqueue(new[] { new Touch(0, p, TouchPhase.Moved) }); }
 			s_script.Enqueue(new[] { new Touch(0, b, TouchPhase.Ended) });
 			s_script.Enqueue(new Touch[0]);
 		}
 		internal static void BeginFrame()
 		{
-			s_down.Clear(); s_up.Clear();
 			if (s_script.Count > 0) s_touches = s_script.Dequeue();
-			bool pressed = false;
 			foreach (Touch t in s_touches)
 			{
 				mousePosition = new Vector3(t.position.x, t.position.y, 0f);
-				if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled) pressed = true;
 			}
-			if (pressed && s_buttons.Add(0)) s_down.Add(0);
-			if (!pressed && s_buttons.Remove(0)) s_up.Add(0);
 		}
-		internal static void Reset() { s_touches = new Touch[0]; s_script.Clear(); s_buttons.Clear(); s_down.Clear(); s_up.Clear(); mousePosition = Vector3.zero; }
-		public static bool GetMouseButton(int b) { return s_buttons.Contains(b); }
-		public static bool GetMouseButtonDown(int b) { return s_down.Contains(b); }
-		public static bool GetMouseButtonUp(int b) { return s_up.Contains(b); }
-		public static bool GetKey(KeyCode k) { return false; }
+		internal static void Reset() { s_touches = new Touch[0]; s_script.Clear(); mousePosition = Vector3.zero; }
 		public static bool GetKeyDown(KeyCode k) { return false; }
-		public static bool GetKeyUp(KeyCode k) { return false; }
-		public static float GetAxis(string axis) { return 0f; }
 	}
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 
 	/// <summary>Kept in memory; Save() writes them as JSON to FilePath (read back on first use).</summary>
 	public sealed class PlayerPrefs
@@ -100,15 +81,10 @@ namespace UnityEngine
 		static void Remove(string k) { S.ints.Remove(k); S.floats.Remove(k); S.strings.Remove(k); }
 		public static void SetInt(string k, int v) { Remove(k); S.ints[k] = v; }
 		public static int GetInt(string k, int def) { int v; return S.ints.TryGetValue(k, out v) ? v : def; }
-		public static int GetInt(string k) { return GetInt(k, 0); }
 		public static void SetFloat(string k, float v) { Remove(k); S.floats[k] = v; }
 		public static float GetFloat(string k, float def) { float v; return S.floats.TryGetValue(k, out v) ? v : def; }
-		public static float GetFloat(string k) { return GetFloat(k, 0f); }
 		public static void SetString(string k, string v) { Remove(k); S.strings[k] = v; }
 		public static string GetString(string k, string def) { string v; return S.strings.TryGetValue(k, out v) ? v : def; }
-		public static string GetString(string k) { return GetString(k, ""); }
-		public static bool HasKey(string k) { return S.ints.ContainsKey(k) || S.floats.ContainsKey(k) || S.strings.ContainsKey(k); }
-		public static void DeleteKey(string k) { Remove(k); }
 		public static void DeleteAll() { s_store = new Store(); }
 		public static void Save()
 		{
@@ -120,10 +96,9 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public TextAsset() { text = ""; bytes = new byte[0]; }
-		public TextAsset(string text) { this.text = text; bytes = System.Text.Encoding.UTF8.GetBytes(text); }
+		public TextAsset() { text = ""; }
+		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; }
-		public byte[] bytes { get; private set; }
 		public override string ToString() { return text; }
 	}
 
@@ -181,19 +156,13 @@ namespace UnityEngine
 			s_cache[key] = o;
 			return o;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-		public static void UnloadAsset(Object o) { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; }
-		public int priority { get; set; }
 	}
-
-	public enum RuntimePlatform { OSXEditor = 0, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public sealed class Application
 	{
@@ -201,38 +170,17 @@ namespace UnityEngine
 		public static Action<string> sceneLoader;
 		public static string loadedLevelName { get; internal set; }
 		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isLoadingLevel { get { return false; } }
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static string persistentDataPath = Directory.GetCurrentDirectory();
-		public static string dataPath = AppContext.BaseDirectory;
-		public static string version = "1.0";
 		/// <summary>Loads the scene at the end of this frame.</summary>
 		public static void LoadLevel(string name) { Engine.RequestScene(name, null); }
 		/// <summary>Loads the scene at the end of this frame; the operation is done from then on.</summary>
 		public static AsyncOperation LoadLevelAsync(string name) { AsyncOperation op = new AsyncOperation(); Engine.RequestScene(name, op); return op; }
-		public static void Quit() { Engine.QuitRequested = true; Engine.Quit(); }
 		public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
 	}
 
 	public sealed class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("[Warning] " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("[Error] " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception e) { Engine.OnException(e); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-		public static void Break() { }
-		public static bool isDebugBuild { get { return true; } }
 	}
 
 	/// <summary>Screen size in pixels, set by the host (default 1280x720).</summary>
@@ -241,36 +189,19 @@ namespace UnityEngine
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
 		public static float dpi { get; set; } = 160f;
-		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 	}
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public sealed class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	/// <summary>Device values, set by the host (defaults: 2048 MB memory, 512 MB graphics memory).</summary>
 	public sealed class SystemInfo
 	{
 		public static int systemMemorySize { get; set; } = 2048;
 		public static int graphicsMemorySize { get; set; } = 512;
-		public static int processorCount { get; set; } = 4;
-		public static string deviceModel { get; set; } = "Host";
-		public static string deviceName { get; set; } = "Host";
-		public static string deviceUniqueIdentifier { get; set; } = "host-device";
-		public static string operatingSystem { get; set; } = "Android OS";
-		public static string graphicsDeviceName { get; set; } = "None";
 	}
 
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } public RequireComponent(Type a, Type b) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
 	/// <summary>No Java here: calls do nothing and return their type's default (the ad and pay SDKs behind them are absent).</summary>
 	public class AndroidJavaObject : IDisposable
@@ -282,8 +213,6 @@ namespace UnityEngine
 		public T CallStatic<T>(string method, params object[] args) { return default(T); }
 		public T Get<T>(string field) { return default(T); }
 		public T GetStatic<T>(string field) { return default(T); }
-		public void Set<T>(string field, T value) { }
-		public void SetStatic<T>(string field, T value) { }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }

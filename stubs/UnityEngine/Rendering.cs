@@ -24,17 +24,13 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; name = "Material"; }
 		public Material(Material source) { shader = source.shader; name = source.name; CopyPropertiesFromMaterial(source); }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public int renderQueue { get; set; }
 		public Vector2 mainTextureOffset { get { Vector4 v = GetVector("_MainTex_ST"); return new Vector2(v.z, v.w); } set { Vector2 s = mainTextureScale; SetVector("_MainTex_ST", new Vector4(s.x, s.y, value.x, value.y)); } }
 		public Vector2 mainTextureScale { get { object o; return m_props.TryGetValue("_MainTex_ST", out o) ? new Vector2(((Vector4)o).x, ((Vector4)o).y) : Vector2.one; } set { Vector2 f = mainTextureOffset; SetVector("_MainTex_ST", new Vector4(value.x, value.y, f.x, f.y)); } }
 		public void CopyPropertiesFromMaterial(Material m) { m_props = new Dictionary<string, object>(m.m_props); }
 		T Get<T>(string n, T def) { object v; return m_props.TryGetValue(n, out v) && v is T ? (T)v : def; }
-		public bool HasProperty(string n) { return m_props.ContainsKey(n); }
 		public void SetColor(string n, Color c) { m_props[n] = c; }
 		public Color GetColor(string n) { return Get(n, Color.white); }
 		public void SetFloat(string n, float f) { m_props[n] = f; }
-		public float GetFloat(string n) { return Get(n, 0f); }
 		public void SetTexture(string n, Texture t) { m_props[n] = t; }
 		public Texture GetTexture(string n) { return Get<Texture>(n, null); }
 		public void SetVector(string n, Vector4 v) { m_props[n] = v; }
@@ -49,11 +45,7 @@ namespace UnityEngine
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		internal override bool IsEnabled { get { return m_enabled; } }
 		public bool useLightProbes { get; set; }
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
 		public bool isVisible { get { return m_enabled && gameObject.activeInHierarchy; } }
-		public int lightmapIndex { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		public Renderer() { m_shared = new Material(Shader.Find("Diffuse")); m_shared.name = "Default-Diffuse"; }
 		public Material sharedMaterial { get { return m_shared; } set { m_shared = value; m_instance = null; } }
 		/// <summary>Like Unity: the first read makes this renderer its own copy of the shared material.</summary>
@@ -62,37 +54,21 @@ namespace UnityEngine
 			get { if (m_instance == null && m_shared != null) { m_instance = m_shared.CopyMaterial(); m_shared = m_instance; } return m_instance; }
 			set { m_shared = m_instance = value; }
 		}
-		public Material[] sharedMaterials { get { return m_shared == null ? new Material[0] : new[] { m_shared }; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] materials { get { Material m = material; return m == null ? new Material[0] : new[] { m }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
 		internal override void OnCloned(Func<Object, Object> remap) { m_instance = null; }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public bool updateWhenOffscreen { get; set; }
-		public Mesh sharedMesh { get; set; }
-		public Transform[] bones { get; set; }
-		public Transform rootBone { get; set; }
 	}
 	public class TrailRenderer : Renderer
 	{
 		public float time { get; set; }
-		public float startWidth { get; set; }
-		public float endWidth { get; set; }
 	}
-	public class LineRenderer : Renderer
-	{
-		public void SetVertexCount(int n) { }
-		public void SetPosition(int i, Vector3 p) { }
-		public void SetWidth(float a, float b) { }
-		public void SetColors(Color a, Color b) { }
-	}
-	public class ParticleRenderer : Renderer { }
 
 	public struct CombineInstance
 	{
 		public Mesh mesh { get; set; }
-		public int subMeshIndex { get; set; }
 		public Matrix4x4 transform { get; set; }
 	}
 
@@ -102,7 +78,6 @@ namespace UnityEngine
 		public Vector2[] uv { get; set; }
 		public int[] triangles { get; set; }
 		public Mesh() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
-		public int vertexCount { get { return vertices.Length; } }
 		/// <summary>Appends the meshes (vertices moved by their matrices; uvs and triangles kept).</summary>
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
 		{
@@ -117,9 +92,6 @@ namespace UnityEngine
 			}
 			vertices = v.ToArray(); uv = u.ToArray(); triangles = t.ToArray();
 		}
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
-		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
 	}
 	public class MeshFilter : Component
 	{
@@ -127,29 +99,23 @@ namespace UnityEngine
 		public Mesh mesh { get { if (sharedMesh == null) sharedMesh = new Mesh(); return sharedMesh; } set { sharedMesh = value; } }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
 	public sealed class Texture2D : Texture
 	{
 		Color[] m_pixels;
-		public TextureFormat format { get; private set; }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			this.width = width; this.height = height; this.format = format; m_pixels = new Color[Math.Max(0, width * height)];
+			this.width = width; this.height = height; m_pixels = new Color[Math.Max(0, width * height)];
 		}
 		public Color GetPixel(int x, int y) { return m_pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) m_pixels[y * width + x] = c; }
-		public Color[] GetPixels() { return (Color[])m_pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			Color[] r = new Color[blockWidth * blockHeight];
@@ -159,7 +125,6 @@ namespace UnityEngine
 		public void SetPixels(Color[] colors) { if (colors.Length == m_pixels.Length) m_pixels = (Color[])colors.Clone(); }
 		public void SetPixels(int x, int y, int w, int h, Color[] colors) { for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) SetPixel(x + i, y + j, colors[j * w + i]); }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 		public bool Resize(int w, int h) { width = w; height = h; m_pixels = new Color[w * h]; return true; }
 		/// <summary>Packs the textures in a row (wrapping at maxSize) and returns each one's uv rect.</summary>
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize = 2048)
@@ -185,31 +150,19 @@ namespace UnityEngine
 	}
 	public sealed class RenderTexture : Texture
 	{
-		public int depth { get; set; }
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
-		public bool Create() { return true; }
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 		public void Release() { }
-		public bool IsCreated() { return true; }
-		public static RenderTexture active { get; set; }
 	}
-
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
-		internal static Camera s_main;
 		public float fieldOfView { get; set; }
 		public float nearClipPlane { get; set; }
-		public float farClipPlane { get; set; }
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; }
-		public float depth { get; set; }
-		public int cullingMask { get; set; }
 		public Rect rect { get; set; }
-		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; }
 		public RenderTexture targetTexture { get; set; }
-		public Camera() { fieldOfView = 60f; nearClipPlane = 0.3f; farClipPlane = 1000f; orthographicSize = 5f; cullingMask = -1; rect = new Rect(0, 0, 1, 1); }
+		public Camera() { fieldOfView = 60f; nearClipPlane = 0.3f; orthographicSize = 5f; rect = new Rect(0, 0, 1, 1); }
 		public float pixelWidth { get { return (targetTexture != null ? targetTexture.width : Screen.width) * rect.width; } }
 		public float pixelHeight { get { return (targetTexture != null ? targetTexture.height : Screen.height) * rect.height; } }
 		public Rect pixelRect { get { float W = targetTexture != null ? targetTexture.width : Screen.width, H = targetTexture != null ? targetTexture.height : Screen.height; return new Rect(rect.x * W, rect.y * H, rect.width * W, rect.height * H); } }
@@ -231,8 +184,6 @@ namespace UnityEngine
 				return first;
 			}
 		}
-		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { List<Camera> r = new List<Camera>(); foreach (GameObject go in Engine.s_objects.ToArray()) if (go.activeInHierarchy) foreach (Camera c in go.GetComponents<Camera>()) if (c.enabled) r.Add(c); return r.ToArray(); } }
 		Vector2 HalfSize(float z)
 		{
 			float h = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
@@ -261,18 +212,10 @@ namespace UnityEngine
 			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.forward);
 			return new Ray(transform.position, ViewportToWorldPoint(new Vector3(v.x, v.y, 1f)) - transform.position);
 		}
-		public Ray ViewportPointToRay(Vector3 v) { Rect r = pixelRect; return ScreenPointToRay(new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z)); }
-		public void Render() { }
 	}
 
-	public enum LightType { Spot = 0, Directional = 1, Point = 2 }
 	public sealed class Light : Behaviour
 	{
-		public LightType type { get; set; }
-		public Color color { get; set; }
-		public float intensity { get; set; }
-		public float range { get; set; }
-		public Light() { color = Color.white; intensity = 1f; range = 10f; }
 	}
 
 	public sealed class AudioClip : Object
@@ -288,29 +231,18 @@ namespace UnityEngine
 		public float volume { get; set; }
 		public float pitch { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; }
 		public float time { get; set; }
 		public bool isPlaying { get { return m_playing; } }
-		public AudioSource() { volume = 1f; pitch = 1f; playOnAwake = true; }
+		public AudioSource() { volume = 1f; pitch = 1f; }
 		public void Play() { m_playing = clip != null; time = 0f; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public void Stop() { m_playing = false; time = 0f; }
-		public void Pause() { m_playing = false; }
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
 		internal override void EngineUpdate(float dt)
 		{
 			if (!m_playing) return;
 			time += dt * pitch;
 			if (clip != null && time >= clip.length) { if (loop) time -= clip.length; else Stop(); }
 		}
-	}
-	public sealed class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	/// <summary>Emits nothing; plays for its duration (forever when looping).</summary>
@@ -321,28 +253,14 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float duration { get; set; }
 		public float time { get; set; }
-		public float startDelay { get; set; }
-		public float startSize { get; set; }
-		public float startSpeed { get; set; }
 		public float startLifetime { get; set; }
 		public float playbackSpeed { get; set; }
-		public bool enableEmission { get; set; }
-		public float emissionRate { get; set; }
-		public Color startColor { get; set; }
-		public int particleCount { get { return 0; } }
-		public bool isPlaying { get { return m_playing; } }
-		public bool isStopped { get { return !m_playing; } }
-		public ParticleSystem() { playOnAwake = true; duration = 1f; startLifetime = 1f; startSize = 1f; playbackSpeed = 1f; enableEmission = true; startColor = Color.white; }
+		public ParticleSystem() { playOnAwake = true; duration = 1f; startLifetime = 1f; playbackSpeed = 1f; }
 		internal override void OnAdded() { m_playing = playOnAwake; }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { p.m_playing = true; p.time = 0f; } }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.m_playing = false; }
-		public void Pause() { m_playing = false; }
-		public void Clear() { }
-		public void Clear(bool withChildren) { }
-		public void Emit(int count) { }
-		public bool IsAlive() { return IsAlive(true); }
 		public bool IsAlive(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) if (p.m_playing) return true; return false; }
 		IEnumerable<ParticleSystem> Tree(bool withChildren) { return withChildren ? (IEnumerable<ParticleSystem>)gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
 		internal override void EngineUpdate(float dt)
@@ -356,9 +274,6 @@ namespace UnityEngine
 	public sealed class RenderSettings
 	{
 		public static bool fog { get; set; }
-		public static Color fogColor { get; set; }
-		public static float fogDensity { get; set; }
-		public static Color ambientLight { get; set; }
 	}
 	public sealed class StaticBatchingUtility
 	{
@@ -367,9 +282,7 @@ namespace UnityEngine
 	}
 	public sealed class GUI
 	{
-		public static Color color { get; set; }
 		/// <summary>Draws nothing (immediate-mode debug text).</summary>
 		public static void Label(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
 	}
 }
