@@ -80,7 +80,7 @@ public class MapTests
 	}
 
 	[Fact]
-	public void TheMiniMapFollowsThePlayerAndDrawsTheMissionPath()
+	public void TheMiniMapFollowsThePlayer()
 	{
 		PlayedGame.Start();
 		MiniMapMiniCtrl mini = MiniMapCtrl.Instance.miniCtrl;

@@ -368,7 +368,7 @@ public class MissionTests
 		Accept(true, 5);
 		GoTo(GameScenes.Canyon);
 		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 3, 200));
-		Fight(() => Window.IsShowing()); // the Peacemaker against bandits who shoot back
+		Fight(() => Window.gameObject.active); // the Peacemaker against bandits who shoot back
 		int gold = GameDataSave.Gold, gems = GameDataSave.Gem, rifle = GameDataSave.RilfeBullet;
 		Collect();
 		Assert.Equal(gold + 500 + 200, GameDataSave.Gold); // only a pistol shot
