@@ -36,7 +36,7 @@ public static partial class Scenes
 		q.ObjectMove = Child(q.ObjectMoveParent, "ObjectMove", Vector3.zero);
 		q.ObjectMove.AddComponent<Animation>();
 
-		// the race course: start, two points of the path, finish, ridden towards -z; 400 m, for the race table's times
+		// the race course: start, two points of the path, finish, ridden towards -z; 390 m, for the race table's times
 		GameObject hr = Add("HorseRidePosCtrl", new Vector3(-20f, 0f, 0f), typeof(HorseRidePosCtrl));
 		HorseRidePosCtrl h = hr.GetComponent<HorseRidePosCtrl>();
 		h.MissionReceivePos = Giver(hr, ScenePosType.NV_RideHorse, new Vector3(2f, 0f, 3f));
@@ -45,7 +45,7 @@ public static partial class Scenes
 		h.PathPoints = new List<Transform>();
 		h.PathPoints.Add(Child(hr, "PathPoint0", new Vector3(0f, 0f, -130f)).transform);
 		h.PathPoints.Add(Child(hr, "PathPoint1", new Vector3(0f, 0f, -270f)).transform);
-		h.FinishPos = Child(hr, "FinishPos", new Vector3(0f, 0f, -400f)).transform;
+		h.FinishPos = Child(hr, "FinishPos", new Vector3(0f, 0f, -390f)).transform;
 		h.RideObjects = Child(hr, "RideObjects", Vector3.zero);
 
 		// the shooting range: the player stands at ShootPracticePos, looking down the range (+x) at three rows of two

@@ -436,7 +436,7 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		maxSpeed.MaxSprintSpeed = (float)horseData.max_run_speed;
 		maxSpeed.MaxRunSpeed = (float)horseData.max_run_speed * 0.7f;
 		maxSpeed.MaxWalkSpeed = 4f;
-		maxSpeed.NormalAcc = 8f;
+		maxSpeed.NormalAcc = horseData.sprintAcc;
 		maxSpeed.Dec = 8f;
 		myHorse.m_dPlayerData.steering.m_dSteerData.SetMaxSpeed(maxSpeed);
 		if (m_pCtrlPlayer != null)

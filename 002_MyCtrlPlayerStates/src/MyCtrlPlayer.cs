@@ -184,19 +184,12 @@ public partial class MyCtrlPlayer : PlayerBase
 	#endregion
 
 	#region 射击
+	/// <summary>
+	/// 两枪之间的时间: 手上这种枪(玩家拥有的等级)的射击间隔.
+	/// </summary>
 	public float GetShootWaitTime()
 	{
-		switch (ctrlPlayer.GetCurrentGunType())
-		{
-			case GunType.DoubleGun:
-				return 0.15f;
-			case GunType.LongGunShotgun:
-				return 0.6f;
-			case GunType.LongGunRilfe:
-				return 0.5f;
-			default:
-				return 0.2f;
-		}
+		return GunLoader.GetOwnedGunLevelData(MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID).shoot_interval;
 	}
 
 	/// <summary>

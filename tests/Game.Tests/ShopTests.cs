@@ -45,6 +45,7 @@ public class ShopTests
 		Engine.Step(3);
 		Assert.Equal(11, MyPlayerLoader.GetMyPlayerRealtimeData().gun_kind_ID);
 		Assert.Equal(GunType.DoubleGun, game.myPlayer.GetCurrentGunType());
+		Assert.Equal(0.25f, game.m_pCtrlPlayer.GetShootWaitTime()); // the Twin Colts' shoot_interval (Gun.json)
 		Assert.NotNull(game.myPlayer.gunL);
 		Assert.NotNull(game.myPlayer.gunR);
 		Assert.Equal("12/" + (GameDataSave.PistolBullet - 12), UI_Manage.GetInstance().uiPlayingUICreator.labelBullets.text);
@@ -56,6 +57,7 @@ public class ShopTests
 		Assert.Equal(4500, GameDataSave.Gold);
 		Assert.Equal(1, MyPlayerLoader.GetMyPlayerRealtimeData().horse_ID);
 		Assert.Equal(11f, game.myHorse.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxSprintSpeed);
+		Assert.Equal(3f, game.myHorse.m_dPlayerData.steering.m_dSteerData.m_dNormalAcc); // the Mustang's sprintAcc (Horse.json)
 		Assert.Contains(game.myHorse.GetComponentsInChildren<SkinnedMeshRenderer>(), r => r.sharedMaterial != null && r.sharedMaterial.name == "horse_1");
 		Assert.Empty(Boot.Errors);
 	}
