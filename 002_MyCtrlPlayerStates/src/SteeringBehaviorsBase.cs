@@ -122,7 +122,7 @@ public class SteeringBehaviorsBase
 		}
 		if (On(behavior_type.separation))
 		{
-			result += Separation();
+			result += Separation(result);
 		}
 		return result;
 	}
@@ -160,11 +160,47 @@ public class SteeringBehaviorsBase
 	}
 
 	/// <summary>
-	/// 与附近的其他角色保持距离.
+	/// 与附近的其他角色保持距离: 分离半径内不再向活着的角色走近(从旁边绕过), 重叠的部分推开.
 	/// </summary>
-	public virtual Vector3 Separation()
+	public virtual Vector3 Separation(Vector3 velocity)
 	{
-		return Vector3.zero;
+		Vector3 result = Vector3.zero;
+		GameCtrl gameCtrl = GameCtrl.GetInstance();
+		if (gameCtrl.m_pEnemyFactory == null)
+		{
+			return result;
+		}
+		foreach (PlayerBase pb in gameCtrl.m_pEnemyFactory.GetActivePlayer())
+		{
+			if (pb == null || pb.m_dPlayer == null || pb.m_dPlayer == m_dPlayer || !pb.m_dPlayer.IsActive() || pb.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood <= 0)
+			{
+				continue;
+			}
+			Vector3 away = m_dPlayer.GetPosition() - pb.m_dPlayer.GetPosition();
+			away.y = 0;
+			float dist = away.magnitude;
+			if (dist > 0.0001f && dist < SeparationRadius)
+			{
+				away /= dist;
+				Vector3 vel = velocity + result;
+				float speed = Vector3.Dot(vel, away);
+				if (speed < 0)
+				{
+					//不再走近, 旁边的速度留着(绕过去); 正对着走就往右挪一点, 摇杆推着就从右边绕
+					result -= away * speed;
+					if ((vel - away * speed).sqrMagnitude < 0.0001f)
+					{
+						result += new Vector3(-away.z, 0, away.x) * 0.05f;
+					}
+				}
+				else
+				{
+					//重叠的部分约一秒推开
+					result += away * Mathf.Max(0, SeparationRadius - dist - speed);
+				}
+			}
+		}
+		return result;
 	}
 	#endregion
 }

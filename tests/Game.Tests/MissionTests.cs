@@ -132,8 +132,12 @@ public class MissionTests
 			{
 				Boot.Click("HUD_BloodAdd_Small"); // a tonic
 			}
-			Boot.Click("HUD_Shoot");
-			Engine.Step(12);
+			for (int t = 0; t < 2 && enemy != null; t++)
+			{
+				Boot.Click("HUD_Shoot"); // a tap every 0.2 s
+				Engine.Step(5);
+			}
+			Engine.Step(enemy == null ? 12 : 0);
 		}
 		Assert.True(done(), "the fight goes on");
 	}

@@ -244,6 +244,10 @@ public class NpcTests
 		IntoNormalPlay();
 		MissionCtrl mc = MissionCtrl.GetInstance();
 		Assert.True(Boot.Until(() => mc.nonTaskNonPerNpcPlayers.Count > 0 && mc.nonTaskPerNpcPlayers.Count > 0, 300));
+		Player man = mc.nonTaskPerNpcPlayers[0]; // the player set against a standing townsman is pushed out to about 1 m (separation)
+		Me.ctrlPlayer.SetPosition(man.GetPosition() + new Vector3(0.3f, 0f, 0.1f));
+		Engine.Step(90);
+		Assert.InRange((Me.GetPosition() - man.GetPosition()).magnitude, 0.9f, 1f);
 		mc.KilledAI(mc.nonTaskPerNpcPlayers[0]); // a townsman with a place (the groom, the blacksmith): no police
 		Engine.Step(30);
 		Assert.Empty(mc.policePlayers);

@@ -80,7 +80,7 @@ public class StartTests
 		Engine.Step(60);
 		Assert.InRange(horse.m_dCurSpeed, 3f, horse.m_dMaxRunSpeed + 0.01f);
 		Boot.Click("HUD_Sprint");
-		Engine.Step(20);
+		Engine.Step(30); // Old Paint's acceleration, doubled in a sprint
 		Assert.True(horse.m_dCurSpeed > horse.m_dMaxRunSpeed + 1f, "sprint " + horse.m_dCurSpeed);
 		Joystick(0f, 0f);
 		Boot.Click("HUD_Horse");
