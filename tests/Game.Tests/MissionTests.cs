@@ -119,7 +119,8 @@ public class MissionTests
 	{
 		for (int i = 0; i < shots && !done(); i++)
 		{
-			Player enemy = targets().Where(e => e != null && e.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0)
+			Func<Player, bool> alive = e => e != null && e.m_player.m_dPlayerBaseData.m_dProperty.m_dCurrentBlood > 0;
+			Player enemy = targets().Where(alive)
 				.OrderBy(e => (e.GetPosition() - Me.GetPosition()).sqrMagnitude).FirstOrDefault();
 			if (enemy != null)
 			{
@@ -130,8 +131,12 @@ public class MissionTests
 			{
 				Boot.Click("HUD_BloodAdd_Small"); // a tonic
 			}
-			Boot.Click("HUD_Shoot");
-			Engine.Step(12);
+			for (int t = 0; t < 2 && alive(enemy); t++)
+			{
+				Boot.Click("HUD_Shoot"); // a tap every 0.2 s
+				Engine.Step(5);
+			}
+			Engine.Step(enemy == null ? 12 : 0);
 		}
 		Assert.True(done(), "the fight goes on");
 	}
@@ -232,7 +237,7 @@ public class MissionTests
 	[Fact]
 	public void GoToTheForestAndSlayTheOgreThenMainMission11IsNext()
 	{
-		IntoPlay(10, () => { GameDataSave.PistolBullet = 120; GameDataSave.MinBloodCurNum = 5; });
+		IntoPlay(10, () => { GameDataSave.PistolBullet = 120; GameDataSave.MinBloodCurNum = 10; }); // tonics enough to outlast the ogre with the first pistol
 		Accept(true, 10);
 		Assert.Equal("RunToSceneState", StateOf(Entity.GetFSM()));
 		GoTo(GameScenes.Forest);
