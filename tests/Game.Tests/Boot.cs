@@ -84,6 +84,24 @@ public static class Boot
 		Assert.True(Until(() => GameCtrl.GetInstance() != null && GameCtrl.GetInstance().m_pCtrlPlayer != null), "no player");
 	}
 
+	/// <summary>Pushes the joystick towards the place (relative to the camera, as a thumb does) until the player is near,
+	/// for at most the given number of pushes.</summary>
+	public static void WalkTo(Func<Vector3> target, float near, int pushes)
+	{
+		for (int i = 0; i < pushes; i++)
+		{
+			Vector3 d = target() - GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition();
+			d.y = 0;
+			if (d.magnitude < near) break;
+			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
+			f.y = 0;
+			f = f.normalized;
+			Vector3 r = new Vector3(f.z, 0, -f.x);
+			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
+		}
+		Host.Command("joystick 0 0");
+	}
+
 	public static void Click(string name)
 	{
 		Assert.True(UIEventListener.ClickByName(name), "no active button " + name);

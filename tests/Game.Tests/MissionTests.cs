@@ -47,21 +47,9 @@ public class MissionTests
 		};
 	}
 
-	/// <summary>Pushes the joystick towards the place (relative to the camera, as a thumb does) until the player is near.</summary>
 	static void WalkTo(Func<Vector3> target, float near = 1f)
 	{
-		for (int i = 0; i < 3000; i++)
-		{
-			Vector3 d = target() - Me.GetPosition();
-			d.y = 0;
-			if (d.magnitude < near) break;
-			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
-			f.y = 0;
-			f = f.normalized;
-			Vector3 r = new Vector3(f.z, 0, -f.x);
-			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
-		}
-		Host.Command("joystick 0 0");
+		Boot.WalkTo(target, near, 3000);
 	}
 
 	/// <summary>Walks through the scene exits towards the scene (the way the game's navigation points) into it.</summary>

@@ -42,21 +42,9 @@ public class NpcTests
 		return EnemyFactory.Instance.GetActivePlayer().OfType<T>().ToList();
 	}
 
-	/// <summary>Pushes the joystick (relative to the camera, as the host does) until the player is near the target.</summary>
 	static void WalkTo(Func<Vector3> target, float near = 0.5f)
 	{
-		for (int i = 0; i < 2000; i++)
-		{
-			Vector3 d = target() - Me.GetPosition();
-			d.y = 0;
-			if (d.magnitude < near) break;
-			Vector3 f = GameCtrl.GetInstance().cameraCtrl.transform.forward;
-			f.y = 0;
-			f = f.normalized;
-			Vector3 r = new Vector3(f.z, 0, -f.x);
-			Host.Command("joystick " + Vector3.Dot(d.normalized, r) + " " + Vector3.Dot(d.normalized, f));
-		}
-		Host.Command("joystick 0 0");
+		Boot.WalkTo(target, near, 2000);
 	}
 
 	/// <summary>Walks into a scene exit and clicks its follow button.</summary>
