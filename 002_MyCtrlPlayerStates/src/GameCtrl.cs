@@ -110,8 +110,10 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 		myPlayer.SetPosition(pos);
 		myPlayer.SetRotation(rot.eulerAngles.y);
 		myPlayer.SetNavMesEnable(true);
+		//上次离开时在马上: 存的位置就是马的位置
+		bool leftOnHorse = GameDataSave.PlayerIsOnHorse && GameDataSave.HasPlayedTutorial;
 		myHorse.SetNavMesEnable(false);
-		myHorse.SetPosition(pos + rot * new Vector3(1.5f, 0, -1.5f));
+		myHorse.SetPosition(leftOnHorse ? pos : pos + rot * new Vector3(1.5f, 0, -1.5f));
 		myHorse.SetRotation(rot.eulerAngles.y);
 		myHorse.SetNavMesEnable(true);
 
@@ -123,7 +125,7 @@ public partial class GameCtrl : MonoInstance<GameCtrl>
 			myHorse.SetActive(false);//这里不能骑马: 马不在身边
 		}
 		//上次离开时在马上
-		else if (GameDataSave.PlayerIsOnHorse && GameDataSave.HasPlayedTutorial)
+		else if (leftOnHorse)
 		{
 			SetPlayerOnHorse();
 		}

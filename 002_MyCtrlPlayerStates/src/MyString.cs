@@ -137,6 +137,11 @@ public static class MyString
 		{ AnimalType.Robber, new string[] { "Robber", "A small-time outlaw.", "Hand over the gold!" } },
 		{ AnimalType.Liar, new string[] { "Swindler", "Cheats at cards and at life.", "Trust me, friend." } },
 		{ AnimalType.BountyHunter, new string[] { "Bounty Hunter", "Hunts men for money and asks no questions.", "Dead or alive, pays the same." } },
+		{ AnimalType.Pro02, new string[] { "Dancer", "A saloon dancer who begged a stranger to rescue Ned.", "You brought Ned back. I won't forget it." } },
+		{ AnimalType.Cowboy7, new string[] { "Gunslinger", "The first gunman to call you out, and the first to fall.", "Draw, stranger. If you dare." } },
+		{ AnimalType.Cowboy5, new string[] { "Outlaw", "Rode with the gang that held the old jail.", "This jail's ours now." } },
+		{ AnimalType.Cowboy2, new string[] { "Lookout", "Kept watch at the old jail for the gang.", "Nobody gets past me." } },
+		{ AnimalType.Cowboy3, new string[] { "Hired Gun", "Sells his gun to whoever pays the most.", "Nothing personal. Just business." } },
 		{ AnimalType.Ogre, new string[] { "Ogre", "A giant that lurks in the forest.", "..." } },
 		{ AnimalType.OgreBoss, new string[] { "Ogre Chief", "The master of the old mine.", "..." } },
 	};

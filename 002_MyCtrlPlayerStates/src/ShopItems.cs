@@ -142,7 +142,9 @@ public static class ShopItems
 		}
 		if (equiped)
 			return ShopButtonState.Equiped;
-		return owned ? ShopButtonState.Owned : ShopButtonState.Buy;
+		if (owned)
+			return ShopButtonState.Owned;
+		return item.priceType == PriceType.Null ? ShopButtonState.Null : ShopButtonState.Buy;
 	}
 
 	public static int GetMoney(PriceType priceType)

@@ -119,8 +119,8 @@ public partial class UI_Manage : MonoInstance<UI_Manage>
 
 	void RecoverPlayingUIForWindow()
 	{
-		//从暂停界面打开的界面关闭时, 回到暂停界面
-		if(playingUIHiddenByWindow && !uiPauseCreator.IsShowing()){
+		//从暂停界面打开的界面关闭时, 回到暂停界面; 从地图打开的商店关闭时, 回到地图
+		if(playingUIHiddenByWindow && !uiPauseCreator.IsShowing() && !(MonoInstance<UI_Map>.instance != null && MonoInstance<UI_Map>.instance.gameObject.active)){
 			playingUIHiddenByWindow = false;
 			uiPlayingUICreator.Show(null);
 		}

@@ -26,7 +26,7 @@ public partial class UI_PlayingUI_Creator : MonoBehaviour, UIBase
 	public UILabel labelMissionScale;
 	public UILabel labelFollow;
 	public GameObject objectAimTarget;
-	public UI_PlayingUI_BloodAdd uiBloodAdd;
+	UI_PlayingUI_BloodAdd uiBloodAdd;
 
 	//单击按钮时，按住状态保持的时间
 	const float ClickPressTime = 0.3f;

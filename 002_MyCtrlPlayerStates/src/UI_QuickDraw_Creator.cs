@@ -181,9 +181,9 @@ public class UI_QuickDraw_Creator : UI_MiniGame_Window
 		GameCtrlStates.QDstates state = GameCtrl.GetInstance().gameCtrlEntity.m_dGCEdata.m_sCurQdState;
 		if (state == GameCtrlStates.QDstates.ShowFire)
 		{
-			pendingTap = true;
+			pendingTap = !shotSpent;
 		}
-		else if (state >= GameCtrlStates.QDstates.ShowRounding && state <= GameCtrlStates.QDstates.WaitingToShowFire)
+		else if (state >= GameCtrlStates.QDstates.ShowRounding && state <= GameCtrlStates.QDstates.AIMove)
 		{
 			shotSpent = true;
 			ShowMissShoot();

@@ -218,6 +218,12 @@ public class UI_Shop : MonoInstance<UI_Shop>
 		uiModelUI.Show(model.GetModelTexture());
 	}
 
+	//不卖的商品（PriceType.Null）没拥有时没有可买的状态
+	static string StateText(ShopButtonState state)
+	{
+		return state == ShopButtonState.Null ? "Not for sale" : state.ToString();
+	}
+
 	/// <summary>
 	/// 刷新金钱、商品列表和所选商品的按钮
 	/// </summary>
@@ -227,7 +233,7 @@ public class UI_Shop : MonoInstance<UI_Shop>
 		labelGem.text = "Gem " + GameDataSave.Gem;
 		for (int i = 0; i < m_lItems.Count; i++)
 		{
-			itemLabels[i].text = m_lItems[i].name + " " + ShopItems.GetState(m_lItems[i]).ToString();
+			itemLabels[i].text = m_lItems[i].name + " " + StateText(ShopItems.GetState(m_lItems[i]));
 		}
 		if (m_iSelected < 0)
 		{
@@ -244,7 +250,7 @@ public class UI_Shop : MonoInstance<UI_Shop>
 		ShopButtonState state = ShopItems.GetState(item);
 		labelName.text = item.name;
 		labelPrice.text = item.priceType == PriceType.Null ? "Not for sale" : item.price + " " + item.priceType.ToString();
-		labelState.text = state.ToString();
+		labelState.text = StateText(state);
 		buttonBuy.isEnabled = (state == ShopButtonState.Buy || state == ShopButtonState.Open) && item.priceType != PriceType.Null;
 		buttonEquip.isEnabled = state == ShopButtonState.Owned;
 		buttonUpgrade.isEnabled = ShopItems.CanUpgrade(item);

@@ -181,7 +181,7 @@ public class ShopTests
 		Assert.False(ShopItems.Buy(horses[4]));
 		// an item not for sale (PriceType.Null: the mission gives it) is not bought
 		Assert.False(ShopItems.Buy(horses[3]));
-		Assert.Equal(ShopButtonState.Buy, ShopItems.GetState(horses[3]));
+		Assert.Equal(ShopButtonState.Null, ShopItems.GetState(horses[3]));
 
 		// only an owned item is equiped; a full supply is not sold
 		Assert.False(ShopItems.Equip(horses[2]));

@@ -48,10 +48,13 @@ public class VillageGamesTests
 		WalkInto(MiniGameCtrl.GetInstance().QuickDrawEntrance);
 		Boot.Click("QuickDraw_Bet");
 		Assert.Equal(200, GameDataSave.Gold);
-		// a tap before "Fire" misses: the opponent wins the first round, the duel pays 0
-		Assert.True(Boot.Until(() => Label("QuickDraw_State") == "Ready", 1500));
+		// a tap before "Fire" (the opponent still stepping) misses, and the spent shot does not fire on "Fire":
+		// the opponent wins the first round, the duel pays 0
+		Assert.True(Boot.Until(() => Data.m_sCurQdState == QDstates.AIMove, 1500));
 		Boot.Click("QuickDraw_Fire");
 		Assert.Equal("Miss", Label("QuickDraw_State"));
+		Assert.True(Boot.Until(() => Label("QuickDraw_State") == "Fire", 1500));
+		Boot.Click("QuickDraw_Fire");
 		Assert.True(Boot.Until(() => Data.m_sCurQdState == QDstates.WaitingClickFinish, 600));
 		Assert.Equal("Win 0", Label("QuickDraw_Win"));
 
