@@ -31,7 +31,7 @@ public class BaseEntity
         if (val >= m_iNextValidID)
         {
             m_ID = val;
-            ++m_iNextValidID;
+            m_iNextValidID = val + 1;
         }
 
         //Regester this entity
