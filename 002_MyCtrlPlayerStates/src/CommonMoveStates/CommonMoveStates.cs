@@ -92,7 +92,9 @@ namespace CommonMoveStates
 		{
 
 			Vector3 velocity = player.m_dPlayerData.steering.Calculate();
-			player.navMeshAgent.velocity=velocity;
+			if (player.navMeshAgent != null) {
+				player.navMeshAgent.velocity=velocity;
+			}
 
 			player.SetCurrentVelocity(velocity);
 
@@ -132,13 +134,15 @@ namespace CommonMoveStates
 		}
 		public override void Execute(Player player)
 		{
-			Vector3 v=player.navMeshAgent.velocity;
+			Vector3 v=player.navMeshAgent != null ? player.navMeshAgent.velocity : Vector3.zero;
 			player.SetCurrentRotation(v);
 			player.PlayRunAnimationWithVel (v,player.m_player.m_dMyHorseOrPlayer);
 		}
 		public override void Exit(Player player)
 		{
-			player.navMeshAgent.Stop ();
+			if (player.navMeshAgent != null) {
+				player.navMeshAgent.Stop ();
+			}
 		}
 		public override bool OnMessage(Player fieldPlayer, Telegram telegram) 
 		{
