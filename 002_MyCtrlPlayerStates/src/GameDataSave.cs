@@ -962,6 +962,7 @@ public class GameDataSave : GameDataSaveBase
 		{
 			Gold = 0;
 		}
+		SaveGold(Gold);
 	}
 	
 	
@@ -1011,6 +1012,7 @@ public class GameDataSave : GameDataSaveBase
         {
             Gem = 0;
         }
+        SaveGem(Gem);
     }
 	
 	
