@@ -99,6 +99,7 @@ public class LookControllerBase : MonoBehaviour
 		currentLookState = state;
 		lookStateTime = time;
 		lookStateTimer = 0;
+		enabled = true;
 		switch (state)
 		{
 			case LookStates.Enable:
@@ -260,7 +261,13 @@ public class HeadLookController : LookControllerBase
 {
 	void Awake()
 	{
-		segments = new BendingSegment[] { new BendingSegment(), new BendingSegment() };
-		nonAffectedJoints = new NonAffectedJoints[] { new NonAffectedJoints(), new NonAffectedJoints() };
+		if (segments == null || segments.Length == 0)
+		{
+			segments = new BendingSegment[] { new BendingSegment(), new BendingSegment() };
+		}
+		if (nonAffectedJoints == null || nonAffectedJoints.Length == 0)
+		{
+			nonAffectedJoints = new NonAffectedJoints[] { new NonAffectedJoints(), new NonAffectedJoints() };
+		}
 	}
 }
