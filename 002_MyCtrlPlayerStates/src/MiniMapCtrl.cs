@@ -160,7 +160,14 @@ public class MiniMapCtrl : MonoBehaviour
 		case MiniMapState.FullScreenMap:
                 ClearPath();
                 MapPathObject.SetActiveRecursively(true);
-                MapObj.SetActiveRecursively(true);               
+                if (GameSceneCtrl.GetCurrentScene() == GameScenes.Mine)
+                {
+                    MapObjTunnel.SetActiveRecursively(true);
+                }
+                else
+                {
+                    MapObj.SetActiveRecursively(true);
+                }
 				fullScreenCtrl.Show();
                 
 				break;
