@@ -78,7 +78,8 @@ namespace MissionStates
                             }
                         }
 
-                        entity.m_dMissiondata.m_sCurBringNpcBack = BringNpcBackStates.JudgeRunToDesOrScene;
+                        if (entity.m_dMissiondata.m_sCurBringNpcBack != BringNpcBackStates.KillingEnemy)
+                            entity.m_dMissiondata.m_sCurBringNpcBack = BringNpcBackStates.JudgeRunToDesOrScene;
                     }
                     break;
                 case BringNpcBackStates.JudgeRunToDesOrScene:
