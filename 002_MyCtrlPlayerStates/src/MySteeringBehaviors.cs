@@ -55,7 +55,7 @@ public class MySteeringBehaviors : SteeringBehaviorsBase
                     // 根据摇杆的偏离程度选择走或跑
                     if (distance2 < ParamData.RockerForWalkSqr)
                         SetMaxSpeed(m_dSteerData.m_dMaxWalkSpeed);
-                    else if (distance2 > ParamData.RockerForRunSqr)
+                    else if (distance2 > ParamData.RockerForRunSqr || m_dSteerData.m_dMaxSpeed > m_dSteerData.m_dMaxRunSpeed)
                         SetMaxSpeed(m_dSteerData.m_dMaxRunSpeed);
                 }
 

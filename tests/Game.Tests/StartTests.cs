@@ -82,6 +82,8 @@ public class StartTests
 		Boot.Click("HUD_Sprint");
 		Engine.Step(30); // Old Paint's acceleration, doubled in a sprint
 		Assert.True(horse.m_dCurSpeed > horse.m_dMaxRunSpeed + 1f, "sprint " + horse.m_dCurSpeed);
+		Joystick(0f, 0.55f); // between the walk's and the run's push: the sprint's top speed ends with the sprint
+		Assert.True(Boot.Until(() => horse.m_dCurSpeed <= horse.m_dMaxRunSpeed + 0.01f, 300), "still " + horse.m_dCurSpeed);
 		Joystick(0f, 0f);
 		Boot.Click("HUD_Horse");
 		Assert.True(Boot.Until(() => !G.GetIsOnHorse() && PlayerState == "RunWithoutHorseState", 300), PlayerState);
