@@ -4276,8 +4276,8 @@ public class Player : MonoBehaviour
 		transform.parent = duelMoveParent.transform.parent;
 		duelMoveParent.transform.parent = QuickDrawPosCtrl.GetInstance().transform.parent;
 		
-		transform.localPosition = pos;
-		transform.localRotation = rotation;
+		transform.position = pos;
+		transform.rotation = rotation;
 		
 	}
 	
