@@ -35,6 +35,7 @@ public class RenderToTexture : MonoBehaviour
 	public void DestroyTexture()
 	{
 		if(renderCamera != null){
+			renderCamera.enabled = false;
 			renderCamera.targetTexture = null;
 		}
 		if(renderTexture != null){
