@@ -30,6 +30,11 @@ class CommonGunShoot:State<PlayerBase>
 				//获得开枪点
 				player.m_dPlayerBaseData.m_dAIdata.shootPos = ShootPosCtrl.GetInstance ().GetBestShootPos (player.m_dPlayer.GetPosition (), 
 					GameCtrl.GetInstance ().m_pCtrlPlayer.GetPosition ());
+				if (player.m_dPlayerBaseData.m_dAIdata.shootPos == null) {
+					//没有空的开枪点: 就地开枪
+					player.m_dPlayerBaseData.m_sCurrentGunShootStates = CommonGunShootStates.ArriveDesReadyToShoot;
+					break;
+				}
 				//跑向开枪点
 				player.m_dPlayer.SetCurrentMoveStates (CommonMoveStates.MoveType.NavAgentMove, player.m_dPlayer.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxRunSpeed);
 				player.m_dPlayer.SetNavMesDestination (player.m_dPlayerBaseData.m_dAIdata.shootPos.GetPosition ());
@@ -86,6 +91,10 @@ class CommonGunShoot:State<PlayerBase>
 					GameCtrl.GetInstance ().myPlayer)) {
 					ShootPos shootPos = ShootPosCtrl.GetInstance ().GetBestShootPos (player.m_dPlayer.GetPosition (), 
 						GameCtrl.GetInstance ().m_pCtrlPlayer.GetPosition ());
+					if (shootPos == null) {
+						player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime (player.GetAttackWaitTime ());
+						break;
+					}
 					if (player.m_dPlayerBaseData.m_dAIdata.shootPos != null) {
 						player.m_dPlayerBaseData.m_dAIdata.shootPos.hasEnemy = false;
 					}
@@ -194,6 +203,9 @@ class CommonGunShoot:State<PlayerBase>
 					//获得开枪点
 					player.m_dPlayerBaseData.m_dAIdata.shootPos = ShootPosCtrl.GetInstance ().GetBestShootPos (player.m_dPlayer.GetPosition (), 
 						GameCtrl.GetInstance ().m_pCtrlPlayer.GetPosition ());
+					if (player.m_dPlayerBaseData.m_dAIdata.shootPos == null) {
+						break;
+					}
 					//跑向开枪点
 					player.m_dPlayer.SetCurrentMoveStates (CommonMoveStates.MoveType.NavAgentMove, player.m_dPlayer.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxRunSpeed);
 					player.m_dPlayer.SetNavMesDestination (player.m_dPlayerBaseData.m_dAIdata.shootPos.GetPosition ());

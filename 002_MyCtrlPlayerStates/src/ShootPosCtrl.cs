@@ -120,8 +120,8 @@ public class ShootPosCtrl : MonoBehaviour
 		
 		enemyPosition.y = 0;
 		myPosition.y = 0;
-		float max = 0;
-		int maxIndex = 0;
+		float max = -1f;
+		int maxIndex = -1;
 		Vector3 myNeckPos = GameCtrl.GetInstance().myPlayer.Neck.position;
 		RaycastHit hitInfo = new RaycastHit();
 		for(int i = 0; i < listCanShootPos.Count; i++)
@@ -144,7 +144,8 @@ public class ShootPosCtrl : MonoBehaviour
 			}
 			
 			raycastOrigin = shootPosition + new Vector3(0, 0.5f, 0);
-			if(Physics.Raycast(raycastOrigin, myNeckPos - raycastOrigin, out hitInfo, 300, GameCtrl.EnemyGunMask))
+			if(Physics.Raycast(raycastOrigin, myNeckPos - raycastOrigin, out hitInfo, 300, GameCtrl.EnemyGunMask)
+				&& hitInfo.collider.gameObject.layer != GameCtrl.PlayerLayer)
 			{
 				cur += canAvoidScore;
 			}
@@ -170,6 +171,10 @@ public class ShootPosCtrl : MonoBehaviour
 				max = cur;
 				maxIndex = i;
 			}
+		}
+		if(maxIndex < 0)
+		{
+			return null;
 		}
 		listCanShootPos[maxIndex].hasEnemy = true;
 		return listCanShootPos[maxIndex];

@@ -40,6 +40,10 @@ namespace NPCenemyStates
                         if (ShootPosCtrl.GetInstance().NeedChanggeShootPos(player.m_dPlayer.Neck.position, player.m_dPlayer.GetPosition(), GameCtrl.GetInstance().myPlayer))
                         {
                             ShootPos position = ShootPosCtrl.GetInstance().GetBestShootPos(player.m_dPlayer.GetPosition(), GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition());
+                            if (position == null)
+                            {
+                                break;
+                            }
                             if (player.m_dPlayerBaseData.m_dAIdata.shootPos != null)
                             {
                                 player.m_dPlayerBaseData.m_dAIdata.shootPos.hasEnemy = false;
@@ -122,6 +126,11 @@ namespace NPCenemyStates
                                 ShootPos position = ShootPosCtrl.GetInstance().GetBestShootPos(
                                     player.m_dPlayer.GetPosition(),
                                     GameCtrl.GetInstance().m_pCtrlPlayer.GetPosition());
+                                if (position == null)
+                                {
+                                    player.m_dPlayerBaseData.m_tTimeRegulator.ResetPeriodTime(Random.Range(0.5f, 1f));
+                                    break;
+                                }
 
                                 if (player.m_dPlayerBaseData.m_dAIdata.shootPos != null)
                                 {
