@@ -78,6 +78,7 @@ public class Telegram
     /// <param name="t">T.</param>
     public override bool Equals(object t)
     {
+        if (ReferenceEquals(t, null)) return false;
         Telegram tgm = (Telegram)t;
         return Mathf.Abs(this.dispatchTime - tgm.dispatchTime) < smallestDelay
             && this.sender == tgm.sender
@@ -101,6 +102,7 @@ public class Telegram
     /// <param name="t2">T2.</param>
     public static bool operator ==(Telegram t1, Telegram t2)
     {
+        if (ReferenceEquals(t1, null) || ReferenceEquals(t2, null)) return ReferenceEquals(t1, t2);
         return Mathf.Abs(t1.dispatchTime - t2.dispatchTime) < smallestDelay
             && t1.sender == t2.sender
             && t1.receiver == t2.receiver
