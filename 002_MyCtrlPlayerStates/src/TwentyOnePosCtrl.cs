@@ -70,7 +70,7 @@ public class TwentyOnePosCtrl : MonoInstance<TwentyOnePosCtrl>
 
     for ( int i = this.listPokersAdd.Count - 1; i >= 0; --i )
     {
-      GameObject.DestroyImmediate( this.listPokersAdd[ i ] );
+      GameObject.DestroyImmediate( this.listPokersAdd[ i ].gameObject );
     }
     this.listPokersAdd.Clear();
   }

@@ -67,9 +67,23 @@ public class BarGamesTests
 		Assert.Equal(400, TwentyOneCtrl.WinNumber);
 		Assert.Equal(400 - 200 + 400, GameDataSave.Gold);
 
+		// nine cards on the table: the ninth is a copy of a card, gone when the player leaves the table
+		Click("TwentyOne_Retry", 15);
+		int[] nine = { 2, 10, 15, 7, 28, 41, 3, 16, 29 };
+		nine.CopyTo(TwentyOneCtrl.pokers, 0);
+		Click("TwentyOne_Bet", 120);
+		for (int i = 0; i < 5; i++)
+		{
+			Click("TwentyOne_Hit", 30);
+		}
+		Click("TwentyOne_Stand", 150);
+		Assert.Equal(TwentyOneVSresult.NoBodyWin, TwentyOneCtrl.GetTwentyOneVSresult());
+		Assert.NotNull(GameObject.Find("Poker0(Clone)"));
+
 		// the bet panel has the leave too (the way out with less gold than a bet)
 		Click("TwentyOne_Retry", 15);
 		Click("TwentyOne_Leave", 30);
+		Assert.Null(GameObject.Find("Poker0(Clone)"));
 		Assert.Equal("RunWithoutHorseState", Player.GetFSM().GetCurrentState().GetType().Name);
 		Assert.False(GameCtrl.GetInstance().myHorse.IsActive()); // back from the table: still no horse in the Bar
 		Assert.Empty(Boot.Errors);
