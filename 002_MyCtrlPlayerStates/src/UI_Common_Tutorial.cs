@@ -225,7 +225,7 @@ public class UI_Common_Tutorial : MonoBehaviour {
                 circleTweenScale.ResetToBeginning();
 
                 objectWordsHints.active = true;
-                wordsShootTheEnemy.SetActiveRecursively(true);
+                wordsBuyKnife.SetActiveRecursively(true);
                 break;
             case TutorialStep.ShopScrollWeapon:
                 gameObject.SetActiveRecursively(false);
