@@ -400,6 +400,9 @@ public partial class UI_PlayingUI_Creator : MonoBehaviour, UIBase
 	{
 		buttonsEnabled = false;
 		InputPool.ClearShootButton();
+		InputPool.buttonHorseSprint = false;
+		shootHolding = false;
+		sprintHolding = false;
 		SetButtonsEnabled(false);
 	}
 
