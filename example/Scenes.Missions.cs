@@ -1,4 +1,4 @@
-// The scene table's places for the missions (issues 7, 8). In NoviceVillage the receive places that the missions' data
+// The scene table's places for the missions. In NoviceVillage the receive places that the missions' data
 // use beyond the first ones (NV_GoodsDropA-C, NV_StableGroomB) and the exits to the Bar and the Canyon stand near the
 // start. The outer scenes (Canyon, Cell, Forest, Mine, Cemetery), where the missions send the player to fight, find or
 // arrive, are small: their mission places on a ring of 12 m round the centre, their exits on a ring of 24 m.

@@ -1,4 +1,4 @@
-// The scene table's places for the fights (issue 5): the enemies' shooting places (ShootPosCtrl) with a square of crates
+// The scene table's places for the fights: the enemies' shooting places (ShootPosCtrl) with a square of crates
 // round each of them, around the player's start and around each mission place of the scene.
 using System.Collections.Generic;
 using UnityEngine;

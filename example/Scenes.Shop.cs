@@ -1,4 +1,4 @@
-// Scene-table parts of the shop, the character screen, the map and the mini map (issues 14, 15).
+// Scene-table parts of the shop, the character screen, the map and the mini map.
 using UnityEngine;
 
 public static partial class Scenes

@@ -1,4 +1,4 @@
-// Scene-table part of the tutorial (issue 6): NoviceVillage's tutorial places, in a line ahead of where a new player
+// Scene-table part of the tutorial: NoviceVillage's tutorial places, in a line ahead of where a new player
 // stands (the burn place at the origin, facing +z): the first mark, the bandit, the town the player rides to, and the
 // walk into town.
 using UnityEngine;

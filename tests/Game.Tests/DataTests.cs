@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 3: the save (GameDataSave through PlayerPrefs), GameSystemSetting and the data tables' loaders.</summary>
+/// <summary>The save (GameDataSave through PlayerPrefs), GameSystemSetting and the data tables' loaders.</summary>
 public class DataTests
 {
 	static int Clip()

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issues 7 and 8: missions of every stage kind played from the running game (accept, stages, rewards, failure,
+/// <summary>Missions of every stage kind played from the running game (accept, stages, rewards, failure,
 /// retry and give-up), replaying, dying and reviving, and the end of the game.</summary>
 public class MissionTests
 {

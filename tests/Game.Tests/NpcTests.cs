@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: enemies, animals and townsfolk — fights, deaths, drops and police, played through the scene table.</summary>
+/// <summary>Enemies, animals and townsfolk — fights, deaths, drops and police, played through the scene table.</summary>
 public class NpcTests
 {
 	/// <summary>Normal play (tutorial played) on a save that the first boot writes.</summary>

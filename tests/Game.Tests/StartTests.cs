@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: the start through the scene table, the player from the HUD; issue 2: message routing.</summary>
+/// <summary>The start through the scene table, the player from the HUD, and message routing.</summary>
 public class StartTests
 {
 	static GameCtrl G { get { return GameCtrl.GetInstance(); } }
@@ -119,7 +119,7 @@ public class StartTests
 		Assert.Empty(Boot.Errors);
 	}
 
-	/// <summary>Issue 2: MessageDispatcher finds the receiver through EntityManager by id; its StateMachine asks the
+	/// <summary>MessageDispatcher finds the receiver through EntityManager by id; its StateMachine asks the
 	/// current state first, then the global state; a message to an unknown id reaches nobody.</summary>
 	[Fact]
 	public void Messages_ReachTheEntityById_CurrentStateBeforeGlobal()

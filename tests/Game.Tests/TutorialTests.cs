@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6: the tutorial of a new game, played as the screen asks, through to normal play.</summary>
+/// <summary>The tutorial of a new game, played as the screen asks, through to normal play.</summary>
 public class TutorialTests
 {
 	static GameCtrlEntity Entity() { return GameCtrl.GetInstance().gameCtrlEntity; }

@@ -3,7 +3,7 @@ using GameCtrlStates;
 using UnityEngine;
 using Xunit;
 
-/// <summary>NoviceVillage's quick-draw duel, horse race and shooting practice (issues 11, 12, 13).</summary>
+/// <summary>NoviceVillage's quick-draw duel, horse race and shooting practice.</summary>
 public class VillageGamesTests
 {
 	static GameCtrlData Data { get { return GameCtrl.GetInstance().gameCtrlEntity.m_dGCEdata; } }
