@@ -164,12 +164,10 @@ public static class ShopItems
 			if (priceType == PriceType.Gem)
 			{
 				GameDataSave.AddGem(-price);
-				GameDataSave.SaveGem(GameDataSave.Gem);
 			}
 			else
 			{
 				GameDataSave.AddGold(-price);
-				GameDataSave.SaveGold(GameDataSave.Gold);
 			}
 		}
 		return true;

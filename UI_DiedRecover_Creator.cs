@@ -72,7 +72,6 @@ public class UI_DiedRecover_Creator : MonoBehaviour, UIBase
 			return false;
 		}
 		GameDataSave.AddGem(-RevivalGemPrice);
-		GameDataSave.SaveGem(GameDataSave.Gem);
 		UI_Manage.GetInstance().uiCommon.uiBackMoneyBlood.UpdateMoney();
 		return true;
 	}

@@ -340,7 +340,6 @@ public class UI_Map_PackExpand : MonoBehaviour
 				return false;
 			}
 			GameDataSave.AddGem(-price);
-			GameDataSave.SaveGem(GameDataSave.Gem);
 		}
 		else if((PriceType)priceType == PriceType.Gold){
 			if(GameDataSave.Gold < price){
@@ -348,7 +347,6 @@ public class UI_Map_PackExpand : MonoBehaviour
 				return false;
 			}
 			GameDataSave.AddGold(-price);
-			GameDataSave.SaveGold(GameDataSave.Gold);
 		}
 
 		int newMax = Mathf.Min(maxCapacity, curMax + expandNum);

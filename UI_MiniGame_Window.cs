@@ -89,7 +89,6 @@ public class UI_MiniGame_Window : MonoBehaviour
 			return false;
 		}
 		GameDataSave.AddGold(-bet);
-		GameDataSave.SaveGold(GameDataSave.Gold);
 		return true;
 	}
 
