@@ -30,6 +30,31 @@ public class EnermyGC : MonoInstance<EnermyGC>
 		return gameObject;
 	}
 
+	public GameObject GunGet(int ID)
+	{
+		return PoolGet(listGun, ID);
+	}
+
+	public GameObject KnifeGet(int ID)
+	{
+		return PoolGet(listKnife, ID);
+	}
+
+	//池里没有时返回null
+	private GameObject PoolGet(Dictionary<int, List<GameObject>> list, int ID)
+	{
+		if (!list.ContainsKey(ID) || list[ID].Count == 0)
+		{
+			return null;
+		}
+
+		GameObject gameObject = list[ID][0];
+		list[ID].RemoveAt(0);
+
+		gameObject.SetActiveRecursively(true);
+		return gameObject;
+	}
+
 	public void EnemyGC(Player player)
 	{
 		if (player.animationCtrl != null)

@@ -342,7 +342,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
         string GunConfig = MyString.GunName[gunData.gun_src_index];
         yield return StartCoroutine(gameCtrl.m_pCharacterGenerate.GenerateGuns(GunConfig));
 
-        GameObject gun = gameCtrl.m_pCharacterGenerate.GetGunGO(GunConfig);
+        GameObject gun = gameCtrl.m_pEnermyGC.GunGet(gun_ID) ?? gameCtrl.m_pCharacterGenerate.GetGunGO(GunConfig);
+        player.m_dPlayerData.gunID = gun_ID;
         gun.layer = GameCtrl.EnemyLayer;
 
         if (GameSystemSetting.ShouldAIUseLightProbe())
@@ -368,7 +369,7 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
                 {
                     //双枪
                     player.gunR = gun;
-                    player.gunL = Instantiate(gun) as GameObject;
+                    player.gunL = gameCtrl.m_pEnermyGC.GunGet(gun_ID) ?? Instantiate(gun) as GameObject;
                 }
                 break;
             case GunType.LongGunShotgun:
@@ -390,7 +391,8 @@ public partial class MissionCtrl : MonoInstance<MissionCtrl>
         yield return StartCoroutine(gameCtrl.m_pCharacterGenerate.GenerateKnifes(KnifeConfig));
 
 
-        GameObject knife = gameCtrl.m_pCharacterGenerate.GetKnifeGO(KnifeConfig);
+        GameObject knife = gameCtrl.m_pEnermyGC.KnifeGet(knife_ID) ?? gameCtrl.m_pCharacterGenerate.GetKnifeGO(KnifeConfig);
+        player.m_dPlayerData.knifeID = knife_ID;
 
         if (GameSystemSetting.ShouldAIUseLightProbe())
         {

@@ -152,10 +152,10 @@ public class UI_Map_BackPackCtrl : MonoBehaviour, UIBase
 			case DropGoodsType.BearSkin: GameDataSave.AniSkinBeer = num; GameDataSave.SaveAniSkinBeer(num); break;
 			case DropGoodsType.WolfSkin: GameDataSave.AniSkinWolf = num; GameDataSave.SaveAniSkinWolf(num); break;
 			case DropGoodsType.FoxSkin: GameDataSave.AniSkinFox = num; GameDataSave.SaveAniSkinFox(num); break;
-			case DropGoodsType.GunPart1: GameDataSave.GunPart1 = num; break;
-			case DropGoodsType.GunPart2: GameDataSave.GunPart2 = num; break;
-			case DropGoodsType.GunPart3: GameDataSave.GunPart3 = num; break;
-			case DropGoodsType.GunPart4: GameDataSave.GunPart4 = num; break;
+			case DropGoodsType.GunPart1: GameDataSave.GunPart1 = num; GameDataSave.SaveGunPart1(num); break;
+			case DropGoodsType.GunPart2: GameDataSave.GunPart2 = num; GameDataSave.SaveGunPart2(num); break;
+			case DropGoodsType.GunPart3: GameDataSave.GunPart3 = num; GameDataSave.SaveGunPart3(num); break;
+			case DropGoodsType.GunPart4: GameDataSave.GunPart4 = num; GameDataSave.SaveGunPart4(num); break;
 			case DropGoodsType.WHISKY: GameDataSave.CollectableBottle = num; GameDataSave.SaveCollectableBottle(num); break;
 		}
 	}

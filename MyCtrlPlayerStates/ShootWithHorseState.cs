@@ -127,6 +127,8 @@ namespace MyCtrlPlayerStates{
 							player.ctrlPlayer.JudgeRunBackFront();
 						}//end if
 						if (player.ctrlPlayer.IsAniReachShoot1_Player()){
+							player.MyGunShootHit(player.myHorse.GetPosition(), false);
+							player.ctrlPlayer.SubBullets(1);
 							switch(player.ctrlPlayer.GetCurrentGunType()){
 								case GunType.DoubleGun:
 									if (player.ctrlPlayer.HasBulletsClip()){
@@ -141,9 +143,6 @@ namespace MyCtrlPlayerStates{
 									player.m_dMyCtrlPlayerData.currentShootWithHorseStates = ShootWithHorseStates.GunOnReadToShoot_AfterShoot;
 									break;
 							}//end switch
-							
-							player.MyGunShootHit(player.myHorse.GetPosition(), false);
-							player.ctrlPlayer.SubBullets(1);
 						}//end if
 						break;
 					case ShootWithHorseStates.GunOnReadToShoot_BeforeShoot2:

@@ -76,6 +76,12 @@ public class MapTests
 		Assert.Equal(6, GameDataSave.MinBloodMaxNum);
 		Assert.Equal(300 + 100 - BloodLoader.GetBloodOriData(false).price, GameDataSave.Gold);
 		Assert.Equal("MAX:6", PlayedGame.Label("Pack_BloodVial_labelMaxNum"));
+
+		Boot.Click("Pack_TabGunPart");
+		Boot.Click("Pack_GunPart1_buttonSell");
+		Boot.Click("PackSell_One");
+		Assert.Equal(9, GameDataSave.GunPart1);
+		Assert.Equal(9, PlayerPrefs.GetInt("GunPart1_Name", 0)); // saved with the gold it paid
 		Assert.Empty(Boot.Errors);
 	}
 

@@ -350,6 +350,8 @@ public class MissionTests
 		Assert.True(MissionCtrl.IsInMission());
 		Assert.True(Boot.Until(() => Entity.m_dMissiondata.enemyList.Count == 2 && hud.labelMissionTime.gameObject.active, 200));
 		Assert.Matches("^0(1:5|2:00)", hud.labelMissionTime.text); // two minutes again
+		// the bandits of the failed try are pooled and come back in the new one, with their guns
+		Assert.DoesNotContain(GameCtrl.GetInstance().m_pEnermyGC.transform.Cast<Transform>(), t => !t.gameObject.active);
 		Assert.Empty(Boot.Errors);
 	}
 

@@ -59,6 +59,17 @@ public class ShopTests
 		Assert.Equal(11f, game.myHorse.m_dPlayerData.m_dMoveParam.m_dMaxSpeed.MaxSprintSpeed);
 		Assert.Equal(3f, game.myHorse.m_dPlayerData.steering.m_dSteerData.m_dNormalAcc); // the Mustang's sprintAcc (Horse.json)
 		Assert.Contains(game.myHorse.GetComponentsInChildren<SkinnedMeshRenderer>(), r => r.sharedMaterial != null && r.sharedMaterial.name == "horse_1");
+
+		// on the horse with one bullet in the Twin Colts: one shot, the second barrel stays still
+		Boot.Click("Shop_Back");
+		Boot.Click("HUD_Horse");
+		Assert.True(Boot.Until(() => game.GetIsOnHorse(), 300));
+		GunLoader.GetGunRealtimeData(11).bulletsNum = 1;
+		Boot.Click("HUD_Shoot");
+		Engine.Step(30);
+		Boot.Click("HUD_Shoot");
+		Assert.True(Boot.Until(() => GunLoader.GetGunRealtimeData(11).bulletsNum == 0, 60), "no shot");
+		Assert.NotEqual(MyCtrlPlayerStates.ShootWithHorseStates.GunOnReadToShoot_BeforeShoot2, game.m_pCtrlPlayer.m_dMyCtrlPlayerData.currentShootWithHorseStates);
 		Assert.Empty(Boot.Errors);
 	}
 
